@@ -1,0 +1,9 @@
+using System;
+using UtilFunction;
+public partial class SymptomsMaster : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+     
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+    public partial class MasterPage : System.Web.UI.MasterPage
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Session["UserName"] == null)
+            {
+                Response.Redirect("LoginPage.aspx");
+            }
+            else
+            {
+                lblUserName.Text = Session["UserName"].ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+    public partial class DoctorMasterPage : System.Web.UI.MasterPage
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Session["UserName"] == null)
+            {
+                Response.Redirect("LoginPage.aspx");
+            }
+            else
+            {
+                lblUserName.Text = Session["UserName"].ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data;
+
+public partial class Print1 : System.Web.UI.Page
+{
+    UtilFunction.UtilFunctions util = new UtilFunction.UtilFunctions();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if ((HttpContext.Current.Session["UserName"] != null) && (Request.QueryString["VisitID"] != null))
+            {
+                string VisitId = Request.QueryString["VisitID"].ToString();
+                long visitIdNumber;
+                if (!long.TryParse(VisitId, out visitIdNumber))
+                {
+                    Response.Redirect("Home.aspx");
+                    return;
+                }
+                VisitId = visitIdNumber.ToString();
+
+                DataTable dt = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitId);
+                if (dt != null && dt.Rows.Count > 0)
+                {
+                    lblDoctorName.Text = HttpUtility.HtmlEncode(dt.Rows[0]["DocName"].ToString());
+                    lblSepciality.Text = HttpUtility.HtmlEncode(dt.Rows[0]["SpecialityName"].ToString());
+                    lblContactNo.Text = HttpUtility.HtmlEncode(dt.Rows[0]["DocMobileNo"].ToString());
+                    lblMSVCRegistrationNumber.Text = HttpUtility.HtmlEncode(dt.Rows[0]["MSVCRegistrationNumber"].ToString());
+                    Logo.ImageUrl = "https://clinic-portal.example/Images/VetLogoWithName.png";
+                    string path = "https://clinic-portal.example/docimages/";
+                    Signature.ImageUrl = path + dt.Rows[0]["DigiSignPath"].ToString();
+
+
+                    string Entry_Type = dt.Rows[0]["TableName"].ToString();
+
+                    string ptype = dt.Rows[0]["PatientType"].ToString();
+                    DataTable dt1 = util.Select("Select *,CONVERT(char(10), VisitDate, 126) as VisitDate,CONVERT(char(10), FollowUp, 126) as FollowUp  from " + Entry_Type + " where VisitID=" + VisitId);
+                    PatientDetails.DataSource = dt;
+                    PatientDetails.DataBind();
+
+
+                    DataTable dtWithValues = new DataTable();
+                    dtWithValues.Columns.Add("ColumnName");
+                    dtWithValues.Columns.Add("ColumnData");
+                    string cmd = "select c.name as ColumnName,'' as ColumnData from sys.columns c INNER JOIN sys.types t ON t.user_type_id = c.user_type_id WHERE\t[object_id] = object_id('" + Entry_Type + "')";
+                    DataTable dtWithoutValues = util.Select(cmd);
+                    DataTable dtBase = new DataTable();
+                    dtBase.Columns.Add("ColumnName");
+                    dtBase.Columns.Add("ColumnData");
+
+                    for (int i = 0; i < dtWithoutValues.Rows.Count; i++)
+                    {
+
+                        string columnfromDTWithoutValue = dtWithoutValues.Rows[i]["ColumnName"].ToString();
+                        string columnfromDTWithValue = dt1.Columns[i].ToString();
+                        string data = "";
+
+                        if (columnfromDTWithoutValue == columnfromDTWithValue && !columnfromDTWithoutValue.Contains("ID") && !columnfromDTWithoutValue.Contains("TotalBill") && !columnfromDTWithoutValue.Contains("Charges"))
+                        {
+                            if (Entry_Type == "tbl_MedicineEntry")
+                            {
+                                if ((ptype == "Small" && columnfromDTWithoutValue == "StageOfLactPreg") || (columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination") || ptype == "Equine" && columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination")
+                                { }
+                                else
+                                {
+                                    data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
+                                    if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
+                                    {
+                                        data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                        if (data == "1900-01-01")
+                                        {
+                                            data = "NAD";
+                                        }
+                                    }
+                                    if (columnfromDTWithoutValue.Contains("LabExam"))
+                                    {
+                                        data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
+                                        data = LabExams(data);
+                                    }
+                                    if (data == "")
+                                    {
+                                        data = "NAD";
+                                    }
+                                    DataRow dr = dtBase.NewRow();
+                                    if (dtWithoutValues.Rows[i]["ColumnName"].ToString() == "Dworming")
+                                    {
+                                        dtWithoutValues.Rows[i]["ColumnName"] = "Deworming";
+                                    }
+                                    dr["ColumnName"] = AddSpace(dtWithoutValues.Rows[i]["ColumnName"].ToString());
+                                    dr["ColumnData"] = data;
+                                    dtBase.Rows.Add(dr);
+                                    dtBase.AcceptChanges();
+                                }
+                            }
+                            else
+                            {
+                                if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
+                                {
+                                    data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                    if (data == "1900-01-01")
+                                    {
+                                        data = "-";
+                                    }
+                                }
+                                if (columnfromDTWithoutValue.Contains("LabExam"))
+                                {
+                                    data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
+                                    data = LabExams(data);
+                                }
+                                if (data == "")
+                                {
+                                    data = "NAD";
+                                }
+                                DataRow dr = dtBase.NewRow();
+                                dr["ColumnName"] = AddSpace(dtWithoutValues.Rows[i]["ColumnName"].ToString());
+                                dr["ColumnData"] = data;
+                                dtBase.Rows.Add(dr);
+                                dtBase.AcceptChanges();
+                            }
+                        }
+                    }
+                    OddColumn.DataSource = dtBase;
+                    OddColumn.DataBind();
+                }
+                else
+                {
+                    Response.Redirect("Home.aspx");
+                }
+            }
+            else
+            {
+                Response.Redirect("Home.aspx");
+            }
+
+        }
+    }
+
+    public string LabExams(string LabExam)
+    {
+        string Data = "";
+
+        if (LabExam != "")
+        {
+            if (LabExam.Contains(','))
+            {
+                string[] Examval = LabExam.Split(',');
+                foreach (string ds in Examval)
+                {
+                    long examId;
+                    if (long.TryParse(ds, out examId))
+                    {
+                        Data += "<br />" + HttpUtility.HtmlEncode(util.SelectString("Select LabExamName from dbo.tbl_LabExamMaster where LabExamID=" + examId));
+                    }
+                }
+            }
+            else
+            {
+                long examId;
+                if (long.TryParse(LabExam, out examId))
+                {
+                    Data += "<br />" + HttpUtility.HtmlEncode(util.SelectString("Select LabExamName from dbo.tbl_LabExamMaster where LabExamID=" + examId));
+                }
+            }
+        }
+        return Data;
+    }
+    public string replace(string str)
+    {
+        str = HttpUtility.HtmlEncode(str);
+        if (str.Contains("\n"))
+        {
+            str = str.Replace("\n", "<br />");
+        }
+        return str;
+    }
+    public override void VerifyRenderingInServerForm(Control control)
+    {
+
+    }
+    public string AddSpace(string fullUri)
+    {
+        string s = "";
+        char[] chArray = fullUri.ToCharArray();
+        for (int i = 0; i <= (fullUri.Length - 1); i++)
+        {
+            if (Char.IsUpper(chArray[i]) && (i != 0))
+            {
+                s += " ";
+            }
+            s += chArray[i].ToString();
+        }
+        return s;
+    }
+}
