@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Test" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title>Test</title></head>
+<body><form id="form1" runat="server"></form></body>
+</html>
