@@ -33,7 +33,7 @@ mariadbd --no-defaults --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=
     --lower-case-table-names=1 --user=root --pid-file="$RUN/mariadb.pid" --log-error="$RUN/mariadb.log" &
 wait_for "mariadb-admin -S '$RUN/mysql.sock' -uroot ping"
 if [ -n "$new_db" ]; then
-    mariadb -S "$RUN/mysql.sock" -uroot -e "CREATE DATABASE VetHospital; CREATE USER 'vet'@'127.0.0.1' IDENTIFIED BY 'vet'; GRANT ALL ON VetHospital.* TO 'vet'@'127.0.0.1';"
+    mariadb -S "$RUN/mysql.sock" -uroot -e "CREATE DATABASE VetHospital CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci; CREATE USER 'vet'@'127.0.0.1' IDENTIFIED BY 'vet'; GRANT ALL ON VetHospital.* TO 'vet'@'127.0.0.1';"
     mariadb -S "$RUN/mysql.sock" -uroot VetHospital < db/schema.sql
 fi
 

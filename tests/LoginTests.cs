@@ -27,3 +27,38 @@ public class LoginTests
         }
     }
 }
+
+public class DatabaseLoginTests
+{
+    [Fact]
+    public async Task SeededAdminReachesHomeAndWrongPasswordIsRefused()
+    {
+        var wrong = await new Browser().LoginStaff("admin", "wrong");
+        Assert.True(wrong.Shows("Check User Name and Password"));
+        var home = await new Browser().LoginAdmin();
+        Assert.EndsWith("/Home.aspx", home.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public async Task DoctorReachesDashboardWithSpeciality()
+    {
+        string user = Db.Unique("doc");
+        var id = Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName, UserPassword) VALUES (@n, '2', @n, @p); SELECT LAST_INSERT_ID();", ("@n", user), ("@p", Db.Doc123));
+        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @id)", ("@n", user), ("@p", Db.Doc123), ("@id", id));
+        var browser = new Browser();
+        Assert.True((await browser.LoginStaff(user, "doc124")).Shows("Check User Name and Password"));
+        var dashboard = await browser.LoginStaff(user, "doc123");
+        Assert.EndsWith("/Dashboard.aspx", dashboard.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public async Task OwnerReachesOwnerHomeAndWrongPasswordIsRefused()
+    {
+        string user = Db.Unique("own");
+        Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, UserName, UserPassword) VALUES ('Tommy', 9000 + FLOOR(RAND() * 100000), @n, @n, @p)", ("@n", user), ("@p", Db.Owner123));
+        var browser = new Browser();
+        Assert.True((await browser.LoginOwner(user, "owner")).Shows("Check User Name and Password"));
+        var home = await browser.LoginOwner(user, "owner123");
+        Assert.EndsWith("/Owner/HomePage.aspx", home.Url.AbsolutePath);
+    }
+}

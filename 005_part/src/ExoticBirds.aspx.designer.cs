@@ -32,7 +32,7 @@ public partial class ExoticBirds
     protected global::System.Web.UI.WebControls.TextBox txtFeeding;
     protected global::System.Web.UI.WebControls.TextBox txtWaterSource;
     protected global::System.Web.UI.WebControls.TextBox txtPrepnStoreMethod;
-    protected global::System.Web.UI.WebControls.DropDownList txtBehaviourChanges;
+    protected global::System.Web.UI.WebControls.TextBox txtBehaviourChanges;
     protected global::System.Web.UI.WebControls.DropDownList ddlDischarge;
     protected global::System.Web.UI.WebControls.DropDownList ddlDyspned;
     protected global::System.Web.UI.WebControls.DropDownList ddlDropping;
@@ -66,4 +66,8 @@ public partial class ExoticBirds
     protected global::System.Web.UI.WebControls.Button btnAppointmentPanelClose;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl AppointmentPanel;
     protected global::System.Web.UI.UpdatePanel PagePanel;
+    protected global::System.Web.UI.WebControls.TextBox txtTotalBill;
+    protected global::System.Web.UI.WebControls.TextBox txtCharges;
+    protected global::System.Web.UI.WebControls.TextBox txtDroppinh;
+    protected global::System.Web.UI.WebControls.GridView GridPatientImages;
 }

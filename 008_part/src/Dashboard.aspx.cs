@@ -54,7 +54,7 @@ public partial class Dashboard : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = getData("VisitDate='" + System.DateTime.Now + "' and DoctorID =" + lblUserID.Text + " and Department =" + Session["Speciality"].ToString());
+            DataTable dt = getData("VisitDate='" + System.DateTime.Now + "' and DoctorID =" + lblUserID.Text + " and Department in (" + Session["Speciality"].ToString() + ")");
             this.ViewState["dt"] = dt;
             RepeaterPatientVisit.DataSource = dt;
             RepeaterPatientVisit.DataBind();
@@ -104,9 +104,9 @@ public partial class Dashboard : System.Web.UI.Page
     }
     protected void View_SelectedIndexChanged(object sender, EventArgs e)
     {
-        Button btn = sender as Button;
+        RadioButtonList btn = sender as RadioButtonList;
         RepeaterItem item = (btn.NamingContainer as RepeaterItem);
-        string Id = btn.CommandArgument;
+        string Id = (item.FindControl("lblDepartment") as Label).Text;
         long specialityID = long.Parse(Id);
         String pageURL = Util.SelectString("Select PageURL from tbl_SpecialityMaster where SpecialityID=" + specialityID + "");
         String VisitID = (item.FindControl("lblVisitID") as Label).Text;
@@ -122,7 +122,7 @@ public partial class Dashboard : System.Web.UI.Page
         string Date;
         DateTime DateTimeInt = Calender1.SelectedDate;
         Date = DateTimeInt.ToString();
-        DataTable dt = getData("VisitDate='" + Date + "' and DoctorID =" + lblUserID.Text + " and Department =" + Session["Speciality"].ToString());
+        DataTable dt = getData("VisitDate='" + Date + "' and DoctorID =" + lblUserID.Text + " and Department in (" + Session["Speciality"].ToString() + ")");
         this.ViewState["dt"] = dt;
         RepeaterPatientVisit.DataSource = dt;
         RepeaterPatientVisit.DataBind();

@@ -27,8 +27,8 @@ public partial class ExoticBirds : System.Web.UI.Page
                     lblUserID.Text = Session["UserID"].ToString();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
                     lblVisitID.Text = Request.QueryString["VisitID"].ToString();
-                    getData(sender, e);
                     ddlEnvironment_SelectedIndexChanged(sender, e);
+                    getData(sender, e);
                 }
                 else
                 {

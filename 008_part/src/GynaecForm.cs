@@ -163,6 +163,7 @@ public partial class GynaecForm : System.Web.UI.Page
 
         foreach (DataRow dr in dtFilter)//Used to retrieve data from datatbale row by row
         {
+            lblID.Text = GynacEntry;
             txtComplaint.Text = dr["PrimComplaint"].ToString();
 
             if (dr["CurrentStatus"].ToString() != "")
@@ -340,7 +341,7 @@ public partial class GynaecForm : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 VisitEntry();
-                if (btnSave.Text == "Insert")
+                if (qtype == "Insert")
                 {
                     FollowUp();
                 }

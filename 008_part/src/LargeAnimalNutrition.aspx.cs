@@ -359,7 +359,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
     public String getBioSecurity(CheckBoxList chkList)
     {
         String result = "";
-        foreach (ListItem item in chkList.Items)
+        foreach (System.Web.UI.WebControls.ListItem item in chkList.Items)
         {
             if (item.Selected)
             {

@@ -336,7 +336,7 @@ public partial class SmallRuminant : System.Web.UI.Page
         DataTable dtMedEntry = (DataTable)ViewState["dtRuminant"];
         foreach (DataRow dr in dtMedEntry.Select("RuminantID=" + RuminantID))
         {
-            lblID.Text = dr["MedicineEntryID"].ToString();
+            lblID.Text = dr["RuminantID"].ToString();
             lblPatientID.Text = dr["PatientID"].ToString();
             txtVisitDate.Text = Util.getDateYYMMDD(dr["VisitDate"].ToString());
             txtComplaint.Text = dr["Complaint"].ToString();

@@ -87,7 +87,6 @@ public class UpdateDoctor : System.Web.UI.Page
         if (flag == 1)
         {
             createUserNamePassword("New", DoctorName, MobNum);
-            checkUserName(DoctorName, MobNum);
         }
     }
 

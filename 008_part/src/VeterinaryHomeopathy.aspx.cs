@@ -203,8 +203,9 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
         DataRow[] dr = dtExamination.Select("HomeopathicID=" + HomeopathicID);
         foreach (DataRow dr1 in dr)
         {
+            lblID.Text = HomeopathicID;
             lblPatientID.Text = dr1["PatientID"].ToString();
-            txtVisitDate.Text = dr1["VisitDate"].ToString();
+            txtVisitDate.Text = Util.getDateYYMMDD(dr1["VisitDate"].ToString());
             txtComplaint.Text = dr1["Complaint"].ToString();
 
             txtAdvice.Text = dr1["Advice"].ToString();
@@ -212,7 +213,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
             txtCharges.Text = dr1["Charges"].ToString();
 
 
-            txtFollowUpDate.Text = dr1["FollowUpDate"].ToString();
+            txtFollowUpDate.Text = Util.getDateYYMMDD(dr1["FollowUpDate"].ToString());
 
             lblDocID.Text = dr1["DoctorID"].ToString();
             lblUserID.Text = dr1["UserID"].ToString();

@@ -24,7 +24,7 @@ using UtilFunction;
             {
                 if (Session.Keys.Count <= 1 || HttpContext.Current.Session["UserName"] == null)
                 {
-                    Response.Redirect("Login.aspx");
+                    Response.Redirect("~/Login.aspx");
 
                 }
 

@@ -23,7 +23,7 @@ using UtilFunction;
             {
                 if (Session.Keys.Count <= 1 || HttpContext.Current.Session["UserName"] == null)
                 {
-                    Response.Redirect("LoginPage.aspx");
+                    Response.Redirect("~/LoginPage.aspx");
 
                 }
                 if (HttpContext.Current.Session["UserName"] != null)

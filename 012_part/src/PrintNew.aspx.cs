@@ -107,12 +107,13 @@ using ITextEventsNamespace;
         SubInfo.AddCell(imgHeader);
         foreach (DataRow item in DoctorData.Rows)
         {
-            PdfPCell cell = new PdfPCell(new Phrase(item[""].ToString(), TableFont));
-            cell = new PdfPCell(new Phrase(item[""].ToString(), TableFont));
+            PdfPCell cell = new PdfPCell(new Phrase(item["DocName"].ToString(), TableFont));
+            cell = new PdfPCell(new Phrase(item["DocName"].ToString(), TableFont));
             cell.Border = Rectangle.LEFT_BORDER | Rectangle.RIGHT_BORDER;
             SubInfo.AddCell(cell);
         }
         writter.CloseStream = false;
+        document.Add(SubInfo);
         document.Close();
         return PDF;
     }

@@ -68,4 +68,12 @@ public partial class MedicineForm
     protected global::System.Web.UI.WebControls.Button btnAppointmentPanelClose;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl AppointmentPanel;
     protected global::System.Web.UI.UpdatePanel PagePanel;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl Equine;
+    protected global::System.Web.UI.WebControls.GridView GridPatientImages;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl PhyExamination;
+    protected global::System.Web.UI.WebControls.CheckBoxList chkLabExam;
+    protected global::System.Web.UI.WebControls.TextBox txtChangeInDiet;
+    protected global::System.Web.UI.WebControls.TextBox txtCharges;
+    protected global::System.Web.UI.WebControls.TextBox txtLastTimeSimilarSymptoms;
+    protected global::System.Web.UI.WebControls.TextBox txtTotalBill;
 }

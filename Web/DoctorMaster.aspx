@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/MasterPage.Master" Inherits="DoctorMaster" Title="Doctor Master" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <h3>Doctor Master</h3>
+    <asp:Label ID="lblID" runat="server" Visible="false" />
+    <asp:Label ID="lblUserID" runat="server" Visible="false" />
+    <asp:Label ID="lblImagePath" runat="server" Visible="false" />
+    <asp:Label ID="lblDigiSignPath" runat="server" Visible="false" />
+    <p>Doctor Name <asp:TextBox ID="txtDoctorName" runat="server" /></p>
+    <p>Address <asp:TextBox ID="txtDocAddress" runat="server" TextMode="MultiLine" /></p>
+    <p>Mobile No <asp:TextBox ID="txtMobNum" runat="server" /></p>
+    <p>Speciality <asp:CheckBoxList ID="ddlspeciality" runat="server" /></p>
+    <p>MSVC Registration Number <asp:TextBox ID="txtMSVCRegistrationNumber" runat="server" /></p>
+    <p>Photo <asp:FileUpload ID="ImageUpload" runat="server" />
+        <asp:Button ID="btnImageUpload" runat="server" Text="Upload" OnClick="btnImageUpload_Click" />
+        <asp:Image ID="DocImage" runat="server" /></p>
+    <p>Digital Signature <asp:FileUpload ID="UploadDigiSignPath" runat="server" />
+        <asp:Button ID="btnSigUpload" runat="server" Text="Upload" OnClick="btnSigUpload_Click" />
+        <asp:Image ID="DigiSign" runat="server" /></p>
+    <p>User Name <asp:TextBox ID="txtUserName" runat="server" /></p>
+    <p>Password <asp:TextBox ID="txtPassword" runat="server" /></p>
+    <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+    <asp:Button ID="btnReset" runat="server" Text="Reset" OnClick="btnReset_Click" />
+    <p><asp:Label ID="lblMsg" runat="server" /> <asp:Label ID="lblError" runat="server" /></p>
+    <asp:GridView ID="GridDoctorMaster" runat="server" AutoGenerateColumns="false" OnSelectedIndexChanged="GridDoctorMaster_SelectedIndexChanged">
+        <Columns>
+            <asp:CommandField ShowSelectButton="true" />
+            <asp:BoundField DataField="DoctorID" HeaderText="ID" />
+            <asp:BoundField DataField="DocName" HeaderText="Name" />
+            <asp:BoundField DataField="DocMobileNo" HeaderText="Mobile No" />
+            <asp:BoundField DataField="Spnames" HeaderText="Speciality" />
+            <asp:BoundField DataField="MSVCRegistrationNumber" HeaderText="MSVC Registration Number" />
+            <asp:BoundField DataField="UserName" HeaderText="User Name" />
+        </Columns>
+    </asp:GridView>
+</asp:Content>

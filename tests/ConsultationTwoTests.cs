@@ -1,0 +1,179 @@
+// Speciality consultations, part two: DairyForm, LargeAnimalNutrition, SmallAnimalNutrition, PoultryForm, SmallRuminant.
+public class ConsultationTwoTests
+{
+    static readonly string Today = DateTime.UtcNow.ToString("yyyy-MM-dd"), NextWeek = DateTime.UtcNow.AddDays(7).ToString("yyyy-MM-dd");
+
+    static long Id(string sql, params (string, object)[] args) => Convert.ToInt64(Db.Scalar(sql + "; SELECT LAST_INSERT_ID()", args));
+
+    // A doctor of the speciality, logged in.
+    static async Task<(Browser, long)> Doctor(int speciality)
+    {
+        string user = Db.Unique("cdoc");
+        long doctor = Id("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName) VALUES (@u, @s, @u)", ("@u", user), ("@s", speciality.ToString()));
+        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Db.Doc123), ("@d", doctor));
+        var browser = new Browser();
+        await browser.LoginStaff(user, "doc123");
+        return (browser, doctor);
+    }
+
+    static long Species(string type, out long breed)
+    {
+        long species = Id("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, @t)", ("@s", Db.Unique("Sp")), ("@t", type));
+        breed = Id("INSERT INTO tbl_BreedMaster (Breed, SpeciesID) VALUES (@b, @s)", ("@b", Db.Unique("Br")), ("@s", species));
+        return species;
+    }
+
+    // A patient (farm when type is "Poultry/Dairy") with today's visit (or an earlier one) to the doctor; returns the visit.
+    static long Visit(long doctor, int speciality, string patient, string type, long species = 0, long breed = 0, int daysAgo = 0)
+    {
+        long owner = Random.Shared.Next(1_000_000, int.MaxValue);
+        long id = Id("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, Sex, Age, Weight, SpeciesID, BreedID, PatientType) VALUES (@n, @o, @on, 'Female', 3, '40', @s, @b, @t)",
+            ("@n", patient), ("@o", owner), ("@on", "Owner of " + patient), ("@s", species), ("@b", breed), ("@t", type));
+        return Id("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, Complaints, DoctorID, Department, DepartmentName, VisitStatus) " +
+            "SELECT @p, UTC_DATE() - INTERVAL @d DAY, 'Not eating', @doc, SpecialityID, SpecialityName, 'Pending' FROM tbl_SpecialityMaster WHERE SpecialityID=@sp",
+            ("@p", id), ("@d", daysAgo), ("@doc", doctor.ToString()), ("@sp", speciality));
+    }
+
+    static void Animals(long visit, long species, long breed, int count) =>
+        Db.Scalar("INSERT INTO tbl_FirmEntry (PatientID, SpeciesTypeID, BreedID, CountOfAnimal, OwnerID) SELECT v.PatientID, @s, @b, @c, p.OwnerID " +
+            "FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE v.VisitID=@v", ("@s", species), ("@b", breed), ("@c", count), ("@v", visit));
+
+    static string Col(string table, string column, long visit) => Db.Text($"SELECT GROUP_CONCAT({column}) FROM {table} WHERE VisitID=@v", ("@v", visit));
+
+    // Save (insert), reopen and save again (update): one row, changed; the visit attended; the follow-up created once.
+    static async Task SaveThenUpdate(Browser browser, string page, long visit, string table, string textBox, string column, bool attends = true, bool followUp = true)
+    {
+        var form = await browser.Get(page + "?VisitID=" + visit);
+        var saved = await form.Set(textBox, "first note").Set("txtFollowUpDate", NextWeek).Click("btnSave");
+        Assert.True(saved.Shows("added successfully"), saved.Text);
+        var again = await browser.Get(page + "?VisitID=" + visit);
+        Assert.Equal("Update", again.Value("btnSave") ?? System.Text.RegularExpressions.Regex.Match(again.Html, "value=\"(\\w+)\"[^>]*btnSave").Groups[1].Value);
+        Assert.Equal("first note", again.Value(textBox));
+        Assert.Equal(NextWeek, again.Value("txtFollowUpDate"));
+        Assert.True((await again.Set(textBox, "second note").Click("btnSave")).Shows("added successfully"));
+        Assert.Equal("second note", Col(table, column, visit));
+        Assert.Equal(NextWeek, Db.Text($"SELECT DATE_FORMAT(FollowUp, '%Y-%m-%d') FROM {table} WHERE VisitID=@v", ("@v", visit)));
+        Assert.Equal(attends ? "Attended" : "Pending", Col("tbl_VisitMaster", "VisitStatus", visit));
+        Assert.Equal(followUp ? NextWeek : "", Db.Text("SELECT GROUP_CONCAT(DATE_FORMAT(FollowUpDate, '%Y-%m-%d')) FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit)));
+    }
+
+    static async Task PopupAndPrint(Browser browser, string page, long visit, string show)
+    {
+        var form = await browser.Get(page + "?VisitID=" + visit);
+        Assert.False(form.Html.Contains("btnAppointmentPanelClose"));
+        var popup = await form.Click(show);
+        Assert.True(popup.Shows(Today), popup.Text);
+        var viewed = await popup.Click("View");
+        var closed = await viewed.Click("btnAppointmentPanelClose");
+        Assert.False(closed.Html.Contains("btnAppointmentPanelClose"));
+        var print = await closed.Click("btnPrint");
+        Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task DairyFormShowsTheFarmsAnimalsAndSavesTheConsultation()
+    {
+        var (browser, doctor) = await Doctor(5);
+        long cow = Species("Poultry/Dairy", out long hf);
+        string farm = Db.Unique("Dairy");
+        long visit = Visit(doctor, 5, farm, "Poultry/Dairy"), other = Visit(doctor, 5, Db.Unique("Dairy"), "Poultry/Dairy");
+        Animals(visit, cow, hf, 12);
+        Animals(other, cow, hf, 777);
+        var form = await browser.Get("DairyForm.aspx?VisitID=" + visit);
+        Assert.Equal(farm, form.Value("txtPatientName"));
+        Assert.True(form.Shows(" 12 ") && !form.Shows("777"), form.Text);
+        await SaveThenUpdate(browser, "DairyForm.aspx", visit, "tbl_DairyConsult", "txtAssesment", "Assesment");
+        await PopupAndPrint(browser, "DairyForm.aspx", visit, "btnShow");
+    }
+
+    [Fact]
+    public async Task LargeAnimalNutritionSavesTheConsultationWithItsConcentrates()
+    {
+        var (browser, doctor) = await Doctor(7);
+        long visit = Visit(doctor, 7, Db.Unique("Cow"), "Large");
+        var form = await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit);
+        var mineral = await form.Select("ddlGivenAlongConcentrates", "Yes").PostBack("ddlGivenAlongConcentrates");
+        await (await mineral.Check("chkConcentrateName$1").Check("chkConcentrateName$3").Set("txtMineralMixName", "Agrimin").Click("btnSave")).Click("btnSave");
+        Assert.Equal("Groundnut Cake,Wheat Bran|Yes|Agrimin", Db.Text("SELECT CONCAT_WS('|', ConcentrateName, GivenAlongConcentrates, MineralMixName) FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit)));
+        Db.Scalar("DELETE FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit));
+        Db.Scalar("DELETE FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit));
+        await SaveThenUpdate(browser, "LargeAnimalNutrition.aspx", visit, "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis");
+        Assert.Contains("Wheat Bran", (await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit)).Html);
+        await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow");
+    }
+
+    [Fact]
+    public async Task SmallAnimalNutritionLoadsThePetAndSavesTheConsultation()
+    {
+        var (browser, doctor) = await Doctor(8);
+        string pet = Db.Unique("Dog");
+        long visit = Visit(doctor, 8, pet, "Small");
+        var form = await browser.Get("SmallAnimalNutrition.aspx?VisitID=" + visit);
+        Assert.Equal(pet, form.Value("txtPatientName"));
+        Assert.Equal("40", form.Value("txtWeight"));
+        await SaveThenUpdate(browser, "SmallAnimalNutrition.aspx", visit, "tbl_SmallAnimalNutrition", "txtCurrentDietPlan", "CurrentDietPlan", attends: false);
+        var print = await (await browser.Get("SmallAnimalNutrition.aspx?VisitID=" + visit)).Click("btnPrint");
+        Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task PoultryFormShowsTheFarmsBirdsAndSavesTheConsultation()
+    {
+        var (browser, doctor) = await Doctor(9);
+        long hen = Species("Poultry/Dairy", out long leghorn);
+        long visit = Visit(doctor, 9, Db.Unique("Poultry"), "Poultry/Dairy");
+        Animals(visit, hen, leghorn, 3400);
+        var form = await browser.Get("PoultryForm.aspx?VisitID=" + visit);
+        Assert.True(form.Shows("3400"), form.Text);
+        await (await form.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3").Click("btnSave")).Click("btnSave");
+        Assert.Equal("Layer|Foot Dip,Disinfection", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
+        Db.Scalar("DELETE FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit));
+        Db.Scalar("DELETE FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit));
+        await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails");
+        await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment");
+    }
+
+    [Fact]
+    public async Task SmallRuminantSavesTheConsultationWithItsExaminations()
+    {
+        var (browser, doctor) = await Doctor(10);
+        long goat = Species("Large", out long breed);
+        long visit = Visit(doctor, 10, Db.Unique("Goat"), "Large", goat, breed);
+        var form = await browser.Get("SmallRuminant.aspx?VisitID=" + visit);
+        Assert.Equal(goat.ToString(), form.Value("ddlSpeciesType"));
+        Assert.Equal(breed.ToString(), form.Value("ddlBreed"));
+        var exam = await form.Click("btnShow");
+        Assert.True(exam.Shows("Rumen Motility"), exam.Text);
+        var done = await exam.Select("ddlDetails", "Elevated").Click("btnClose");
+        Assert.StartsWith("Temperature:- Elevated", done.Value("txtPhyExamination"));
+        await (await done.Check("chkLabExam$0").Click("btnSave")).Click("btnSave");
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_Ruminant WHERE VisitID=@v AND Phy_Examination LIKE 'Temperature:- Elevated%' AND LabExam <> ''", ("@v", visit)));
+        Db.Scalar("DELETE FROM tbl_Ruminant WHERE VisitID=@v", ("@v", visit));
+        // The form leaves the visit and its follow-ups alone.
+        await SaveThenUpdate(browser, "SmallRuminant.aspx", visit, "tbl_Ruminant", "txtTentativeDiag", "TentativeDiag", attends: false, followUp: false);
+        var print = await (await browser.Get("SmallRuminant.aspx?VisitID=" + visit)).Click("btnPrint");
+        Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task AConsultationOfAnEarlierDayIsShownButCannotBeSavedAgain()
+    {
+        var (browser, doctor) = await Doctor(5);
+        long visit = Visit(doctor, 5, Db.Unique("Dairy"), "Poultry/Dairy", daysAgo: 3);
+        Db.Scalar("INSERT INTO tbl_DairyConsult (PatientID, VisitDate, VisitID, Assesment, FollowUp) SELECT PatientID, VisitDate, VisitID, 'old case', '1900-01-01' FROM tbl_VisitMaster WHERE VisitID=@v", ("@v", visit));
+        var form = await browser.Get("DairyForm.aspx?VisitID=" + visit);
+        Assert.Equal("old case", form.Value("txtAssesment"));
+        Assert.False(form.Html.Contains("btnSave"));
+    }
+
+    [Fact]
+    public async Task AFormOpenedWithoutAGoodVisitOrByAStrangerSavesNothing()
+    {
+        Assert.EndsWith("/LoginPage.aspx", (await new Browser().Get("PoultryForm.aspx?VisitID=1")).Url.AbsolutePath);
+        var (browser, _) = await Doctor(7);
+        foreach (var page in new[] { "DairyForm.aspx", "LargeAnimalNutrition.aspx", "SmallAnimalNutrition.aspx", "PoultryForm.aspx" })
+            Assert.EndsWith("/Dashboard.aspx", (await browser.Get(page)).Url.AbsolutePath);
+        Assert.True((await browser.Get("LargeAnimalNutrition.aspx?VisitID=abc")).Shows("Invalid visit."));
+        Assert.True((await browser.Get("DairyForm.aspx?VisitID=abc")).Shows("Input string was not in a correct format"));
+    }
+}
