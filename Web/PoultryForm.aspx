@@ -11,10 +11,10 @@
     <asp:Label ID="lblDepartmentID" runat="server" Visible="false" />
     <asp:Label ID="lblVisitedDepart" runat="server" Visible="false" />
     <asp:Label ID="lblVisitStatus" runat="server" Visible="false" />
-    <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" TextMode="Date" /></p>
+    <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" /></p>
     <p>Owner Name <asp:TextBox ID="txtOwnerName" runat="server" AutoPostBack="true" OnTextChanged="txtOwnerName_TextChanged" /></p>
     <p>Farm Name <asp:TextBox ID="txtPatientName" runat="server" AutoPostBack="true" OnTextChanged="txtPatientName_TextChanged" /></p>
-    <p>Agreement Date <asp:TextBox ID="txtAgreement" runat="server" TextMode="Date" /></p>
+    <p>Agreement Date <asp:TextBox ID="txtAgreement" runat="server" /></p>
     <div id="table" runat="server" visible="false">
         <table>
             <tr><th>Sr No</th><th>Species</th><th>Breed</th><th>Count</th></tr>
@@ -75,7 +75,7 @@
     <p>Assessment <asp:TextBox ID="txtAssesment" runat="server" TextMode="MultiLine" /></p>
     <p>Miscellaneous <asp:TextBox ID="txtMisc" runat="server" TextMode="MultiLine" /></p>
     <p>Advice <asp:TextBox ID="txtAdvice" runat="server" TextMode="MultiLine" /></p>
-    <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" TextMode="Date" /></p>
+    <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" /></p>
     <p>Total Bill <asp:TextBox ID="txtTotalBill" runat="server" /> Charges <asp:TextBox ID="txtCharges" runat="server" /></p>
     <p>
         <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/DoctorMasterPage.Master" Inherits="SmallAnimalNutrition" Title="Small Animal Nutrition" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <asp:UpdatePanel ID="PagePanel" runat="server">
+    <asp:UpdatePanel ID="PagePanel" runat="server" RenderMode="Inline">
         <ContentTemplate>
             <h2>Small Animal Nutrition</h2>
             <asp:Label ID="lblID" runat="server" Visible="false" />
@@ -13,7 +13,7 @@
             <asp:Label ID="lblDepartmentID" runat="server" Visible="false" />
             <asp:Label ID="lblVisitedDepart" runat="server" Visible="false" />
             <asp:Label ID="lblVisitStatus" runat="server" Visible="false" />
-            <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" TextMode="Date" /></p>
+            <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" /></p>
             <p>Owner Name <asp:TextBox ID="txtOwnerName" runat="server" /></p>
             <p>Patient Name <asp:TextBox ID="txtPatientName" runat="server" /></p>
             <p>Gender <asp:DropDownList ID="ddlGender" runat="server">
@@ -40,7 +40,7 @@
             <p>Miscellaneous <asp:TextBox ID="txtMisc" runat="server" TextMode="MultiLine" /></p>
             <p>Treatment <asp:TextBox ID="txtTreatment" runat="server" TextMode="MultiLine" /></p>
             <p>Advice <asp:TextBox ID="txtAdvice" runat="server" TextMode="MultiLine" /></p>
-            <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" TextMode="Date" /></p>
+            <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" /></p>
             <p>Total Bill <asp:TextBox ID="txtTotalBill" runat="server" /> Charges <asp:TextBox ID="txtCharges" runat="server" /></p>
             <p>
                 <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />

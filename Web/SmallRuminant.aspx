@@ -11,7 +11,7 @@
     <asp:Label ID="lblDepartmentID" runat="server" Visible="false" />
     <asp:Label ID="lblVisitedDepart" runat="server" Visible="false" />
     <asp:Label ID="lblVisitStatus" runat="server" Visible="false" />
-    <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" TextMode="Date" /></p>
+    <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" /></p>
     <p>Owner Name <asp:TextBox ID="txtOwnerName" runat="server" AutoPostBack="true" OnTextChanged="txtOwnerName_TextChanged" /></p>
     <p>Patient Name <asp:TextBox ID="txtPatientName" runat="server" AutoPostBack="true" OnTextChanged="txtPatientName_TextChanged" /></p>
     <p>Gender <asp:DropDownList ID="ddlGender" runat="server">
@@ -104,7 +104,7 @@
     <p>Miscellaneous <asp:TextBox ID="txtMisc" runat="server" TextMode="MultiLine" /></p>
     <p>Treatment <asp:TextBox ID="txtTreatment" runat="server" TextMode="MultiLine" /></p>
     <p>Advice <asp:TextBox ID="txtAdvice" runat="server" TextMode="MultiLine" /></p>
-    <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" TextMode="Date" /></p>
+    <p>Follow Up Date <asp:TextBox ID="txtFollowUpDate" runat="server" /></p>
     <p>Total Bill <asp:TextBox ID="txtTotalBill" runat="server" /> Charges <asp:TextBox ID="txtCharges" runat="server" /></p>
     <asp:GridView ID="GridPatientImages" runat="server" AutoGenerateColumns="false">
         <Columns>

@@ -13,7 +13,7 @@
             <asp:CommandField ShowSelectButton="true" />
             <asp:BoundField DataField="VaccineID" HeaderText="ID" />
             <asp:BoundField DataField="VaccineName" HeaderText="Vaccine" />
-            <asp:BoundField DataField="SpeciesID" HeaderText="Species ID" />
+            <asp:BoundField DataField="Species" HeaderText="Species" />
         </Columns>
     </asp:GridView>
 </asp:Content>

@@ -857,8 +857,8 @@ END //
 CREATE PROCEDURE Proc_tbl_SpecialityMaster()
 BEGIN
   IF @QueryType = 'Insert' THEN
-    INSERT INTO tbl_SpecialityMaster (SpecialityName, PageURL, TableName, Price, UserID, IPAddress)
-    VALUES (@SpecialityName, 'MedicineForm', 'tbl_MedicineEntry', 0, @UserID, @IPAddress);
+    INSERT INTO tbl_SpecialityMaster (SpecialityName, UserID, IPAddress)
+    VALUES (@SpecialityName, @UserID, @IPAddress);
     SELECT LAST_INSERT_ID() AS SpecialityID;
   ELSEIF @QueryType = 'Update' THEN
     UPDATE tbl_SpecialityMaster SET SpecialityName = @SpecialityName, UserID = @UserID, IPAddress = @IPAddress

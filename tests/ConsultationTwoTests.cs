@@ -40,14 +40,19 @@ public class ConsultationTwoTests
 
     static string Col(string table, string column, long visit) => Db.Text($"SELECT GROUP_CONCAT({column}) FROM {table} WHERE VisitID=@v", ("@v", visit));
 
-    // Save (insert), reopen and save again (update): one row, changed; the visit attended; the follow-up created once.
-    static async Task SaveThenUpdate(Browser browser, string page, long visit, string table, string textBox, string column, bool attends = true, bool followUp = true)
+    static bool Button(FormPage page, string id, string text) => page.Html.Contains("$" + id + "\" value=\"" + text + "\"");
+
+    // Fill (the form's own fields), save (insert), reopen and save again (update): one row, changed; the visit attended
+    // and the follow-up created once where the form does it.
+    static async Task SaveThenUpdate(Browser browser, string page, long visit, string table, string textBox, string column,
+        Func<FormPage, Task<FormPage>> fill = null, bool attends = true, bool followUp = true)
     {
         var form = await browser.Get(page + "?VisitID=" + visit);
+        if (fill != null) form = await fill(form);
         var saved = await form.Set(textBox, "first note").Set("txtFollowUpDate", NextWeek).Click("btnSave");
         Assert.True(saved.Shows("added successfully"), saved.Text);
         var again = await browser.Get(page + "?VisitID=" + visit);
-        Assert.Equal("Update", again.Value("btnSave") ?? System.Text.RegularExpressions.Regex.Match(again.Html, "value=\"(\\w+)\"[^>]*btnSave").Groups[1].Value);
+        Assert.True(Button(again, "btnSave", "Update"), again.Text);
         Assert.Equal("first note", again.Value(textBox));
         Assert.Equal(NextWeek, again.Value("txtFollowUpDate"));
         Assert.True((await again.Set(textBox, "second note").Click("btnSave")).Shows("added successfully"));
@@ -91,14 +96,10 @@ public class ConsultationTwoTests
     {
         var (browser, doctor) = await Doctor(7);
         long visit = Visit(doctor, 7, Db.Unique("Cow"), "Large");
-        var form = await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit);
-        var mineral = await form.Select("ddlGivenAlongConcentrates", "Yes").PostBack("ddlGivenAlongConcentrates");
-        await (await mineral.Check("chkConcentrateName$1").Check("chkConcentrateName$3").Set("txtMineralMixName", "Agrimin").Click("btnSave")).Click("btnSave");
+        await SaveThenUpdate(browser, "LargeAnimalNutrition.aspx", visit, "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis", async f =>
+            (await f.Select("ddlGivenAlongConcentrates", "Yes").PostBack("ddlGivenAlongConcentrates"))
+                .Check("chkConcentrateName$1").Check("chkConcentrateName$3").Set("txtMineralMixName", "Agrimin"));
         Assert.Equal("Groundnut Cake,Wheat Bran|Yes|Agrimin", Db.Text("SELECT CONCAT_WS('|', ConcentrateName, GivenAlongConcentrates, MineralMixName) FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit)));
-        Db.Scalar("DELETE FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit));
-        Db.Scalar("DELETE FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit));
-        await SaveThenUpdate(browser, "LargeAnimalNutrition.aspx", visit, "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis");
-        Assert.Contains("Wheat Bran", (await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit)).Html);
         await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow");
     }
 
@@ -125,11 +126,9 @@ public class ConsultationTwoTests
         Animals(visit, hen, leghorn, 3400);
         var form = await browser.Get("PoultryForm.aspx?VisitID=" + visit);
         Assert.True(form.Shows("3400"), form.Text);
-        await (await form.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3").Click("btnSave")).Click("btnSave");
+        await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails",
+            f => Task.FromResult(f.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3")));
         Assert.Equal("Layer|Foot Dip,Disinfection", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
-        Db.Scalar("DELETE FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit));
-        Db.Scalar("DELETE FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit));
-        await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails");
         await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment");
     }
 
@@ -142,15 +141,16 @@ public class ConsultationTwoTests
         var form = await browser.Get("SmallRuminant.aspx?VisitID=" + visit);
         Assert.Equal(goat.ToString(), form.Value("ddlSpeciesType"));
         Assert.Equal(breed.ToString(), form.Value("ddlBreed"));
-        var exam = await form.Click("btnShow");
-        Assert.True(exam.Shows("Rumen Motility"), exam.Text);
-        var done = await exam.Select("ddlDetails", "Elevated").Click("btnClose");
-        Assert.StartsWith("Temperature:- Elevated", done.Value("txtPhyExamination"));
-        await (await done.Check("chkLabExam$0").Click("btnSave")).Click("btnSave");
-        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_Ruminant WHERE VisitID=@v AND Phy_Examination LIKE 'Temperature:- Elevated%' AND LabExam <> ''", ("@v", visit)));
-        Db.Scalar("DELETE FROM tbl_Ruminant WHERE VisitID=@v", ("@v", visit));
         // The form leaves the visit and its follow-ups alone.
-        await SaveThenUpdate(browser, "SmallRuminant.aspx", visit, "tbl_Ruminant", "txtTentativeDiag", "TentativeDiag", attends: false, followUp: false);
+        await SaveThenUpdate(browser, "SmallRuminant.aspx", visit, "tbl_Ruminant", "txtTentativeDiag", "TentativeDiag", async f =>
+        {
+            var exam = await f.Click("btnShow");
+            Assert.True(exam.Shows("Rumen Motility"), exam.Text);
+            var done = await exam.Select("ddlDetails", "Elevated").Click("btnClose");
+            Assert.StartsWith("Temperature:- Elevated", done.Value("txtPhyExamination"));
+            return done.Check("chkLabExam$0");
+        }, attends: false, followUp: false);
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_Ruminant WHERE VisitID=@v AND Phy_Examination LIKE 'Temperature:- Elevated%' AND LabExam <> ''", ("@v", visit)));
         var print = await (await browser.Get("SmallRuminant.aspx?VisitID=" + visit)).Click("btnPrint");
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
     }

@@ -111,7 +111,9 @@ public class FormPage
     {
         string name = Name(id);
         fields.RemoveAll(f => f.Key == name);
-        if (on) fields.Add(new(name, "on"));
+        // A browser posts the box's value attribute (CheckBoxList items carry their item value), else "on".
+        var box = Regex.Match(Html, "<input[^>]*\\sname=\"" + Regex.Escape(name) + "\"[^>]*>");
+        if (on) fields.Add(new(name, Attr(box.Value, "value") ?? "on"));
         return this;
     }
 

@@ -268,7 +268,6 @@ public partial class DoctorMaster : System.Web.UI.Page
             txtMSVCRegistrationNumber.Text = dr["MSVCRegistrationNumber"].ToString();
             strImgTrimmedValue = Util.RemoveWhitespace(lblImagePath.Text.Trim());
             DocImage.ImageUrl = imageDir+strImgTrimmedValue;
-            lblDigiSignPath.Text = dr["DigiSignPath"].ToString();
             DigiSign.ImageUrl = imageDir + dr["DigiSignPath"].ToString();
             str = dr["Speciality"].ToString();
             if (str.Contains(','))

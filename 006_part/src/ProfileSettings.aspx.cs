@@ -199,7 +199,6 @@ public partial class ProfileSettings : System.Web.UI.Page
 
             String path1 = Util.RemoveWhitespace(lblImagePath.Text.Trim());
             DocImage.ImageUrl = path + path1;
-            lblDigiSignPath.Text = dataRow["DigiSignPath"].ToString();
             DigiSign.ImageUrl = path + dataRow["DigiSignPath"].ToString();
 
             string Specialityy = dataRow["Speciality"].ToString();

@@ -189,6 +189,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
 
         foreach (DataRow dr in dt.Select("NutritionID=" + NutritionID + ""))
         {
+            lblID.Text = dr["NutritionID"].ToString();
             lblPatientID.Text = dr["PatientID"].ToString();
 
 

@@ -246,6 +246,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
                 if (Query == "Insert")
                 {
                     FollowUp();
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -487,7 +488,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
         ddlBreed.DataBind();
 
         txtBodyPartDetails.Text = "";
-        DataTable dtPartName = Util.Select("Select * from tbl_SpeciesPartDetails");
+        DataTable dtPartName = Util.Select("Select * from tbl_SpeciesPartDetails where SpeciesID=" + ddlSpeciesType.SelectedValue);
         foreach (DataRow dr in dtPartName.Rows)
         {
             string partName = "• " + dr["SpeciesPartName"].ToString();

@@ -356,7 +356,7 @@ public partial class SmallRuminant : System.Web.UI.Page
             txtTentativeDiag.Text = dr["TentativeDiag"].ToString();
             txtTreatment.Text = dr["Treatment"].ToString();
             txtAdvice.Text = dr["Advice"].ToString();
-            txtFollowUpDate.Text = dr["FollowUp"].ToString();
+            txtFollowUpDate.Text = Util.getDateYYMMDD(dr["FollowUp"].ToString());
             lblDocID.Text = dr["DoctorID"].ToString();
             txtOtherSymp.Text = dr["OtherSymptoms"].ToString();
             txtMisc.Text = dr["Miscellaneous"].ToString();

@@ -162,6 +162,7 @@ public class SmallAnimalNutrition : System.Web.UI.Page
         DataTable dt = (DataTable)ViewState["dtSmallAnimalNutrition"];
         foreach (DataRow dr in dt.Select("SmallNutritionID=" + SmallNutritionID))
         {
+            lblID.Text = dr["SmallNutritionID"].ToString();
             lblPatientID.Text = dr["PatientID"].ToString();
             txtVisitDate.Text = Util.getDateYYMMDD(dr["VisitDate"].ToString());
             txtComplaint.Text = dr["Complaint"].ToString();

@@ -149,7 +149,7 @@ public partial class VisitEntry : System.Web.UI.Page
                 }
                 else
                 {
-                    txtNextFollowUp.Text = d["NextFollowUp"].ToString();
+                    txtNextFollowUp.Text = util.getDateYYMMDD(d["NextFollowUp"].ToString());
                 }
                 txtHistory.Text = d["History"].ToString();
                 txtPhyExam.Text = d["PhyExamination"].ToString();

@@ -8,6 +8,11 @@
             <asp:CommandField ShowSelectButton="true" />
             <asp:BoundField DataField="PatientID" HeaderText="ID" />
             <asp:BoundField DataField="PatientName" HeaderText="Name" />
+            <asp:BoundField DataField="Species" HeaderText="Species" />
+            <asp:BoundField DataField="Breed" HeaderText="Breed" />
+            <asp:BoundField DataField="Sex" HeaderText="Sex" />
+            <asp:BoundField DataField="Age" HeaderText="Age" />
+            <asp:BoundField DataField="Weight" HeaderText="Weight" />
         </Columns>
     </asp:GridView>
 </asp:Content>

@@ -6,7 +6,7 @@
             <asp:Label ID="lblID" runat="server" Visible="false" />
             <asp:Label ID="lblPatientID" runat="server" Visible="false" />
             <asp:Label ID="lblUserID" runat="server" Visible="false" />
-            <p>Date <asp:TextBox ID="txtVisitDate" runat="server" TextMode="Date" /></p>
+            <p>Date <asp:TextBox ID="txtVisitDate" runat="server" /></p>
             <p>Owner <asp:TextBox ID="txtOwnerName" runat="server" /></p>
             <p>Animal <asp:TextBox ID="txtPatientName" runat="server" AutoPostBack="true" OnTextChanged="txtPatientName_TextChanged" />
                 <ajaxToolkit:AutoCompleteExtender ID="txtPatientName_AutoCompleteExtender" runat="server" TargetControlID="txtPatientName"

@@ -1,0 +1,134 @@
+using System.Text.RegularExpressions;
+
+public class DoctorTests
+{
+    static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+    static string Mobile() => "98" + Random.Shared.Next(10000000, 99999999);
+
+    // DoctorMaster as the admin fills it: name, address, mobile, specialities (item indexes), MSVC number, then Save.
+    static async Task<FormPage> AddDoctor(Browser admin, string name, string mobile, params int[] specialities)
+    {
+        var page = (await admin.Get("DoctorMaster.aspx")).Set("txtDoctorName", name).Set("txtDocAddress", "Pune").Set("txtMobNum", mobile).Set("txtMSVCRegistrationNumber", "MSVC-" + mobile);
+        foreach (int i in specialities) page.Check("ddlspeciality$" + i);
+        return await page.Click("btnSave");
+    }
+
+    static long DoctorId(string name) => Convert.ToInt64(Db.Scalar("SELECT DoctorID FROM tbl_DoctorMaster WHERE DocName = @n", ("@n", name)));
+
+    // A doctor with a login, as DoctorMaster leaves one, whose password is doc123.
+    static (string user, long id) InsertDoctor(string name, string mobile = "")
+    {
+        string user = Db.Unique("dr");
+        long id = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, DocMobileNo, Speciality, Spnames, UserName, UserPassword) VALUES (@n, @m, '1', 'Medicine', @u, @p); SELECT LAST_INSERT_ID();",
+            ("@n", name), ("@m", mobile), ("@u", user), ("@p", Db.Doc123)));
+        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @id)", ("@u", user), ("@p", Db.Doc123), ("@id", id));
+        return (user, id);
+    }
+
+    [Fact]
+    public async Task AdminAddsDoctorWithPhotoAndSignatureThenUpdatesAndTheDoctorLogsIn()
+    {
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        string first = Db.Unique("Ab"), name = "Dr. " + first + " Patil", mobile = Mobile(), file = "Dr." + first + "Patil";
+        var page = (await admin.Get("DoctorMaster.aspx")).Set("txtDoctorName", name);
+        page = await page.File("ImageUpload", "face.png", Png).Click("btnImageUpload");
+        Assert.Contains("src=\"/DocImages/" + file + ".png\"", page.Html);
+        page = await page.File("UploadDigiSignPath", "sign.png", Png).Click("btnSigUpload");
+        Assert.Contains("src=\"/DocImages/" + file + "_Sign.png\"", page.Html);
+        Assert.Equal(Png, await admin.GetBytes("DocImages/" + file + "_Sign.png"));
+        page = await page.Set("txtDocAddress", "Pune").Set("txtMobNum", mobile).Set("txtMSVCRegistrationNumber", "MSVC-1").Check("ddlspeciality$0").Check("ddlspeciality$1").Click("btnSave");
+
+        Assert.True(page.Shows("Doctor added successfully"));
+        string user = first.Substring(0, 5) + mobile.Substring(6, 4);
+        Assert.Equal(user, page.Value("txtUserName"));
+        long id = DoctorId(name);
+        Assert.Equal("1,2|Medicine - Small / Large / Equine,Exotic Birds - Small|" + file + ".png|" + file + "_Sign.png",
+            Db.Text("SELECT CONCAT_WS('|', Speciality, Spnames, DocImage, DigiSignPath) FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
+        Assert.NotEqual(user, Db.Text("SELECT UserPass FROM tbl_UserMaster WHERE UserName = @u AND UserRoll = 'Doctor' AND EmpID = @id", ("@u", user), ("@id", id)));
+        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, user)).Url.AbsolutePath);
+
+        // The grid lists the doctor once the page is opened again; select and update the mobile and the password.
+        var list = await admin.Get("DoctorMaster.aspx");
+        string row = Regex.Matches(list.Html, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).Single(r => r.Contains(">" + id + "<"));
+        Assert.Contains(user, row);
+        var link = Regex.Match(row, "__doPostBack\\(&#39;(.*?)&#39;,&#39;(Select\\$\\d+)&#39;\\)");
+        var selected = await list.PostBack(link.Groups[1].Value, link.Groups[2].Value);
+        Assert.Equal(name, selected.Value("txtDoctorName"));
+        Assert.Contains("src=\"/DocImages/" + file + "_Sign.png\"", selected.Html);
+        var updated = await selected.Set("txtMobNum", "9811122233").Set("txtPassword", "secret7").Click("btnSave");
+        Assert.True(updated.Shows("Doctor added successfully"));
+        Assert.Equal("9811122233|" + file + "_Sign.png", Db.Text("SELECT CONCAT_WS('|', DocMobileNo, DigiSignPath) FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
+
+        var dashboard = await new Browser().LoginStaff(user, "secret7");
+        Assert.EndsWith("/Dashboard.aspx", dashboard.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public async Task SecondDoctorWithTheSameGeneratedUserNameGetsTheAtForm()
+    {
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        string first = Db.Unique("Cd"), mobile = Mobile(), user = first.Substring(0, 5) + mobile.Substring(6, 4);
+        Assert.True((await AddDoctor(admin, first + " One", mobile, 0)).Shows("Doctor added successfully"));
+        var second = await AddDoctor(admin, first + " Two", "97" + mobile.Substring(2), 2);
+        Assert.Equal(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), second.Value("txtUserName"));
+        Assert.Equal(user, Db.Text("SELECT UserName FROM tbl_UserMaster WHERE EmpID = @id AND UserRoll = 'Doctor'", ("@id", DoctorId(first + " One"))));
+        var login = await new Browser().LoginStaff(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), first.Substring(0, 5) + "@" + mobile.Substring(6, 4));
+        Assert.EndsWith("/Dashboard.aspx", login.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public async Task DoctorMasterRefusesNonImageUploadsAndShortMobileNumbers()
+    {
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        string name = Db.Unique("Ef");
+        var page = await (await admin.Get("DoctorMaster.aspx")).Set("txtDoctorName", name).File("ImageUpload", "cv.txt", Png).Click("btnImageUpload");
+        Assert.True(page.Shows("Please upload image files only"));
+        Assert.DoesNotContain("/DocImages/" + name, page.Html);
+        var shortNumber = await AddDoctor(admin, name, "12345", 0);
+        Assert.False(shortNumber.Shows("Doctor added successfully"));
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM tbl_DoctorMaster WHERE DocName = @n", ("@n", name))));
+    }
+
+    [Fact]
+    public async Task DoctorChangesPasswordAndSignatureOnProfileSettings()
+    {
+        string name = Db.Unique("Gh");
+        var (user, id) = InsertDoctor(name, Mobile());
+        var doctor = new Browser();
+        await doctor.LoginStaff(user, "doc123");
+        var page = await doctor.Get("ProfileSettings.aspx");
+        Assert.Equal(name, page.Value("txtDoctorName"));
+        Assert.Equal(user, page.Value("txtUserName"));
+        page = await page.File("UploadDigiSignPath", "s.png", Png).Click("btnSigUpload");
+        var saved = await page.Set("txtPassword", "newpass9").Click("btnSave");
+        Assert.True(saved.Shows("Doctor added successfully"));
+        Assert.Equal(name + "_Sign.png", Db.Text("SELECT DigiSignPath FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
+
+        Assert.True((await new Browser().LoginStaff(user, "doc123")).Shows("Check User Name and Password"));
+        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, "newpass9")).Url.AbsolutePath);
+        Assert.Contains("src=\"/DocImages/" + name + "_Sign.png\"", (await doctor.Get("ProfileSettings.aspx")).Html);
+    }
+
+    [Fact]
+    public async Task UpdateDoctorRegeneratesUserNamesAndGivesAClashTheAtForm()
+    {
+        string first = Db.Unique("Q").Substring(0, 5), mobile = Mobile(), user = first + mobile.Substring(5, 5);
+        var (_, one) = InsertDoctor("Dr. " + first + " One", mobile);
+        Db.Scalar("UPDATE tbl_DoctorMaster SET UserName = @u WHERE DoctorID = @id", ("@u", user), ("@id", one));
+        var (_, two) = InsertDoctor(first + " Two", mobile);
+        var (_, three) = InsertDoctor(first + " Three");
+
+        var page = await new Browser().Get("UpdateDoctor.aspx");
+        Assert.Equal(System.Net.HttpStatusCode.OK, page.Status);
+        string Stored(long id) => Db.Text("SELECT UserName FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id));
+        Assert.Equal(user, Stored(one));
+        Assert.Equal(first + "@" + mobile.Substring(5, 5), Stored(two));
+        Assert.Equal(first + "@" + three, Stored(three));
+        // The password is the user name, stored encrypted: a login given that stored value opens with the user name.
+        Db.Scalar("UPDATE tbl_UserMaster u JOIN tbl_DoctorMaster d ON d.DoctorID = u.EmpID SET u.UserName = d.UserName, u.UserPass = d.UserPassword WHERE d.DoctorID = @id", ("@id", two));
+        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(Stored(two), Stored(two))).Url.AbsolutePath);
+    }
+}

@@ -1,0 +1,62 @@
+using System.Net;
+
+public class PrintTests
+{
+    // A doctor, a patient and today's visit with a saved consultation in the given table.
+    static async Task<(Browser browser, long visit, long followUp)> Visit(string table, string speciality, string columns, string values)
+    {
+        string user = Db.Unique("pdoc");
+        var doctor = Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, DocMobileNo, Speciality, MSVCRegistrationNumber, UserName, UserPassword) VALUES ('Dr. Rao', '9876543210', @s, 'MSVC-42', @u, @p); SELECT LAST_INSERT_ID();", ("@s", speciality), ("@u", user), ("@p", Db.Doc123));
+        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Db.Doc123), ("@d", doctor));
+        var patient = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType) VALUES ('Sheru', 424242, 'Meena Joshi', 'Large'); SELECT LAST_INSERT_ID();");
+        var visit = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, DoctorID, Department, VisitStatus) VALUES (@p, CURDATE(), @d, @s, 'Attended'); SELECT LAST_INSERT_ID();", ("@p", patient), ("@d", doctor), ("@s", speciality)));
+        Db.Scalar($"SET sql_mode=''; INSERT INTO {table} (PatientID, VisitDate, FollowUp, DoctorID, VisitID, {columns}) VALUES (@p, CURDATE(), '', @d, @v, {values})", ("@p", patient), ("@d", doctor), ("@v", visit));
+        var followUp = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_FollowUp (VisitID, FollowUpDate, History, Treatment, FollowUpStatus) VALUES (@v, CURDATE(), 'Eating well', 'Continue tonic', 'Approved'); SELECT LAST_INSERT_ID();", ("@v", visit)));
+        var browser = new Browser();
+        await browser.LoginStaff(user, "doc123");
+        return (browser, visit, followUp);
+    }
+
+    [Fact]
+    public async Task MedicinePrescriptionListsFilledFieldsAndSwitchesToMarathiAndBack()
+    {
+        var (browser, visit, _) = await Visit("tbl_MedicineEntry", "1", "Complaint, FoodIntake, TentativeDiag, LabExam, MilkYeild, Treatment",
+            "'Limping', 'Reduced', 'Sprain', '1,6', '', 'Rest'");
+        var print = await browser.Get("Print.aspx?VisitID=" + visit);
+        Assert.True(print.Shows("Dr. Rao") && print.Shows("MSVC-42") && print.Shows("Sheru"));
+        Assert.Contains("<th>Food Intake</th><td>Reduced</td>", print.Html);
+        Assert.DoesNotContain("Milk Yeild", print.Html); // empty fields are left out
+        Assert.DoesNotContain("Doctor ID", print.Html);
+        Assert.Contains("Complete Blood Count", print.Html); // lab exams by name
+        Assert.True(print.Html.IndexOf("Lab Exam") < print.Html.IndexOf("<th>Treatment"));
+        var marathi = await print.Set("ddlLanguage", "mr").PostBack("ddlLanguage");
+        Assert.Contains("<th>आहार</th><td>Reduced</td>", marathi.Html);
+        var english = await marathi.Set("ddlLanguage", "en").PostBack("ddlLanguage");
+        Assert.Contains("<th>Food Intake</th>", english.Html);
+    }
+
+    [Fact]
+    public async Task OtherSpecialityPrintsInBothLayoutsAndAsPdf()
+    {
+        var (browser, visit, followUp) = await Visit("tbl_ExoticBirds", "2", "Complaint, ReproductiveHist, Dyspned", "'Feather loss', 'Laid eggs', 'Mild'");
+        var print = await browser.Get("Print.aspx?VisitID=" + visit);
+        Assert.Contains("<th>Reproductive History</th><td>Laid eggs</td>", print.Html);
+        Assert.Contains("<th>Dyspnea</th>", print.Html);
+        var print1 = await browser.Get("Print1.aspx?VisitID=" + visit);
+        Assert.True(print1.Shows("Feather loss") && print1.Shows("Dr. Rao"));
+        var pdf = await browser.Get("PrintNew.aspx?VisitID=" + visit);
+        Assert.Equal("application/pdf", pdf.ContentType);
+        Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
+        var followUpPrint = await browser.Get("FollowUpPrint.aspx?FollowUpID=" + followUp);
+        Assert.True(followUpPrint.Shows("Eating well") && followUpPrint.Shows("Continue tonic") && followUpPrint.Shows("Dr. Rao"));
+    }
+
+    [Fact]
+    public async Task VisitIdThatIsNotANumberGoesWhereTheCodeSendsIt()
+    {
+        var (browser, _, _) = await Visit("tbl_MedicineEntry", "1", "Complaint", "'Cough'");
+        Assert.EndsWith("/Dashboard.aspx", (await browser.Get("Print.aspx?VisitID=abc")).Url.AbsolutePath);
+        Assert.DoesNotContain("Print1", (await browser.Get("Print1.aspx?VisitID=abc")).Url.AbsolutePath); // sent to Home.aspx
+        Assert.EndsWith("/Dashboard.aspx", (await browser.Get("FollowUpPrint.aspx?FollowUpID=abc")).Url.AbsolutePath);
+    }
+}
