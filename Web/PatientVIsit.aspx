@@ -34,8 +34,8 @@
         </asp:DropDownList></p>
     <p>Age <asp:TextBox ID="txtAge" runat="server" /></p>
     <p>Weight <asp:TextBox ID="txtWeight" runat="server" /></p>
-    <p>Species <asp:DropDownList ID="ddlSpeciesType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSpeciesType_SelectedIndexChanged" /></p>
-    <p>Breed <asp:DropDownList ID="ddlBreed" runat="server" /></p>
+    <p>Species <asp:DropDownList ID="ddlSpeciesType" runat="server" AutoPostBack="true" AppendDataBoundItems="true" OnSelectedIndexChanged="ddlSpeciesType_SelectedIndexChanged" /></p>
+    <p>Breed <asp:DropDownList ID="ddlBreed" runat="server" AppendDataBoundItems="true" /></p>
     <p><asp:TextBox ID="txtNos" runat="server" /> <asp:Button ID="btnAdd" runat="server" Text="Add" OnClick="btnAdd_Click" /></p>
     <asp:Panel ID="FirmEntry" runat="server">
         <table>

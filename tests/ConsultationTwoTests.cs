@@ -127,8 +127,8 @@ public class ConsultationTwoTests
         var form = await browser.Get("PoultryForm.aspx?VisitID=" + visit);
         Assert.True(form.Shows("3400"), form.Text);
         await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails",
-            f => Task.FromResult(f.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3")));
-        Assert.Equal("Layer|Foot Dip,Disinfection", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
+            f => Task.FromResult(f.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3").Set("txtLayerVaccination", "Marek")));
+        Assert.Equal("Layer|Foot Dip,Disinfection|Marek", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity, LayerVaccination) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
         await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment");
     }
 
@@ -167,7 +167,7 @@ public class ConsultationTwoTests
     }
 
     [Fact]
-    public async Task AFormOpenedWithoutAGoodVisitOrByAStrangerSavesNothing()
+    public async Task FormsTurnAwayStrangersAndVisitsThatAreMissingOrMalformed()
     {
         Assert.EndsWith("/LoginPage.aspx", (await new Browser().Get("PoultryForm.aspx?VisitID=1")).Url.AbsolutePath);
         var (browser, _) = await Doctor(7);

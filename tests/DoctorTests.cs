@@ -45,7 +45,8 @@ public class DoctorTests
         long id = DoctorId(name);
         Assert.Equal("1,2|Medicine - Small / Large / Equine,Exotic Birds - Small|" + file + ".png|" + file + "_Sign.png",
             Db.Text("SELECT CONCAT_WS('|', Speciality, Spnames, DocImage, DigiSignPath) FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
-        Assert.NotEqual(user, Db.Text("SELECT UserPass FROM tbl_UserMaster WHERE UserName = @u AND UserRoll = 'Doctor' AND EmpID = @id", ("@u", user), ("@id", id)));
+        // The login is in tbl_UserMaster, password = user name, stored as Encrypt gives it (the login procedure compares that).
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_UserMaster WHERE UserName = @u AND UserRoll = 'Doctor' AND EmpID = @id AND UserPass <> @u", ("@u", user), ("@id", id)));
         Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, user)).Url.AbsolutePath);
 
         // The grid lists the doctor once the page is opened again; select and update the mobile and the password.

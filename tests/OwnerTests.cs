@@ -6,7 +6,7 @@ public class OwnerTests
     static (string user, long[] animals) InsertOwner(params string[] animals)
     {
         string user = Db.Unique("own");
-        long owner = Convert.ToInt64(Db.Scalar("SELECT COALESCE(MAX(OwnerID), 0) + 1 FROM tbl_PatientMaster"));
+        int owner = Random.Shared.Next(1_000_000, int.MaxValue);
         var ids = animals.Select(a => Convert.ToInt64(Db.Scalar(
             "INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, UserName, UserPassword, SpeciesID, Sex) VALUES (@a, @o, @n, @u, @p, 1, 'Male'); SELECT LAST_INSERT_ID();",
             ("@a", a), ("@o", owner), ("@n", "Owner " + user), ("@u", user), ("@p", Db.Owner123)))).ToArray();
@@ -35,7 +35,7 @@ public class OwnerTests
     [Fact]
     public async Task OwnerBooksAVisitThatTheAdminAndTheDoctorSeeToday()
     {
-        string animal = Db.Unique("Bruno"), doctorUser = Db.Unique("odoc");
+        string animal = Db.Unique("Bruno"), doctorUser = Db.Unique("odoc"), complaint = Db.Unique("Limping");
         var (user, ids) = InsertOwner(animal);
         long doctor = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName, UserPassword) VALUES (@u, '1', @u, @p); SELECT LAST_INSERT_ID();", ("@u", doctorUser), ("@p", Db.Doc123)));
         Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @id)", ("@u", doctorUser), ("@p", Db.Doc123), ("@id", doctor));
@@ -49,14 +49,14 @@ public class OwnerTests
         page = await page.Set("txtPatientName", ids[0] + "#" + animal).PostBack("txtPatientName");
         Assert.Equal(animal, page.Value("txtPatientName"));
         var saved = await page.Check(Item(page, "ChkDepartment", "Medicine - Small / Large / Equine")).Check(Item(page, "ddlDoctor", doctorUser))
-            .Set("txtComplaint", "Limping").Click("btnSave");
+            .Set("txtComplaint", complaint).Click("btnSave");
         Assert.True(saved.Shows("added successfully"));
-        Assert.Equal($"{doctor}|1|Owner|Limping|{DateTime.UtcNow:yyyy-MM-dd}", Db.Text(
+        Assert.Equal($"{doctor}|1|Owner|{complaint}|{DateTime.UtcNow:yyyy-MM-dd}", Db.Text(
             "SELECT CONCAT_WS('|', DoctorID, Department, AddedBy, Complaints, VisitDate) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", ids[0])));
 
-        var admin = new Browser();
-        Assert.True((await admin.LoginAdmin()).Shows(animal));
-        Assert.True((await new Browser().LoginStaff(doctorUser, "doc123")).Shows(animal));
+        // The complaint is shown only in the day's visit lists (both pages also list every patient by name).
+        Assert.True((await new Browser().LoginAdmin()).Shows(complaint));
+        Assert.True((await new Browser().LoginStaff(doctorUser, "doc123")).Shows(complaint));
     }
 
     [Fact]

@@ -105,7 +105,7 @@ public class PatientTests
         Assert.Contains("value=\"Update\"", page.Html);
         Assert.Equal("Female", page.Value("ddlGender"));
         Assert.True((await page.Set("txtWeight", "14").Click("btnSave")).Shows("Patient added successfully"));
-        Assert.Equal("14", Db.Text("SELECT Weight FROM tbl_PatientMaster WHERE PatientID = @p", ("@p", known.patientId)));
+        Assert.Equal("14 " + Db.Owner123, Db.Text("SELECT CONCAT(Weight, ' ', UserPassword) FROM tbl_PatientMaster WHERE PatientID = @p", ("@p", known.patientId)));
         Assert.True(await OwnerLogsIn(known.owner.Substring(0, 5) + known.phone.Substring(5), "owner123"));
     }
 
@@ -127,12 +127,25 @@ public class PatientTests
 
         var home = await browser.Get("Home.aspx");
         Assert.True(home.Shows(pet) && home.Shows("Limping"));
-        var profile = await (await home.Set("txtPatientName", pet + " - " + owner).PostBack("txtPatientName")).Click("btnProfile");
-        Assert.Equal(owner, profile.Value("txtOwnerName"));
-        Assert.True(profile.Shows("Medicine - Small / Large / Equine") && profile.Shows(doctor.name));
-        var pdf = await profile.Click("btnInvoice");
-        Assert.Equal("application/pdf", pdf.ContentType);
-        Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
+        var fromHome = await (await home.Set("txtPatientName", pet + " - " + owner).PostBack("txtPatientName")).Click("btnProfile");
+        string patient = fromHome.Url.Query.Split('=')[1];
+        foreach (var profile in new[] { fromHome, await browser.Get("PatientProfile.aspx?PatientID=" + patient) })
+        {
+            Assert.Equal(owner, profile.Value("txtOwnerName"));
+            Assert.True(profile.Shows("Medicine - Small / Large / Equine") && profile.Shows(doctor.name) && profile.Shows("Limping"));
+            var pdf = await profile.Click("btnInvoice");
+            Assert.Equal("application/pdf", pdf.ContentType);
+            Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
+            Assert.Contains("%%EOF", Encoding.ASCII.GetString(pdf.Bytes[^1024..]));
+            var reopened = await profile.Click("btnView");
+            Assert.Equal("/PatientVIsit.aspx?VisitID=" + visit, reopened.Url.PathAndQuery);
+            Assert.Equal("Limping", reopened.Value("txtComplaint"));
+        }
+        var asDoctor = new Browser();
+        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @id)", ("@n", doctor.name), ("@p", Db.Doc123), ("@id", doctor.id));
+        await asDoctor.LoginStaff(doctor.name, "doc123");
+        var consult = await (await asDoctor.Get("PatientProfileView.aspx?PatientID=" + patient)).Click("btnView");
+        Assert.Equal("/MedicineForm.aspx?VisitID=" + visit, consult.Url.PathAndQuery);
     }
 
     [Fact]
@@ -145,8 +158,7 @@ public class PatientTests
         page = await page.Set("txtPatientName", known.patient).PostBack("txtPatientName");
         Assert.Equal("2", page.Value("ddlPatientType"));
         page = await page.Check("ChkDepartment$0").PostBack("ChkDepartment$0");
-        var dbg = await page.Click("btnSave"); File.WriteAllText("/tmp/dbg/v2.html", page.Html + dbg.Html);
-        Assert.True(dbg.Shows("Visit added successfully"));
+        Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
         Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", known.patientId)));
 
         var hens = Species("Poultry/Dairy");
@@ -159,10 +171,19 @@ public class PatientTests
             page = await page.Select("ddlBreed", s.breed).Set("txtNos", count).Click("btnAdd");
         }
         Assert.True(page.Shows(hens.breed) && page.Shows(cows.breed));
+        page = await (await page.Click(InRow(page, hens.breed, "btnView"))).Set("txtNos", "250").Click("btnAdd");
         page.Set("txtOwnerName", Db.Unique("Ow")).Set("txtWaNo", Phone()).Set("txtPatientName", firm).Check("ChkDepartment$0");
         Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
-        Assert.Equal("12,300", Db.Text("SELECT GROUP_CONCAT(f.CountOfAnimal ORDER BY f.CountOfAnimal) FROM tbl_FirmEntry f JOIN tbl_PatientMaster p ON p.PatientID = f.PatientID AND p.OwnerID = f.OwnerID WHERE p.PatientName = @f AND p.PatientType = 'Poultry/Dairy'", ("@f", firm)));
+        Assert.Equal("12,250", Db.Text("SELECT GROUP_CONCAT(f.CountOfAnimal ORDER BY f.CountOfAnimal) FROM tbl_FirmEntry f JOIN tbl_PatientMaster p ON p.PatientID = f.PatientID AND p.OwnerID = f.OwnerID WHERE p.PatientName = @f AND p.PatientType = 'Poultry/Dairy'", ("@f", firm)));
         Assert.Equal("5", Db.Text("SELECT v.Department FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @f", ("@f", firm)));
+
+        var farmOwner = Db.Text("SELECT OwnerID FROM tbl_PatientMaster WHERE PatientName = @f", ("@f", firm));
+        page = await (await browser.Get("PatientVIsit.aspx")).Set("txtOwnerName", farmOwner + "#x").PostBack("txtOwnerName");
+        page = await page.Set("txtPatientName", firm).PostBack("txtPatientName");
+        Assert.True(page.Shows(hens.breed) && page.Shows("250"));
+        Assert.True((await page.Check("ChkDepartment$1").Click("btnSave")).Shows("Visit added successfully"));
+        Assert.Equal("5,9", Db.Text("SELECT GROUP_CONCAT(v.Department ORDER BY v.VisitID) FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @f", ("@f", firm)));
+        Assert.Equal("12,250", Db.Text("SELECT GROUP_CONCAT(f.CountOfAnimal ORDER BY f.CountOfAnimal) FROM tbl_FirmEntry f JOIN tbl_PatientMaster p ON p.PatientID = f.PatientID WHERE p.PatientName = @f", ("@f", firm)));
     }
 
     [Fact]

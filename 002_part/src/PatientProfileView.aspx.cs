@@ -401,7 +401,7 @@ public partial class PatientProfileView : System.Web.UI.Page
         Response.Charset = "";
         Response.Cache.SetCacheability(HttpCacheability.Public);
         Response.AddHeader("Content-Disposition", string.Format("attachment;filename=Receipt-{0}.pdf", orderNo));
-        Response.OutputStream.Write(PDFData.GetBuffer(), 0, PDFData.GetBuffer().Length);
+        Response.OutputStream.Write(PDFData.GetBuffer(), 0, (int)PDFData.Length);
         Response.OutputStream.Flush();
         Response.OutputStream.Close();
         Response.Write(PDFData.GetBuffer());

@@ -230,7 +230,8 @@ public partial class PatientVIsit : System.Web.UI.Page
             {
                 AddVisit(sender, e);
                 AddImages();
-                ClearLabel(lblError, lblMsg, "Visit added successfully");
+                if (lblError.Text == "")
+                    ClearLabel(lblError, lblMsg, "Visit added successfully");
             }
             else
             {
@@ -399,7 +400,6 @@ public partial class PatientVIsit : System.Web.UI.Page
         foreach (DataRow dr in dd)
         {
             lblPatientEntryID.Text = dr["PatientEntryID"].ToString();
-            lblID.Text = dr["PatientID"].ToString();
 
             if (dr["SpeciesTypeID"].ToString() != "")
             {
@@ -598,7 +598,7 @@ public partial class PatientVIsit : System.Web.UI.Page
                     ViewState["dtFirmEntry"] = dtFirmVisit;
                     RepeaterPatientVisit.DataSource = dtFirmVisit;
                     RepeaterPatientVisit.DataBind();
-                    if (dtFirmVisit.Rows.Count > 0)
+                    if (dtFirmVisit.Rows.Count == 0)
                     {
                         BindGridTable();
                     }
@@ -735,15 +735,6 @@ public partial class PatientVIsit : System.Web.UI.Page
                     txtCharges.Text = charge.ToString();
                 }
             }
-            if (!li.Selected)
-            {
-                DataRow[] drr = dtSou.Select("SpecialityID=" + li.Value);
-                foreach (DataRow dr in drr)
-                {
-                    int charge = util.convertToInt(dr["Price"].ToString());
-                    txtCharges.Text = charge.ToString();
-                }
-            }
         }
         txtTotalBill.Text = (util.convertToInt(txtCharges.Text) + temp).ToString();
     }
@@ -798,10 +789,6 @@ public partial class PatientVIsit : System.Web.UI.Page
                 string patID = AddPatient();
                 if (patID != "")
                 {
-                    if (ddlPatientType.SelectedValue == "4")
-                    {
-                        AddFirmEntry();
-                    }
                     ClearLabel(lblError, lblMsg, "Patient added successfully");
                 }
                 else

@@ -202,6 +202,7 @@ public partial class PoultryForm : System.Web.UI.Page
             txtIncTemp.Text = dr["TempInCage"].ToString();
             txtPastTreatment.Text = dr["PastTreatment"].ToString();
             txtLayerMisc.Text = dr["LayerMisc"].ToString();
+            txtLayerVaccination.Text = dr["LayerVaccination"].ToString();
             btnSave.Text = "Update";
         }
     }

@@ -293,7 +293,7 @@ public partial class PatientMaster : System.Web.UI.Page
                 txtNos.Text = dataRow["nos"].ToString();
                 txtUserName.Text = dataRow["UserName"].ToString();
 
-                txtPassword.Text = dataRow["UserPassword"].ToString();
+                txtPassword.Text = EncryptionManager.SvEncryptionManager.Decrypt(dataRow["UserPassword"].ToString());
 
                 btnSave.Text = "Update";
 
