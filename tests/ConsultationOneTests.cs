@@ -21,7 +21,7 @@ public class ConsultationOneTests
         long species = Id("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, @t)", ("@s", Db.Unique("Sp")), ("@t", type));
         long breed = Id("INSERT INTO tbl_BreedMaster (Breed, SpeciesID) VALUES (@b, @s)", ("@b", Db.Unique("Br")), ("@s", species));
         long id = Id("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, Sex, Age, Weight, SpeciesID, BreedID, PatientType) VALUES (@n, @o, 'Owner', 'Female', 2, '1', @s, @b, @t)",
-            ("@n", patient), ("@o", Random.Shared.Next(1_000_000, int.MaxValue)), ("@s", species), ("@b", breed), ("@t", type));
+            ("@n", patient), ("@o", Db.NextOwner()), ("@s", species), ("@b", breed), ("@t", type));
         return Id("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, Complaints, DoctorID, Department, DepartmentName, VisitStatus, TotalBill, Charges) " +
             "SELECT @p, UTC_DATE() - INTERVAL @d DAY, 'Unwell', @doc, SpecialityID, SpecialityName, 'Pending', 600, 600 FROM tbl_SpecialityMaster WHERE SpecialityID=@sp",
             ("@p", id), ("@d", daysAgo), ("@doc", doctor.ToString()), ("@sp", speciality));

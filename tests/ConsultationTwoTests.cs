@@ -26,7 +26,7 @@ public class ConsultationTwoTests
     // A patient (farm when type is "Poultry/Dairy") with today's visit (or an earlier one) to the doctor; returns the visit.
     static long Visit(long doctor, int speciality, string patient, string type, long species = 0, long breed = 0, int daysAgo = 0)
     {
-        long owner = Random.Shared.Next(1_000_000, int.MaxValue);
+        long owner = Db.NextOwner();
         long id = Id("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, Sex, Age, Weight, SpeciesID, BreedID, PatientType) VALUES (@n, @o, @on, 'Female', 3, '40', @s, @b, @t)",
             ("@n", patient), ("@o", owner), ("@on", "Owner of " + patient), ("@s", species), ("@b", breed), ("@t", type));
         return Id("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, Complaints, DoctorID, Department, DepartmentName, VisitStatus) " +

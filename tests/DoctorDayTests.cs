@@ -26,7 +26,7 @@ public class DoctorDayTests
         long breed = Id("INSERT INTO tbl_BreedMaster (Breed, SpeciesID) VALUES ('Local', @s)", ("@s", species));
         Db.Scalar("INSERT INTO tbl_SpeciesPartDetails (SpeciesID, SpeciesPartName, Details) VALUES (@s, @n, 'Front,Rear')", ("@s", species), ("@n", "Part" + name));
         return (Id("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, Sex, Age, Weight, SpeciesID, BreedID) VALUES (@n, @o, @w, 'Female', 4, '300', @s, @b)",
-            ("@n", name), ("@o", Random.Shared.Next(1_000_000, int.MaxValue)), ("@w", "O" + name), ("@s", species), ("@b", breed)), species);
+            ("@n", name), ("@o", Db.NextOwner()), ("@w", "O" + name), ("@s", species), ("@b", breed)), species);
     }
 
     static long Visit(long patient, long doctor, int speciality, string complaint, int daysAgo = 0) =>

@@ -55,7 +55,7 @@ public class DatabaseLoginTests
     public async Task OwnerReachesOwnerHomeAndWrongPasswordIsRefused()
     {
         string user = Db.Unique("own");
-        Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, UserName, UserPassword) VALUES ('Tommy', 9000 + FLOOR(RAND() * 100000), @n, @n, @p)", ("@n", user), ("@p", Db.Owner123));
+        Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, UserName, UserPassword) VALUES ('Tommy', @o, @n, @n, @p)", ("@o", Db.NextOwner()), ("@n", user), ("@p", Db.Owner123));
         var browser = new Browser();
         Assert.True((await browser.LoginOwner(user, "owner")).Shows("Check User Name and Password"));
         var home = await browser.LoginOwner(user, "owner123");

@@ -6,7 +6,7 @@ public class OwnerTests
     static (string user, long[] animals) InsertOwner(params string[] animals)
     {
         string user = Db.Unique("own");
-        int owner = Random.Shared.Next(1_000_000, int.MaxValue);
+        int owner = Db.NextOwner();
         var ids = animals.Select(a => Convert.ToInt64(Db.Scalar(
             "INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, UserName, UserPassword, SpeciesID, Sex) VALUES (@a, @o, @n, @u, @p, 1, 'Male'); SELECT LAST_INSERT_ID();",
             ("@a", a), ("@o", owner), ("@n", "Owner " + user), ("@u", user), ("@p", Db.Owner123)))).ToArray();

@@ -139,7 +139,7 @@ public class PatientTests
             Assert.Contains("%%EOF", Encoding.ASCII.GetString(pdf.Bytes[^1024..]));
             var reopened = await profile.Click("btnView");
             Assert.Equal("/PatientVIsit.aspx?VisitID=" + visit, reopened.Url.PathAndQuery);
-            Assert.Equal("Limping", reopened.Value("txtComplaint"));
+            Assert.True(reopened.Value("txtComplaint") == "Limping" && reopened.Shows("leg.png"));
         }
         var asDoctor = new Browser();
         Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @id)", ("@n", doctor.name), ("@p", Db.Doc123), ("@id", doctor.id));

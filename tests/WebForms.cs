@@ -187,5 +187,8 @@ public static class Db
     public const string Doc123 = "gexTjJUsRm8jWe2sU82wGw==";
     public const string Owner123 = "a3F6dzAVWHU8Dl3F4kWgfQ==";
 
+    // An owner number no other owner has, as the pages number new owners.
+    public static int NextOwner() => Convert.ToInt32(Scalar("SELECT COALESCE(MAX(OwnerID), 0) + 1 FROM tbl_PatientMaster"));
+
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
 }

@@ -553,7 +553,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         {
             if (row["Stat"].ToString() == "Old")
             {
-                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblID.Text.Replace("'", "''") + "' and ImageName='" + row["ImageName"].ToString().Replace("'", "''") + "'");
+                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblPatientID.Text.Replace("'", "''") + "' and ImageName='" + row["ImageName"].ToString().Replace("'", "''") + "'");
             }
             deleteFile(row["ImageName"].ToString());
             row.Delete();
@@ -627,7 +627,7 @@ public partial class PatientVIsit : System.Web.UI.Page
                 SqlParameter[] SqlParam1 = new SqlParameter[1];
                 SqlParam1[0] = new SqlParameter("@PatientID", SqlDbType.VarChar)
                 {
-                    Value = lblID.Text
+                    Value = lblPatientID.Text
                 };
                 SqlParameter[] sqlParam1 = SqlParam1;
                 DataTable dtImages = util.ProcedureCallForSelect("ProcGetPatientImages", sqlParam1);
