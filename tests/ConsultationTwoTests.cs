@@ -65,12 +65,12 @@ public class ConsultationTwoTests
     static async Task PopupAndPrint(Browser browser, string page, long visit, string show)
     {
         var form = await browser.Get(page + "?VisitID=" + visit);
-        Assert.False(form.Html.Contains("btnAppointmentPanelClose"));
+        Assert.DoesNotContain("btnAppointmentPanelClose", form.Html);
         var popup = await form.Click(show);
         Assert.True(popup.Shows(Today), popup.Text);
         var viewed = await popup.Click("View");
         var closed = await viewed.Click("btnAppointmentPanelClose");
-        Assert.False(closed.Html.Contains("btnAppointmentPanelClose"));
+        Assert.DoesNotContain("btnAppointmentPanelClose", closed.Html);
         var print = await closed.Click("btnPrint");
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
     }
@@ -163,7 +163,7 @@ public class ConsultationTwoTests
         Db.Scalar("INSERT INTO tbl_DairyConsult (PatientID, VisitDate, VisitID, Assesment, FollowUp) SELECT PatientID, VisitDate, VisitID, 'old case', '1900-01-01' FROM tbl_VisitMaster WHERE VisitID=@v", ("@v", visit));
         var form = await browser.Get("DairyForm.aspx?VisitID=" + visit);
         Assert.Equal("old case", form.Value("txtAssesment"));
-        Assert.False(form.Html.Contains("btnSave"));
+        Assert.DoesNotContain("btnSave", form.Html);
     }
 
     [Fact]
