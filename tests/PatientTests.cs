@@ -110,6 +110,21 @@ public class PatientTests
     }
 
     [Fact]
+    public async Task APatientSelectedInTheGridIsUpdatedUnderItsOwnersUserName()
+    {
+        var browser = await Admin();
+        var known = Owner();
+        string user = Db.Text("SELECT UserName FROM tbl_PatientMaster WHERE PatientID = @p", ("@p", known.patientId));
+        var page = await browser.Get("PatientMaster.aspx");
+        var select = Regex.Match(WebUtility.HtmlDecode(page.Html), "__doPostBack\\('([^']*GridPatientMaster)','(Select\\$\\d+)'\\)(?:(?!</tr>).)*<td>" + known.patientId + "</td>", RegexOptions.Singleline);
+        page = await page.PostBack(select.Groups[1].Value, select.Groups[2].Value);
+        Assert.Equal(known.patient, page.Value("txtPatientName"));
+        Assert.True((await page.Set("txtWeight", "9").Click("btnSave")).Shows("Patient added successfully"));
+        Assert.Equal("9 " + user, Db.Text("SELECT CONCAT(Weight, ' ', UserName) FROM tbl_PatientMaster WHERE PatientID = @p", ("@p", known.patientId)));
+        Assert.True(await OwnerLogsIn(user, "owner123"));
+    }
+
+    [Fact]
     public async Task AVisitForANewOwnerIsChargedAtTheSpecialityPriceAndShowsOnHomeAndInTheProfile()
     {
         var browser = await Admin();

@@ -260,6 +260,7 @@ public partial class PatientMaster : System.Web.UI.Page
             foreach (DataRow dataRow in dt.Select("PatientID=" + PatientID))
             {
                 lblID.Text = dataRow["PatientID"].ToString();
+                lblOwnerID.Text = dataRow["OwnerID"].ToString();
                 txtPatientName.Text = dataRow["PatientName"].ToString();
                 txtOwnerName.Text = dataRow["OwnerName"].ToString();
                 txtWaNo.Text = dataRow["WANo"].ToString();

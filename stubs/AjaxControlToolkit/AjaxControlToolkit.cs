@@ -64,16 +64,25 @@ namespace AjaxControlToolkit
         public string DelimiterCharacters { get; set; }
         public string OnClientItemSelected { get; set; }
 
-        protected override void Render(HtmlTextWriter writer)
+        // The script goes through the ScriptManager, so that it runs again after an UpdatePanel's async post-back
+        // (MS AJAX does not run inline scripts of the panel's new content).
+        protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
             Control target = NamingContainer.FindControl(TargetControlID ?? "");
             if (target == null)
                 return;
             string list = ClientID + "_list", url = ResolveUrl(ServicePath) + "/" + ServiceMethod;
-            writer.Write("<datalist id=\"" + list + "\"></datalist><script>(function(){var box=document.getElementById('" + target.ClientID
+            ScriptManager.RegisterStartupScript(this, GetType(), ClientID, "(function(){var box=document.getElementById('" + target.ClientID
                 + "');box.setAttribute('list','" + list + "');box.addEventListener('input',function(){if(box.value.length<" + Math.Max(1, MinimumPrefixLength)
                 + ")return;fetch('" + url + "',{method:'POST',headers:{'Content-Type':'application/json; charset=utf-8'},body:JSON.stringify({prefixText:box.value})})"
-                + ".then(function(r){return r.json();}).then(function(r){var l=document.getElementById('" + list + "');l.innerHTML='';(r.d||[]).forEach(function(v){var o=document.createElement('option');o.value=v;l.appendChild(o);});});});})();</script>");
+                + ".then(function(r){return r.json();}).then(function(r){var l=document.getElementById('" + list + "');l.innerHTML='';(r.d||[]).forEach(function(v){var o=document.createElement('option');o.value=v;l.appendChild(o);});});});})();", true);
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (NamingContainer.FindControl(TargetControlID ?? "") != null)
+                writer.Write("<datalist id=\"" + ClientID + "_list\"></datalist>");
         }
     }
 }
