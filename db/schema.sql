@@ -942,14 +942,10 @@ END //
 
 CREATE PROCEDURE Proc_tbl_DoctorMaster()
 BEGIN
-  DECLARE vSpnames VARCHAR(2000);
-  SET vSpnames = COALESCE(@Spnames,
-    (SELECT GROUP_CONCAT(SpecialityName ORDER BY FIND_IN_SET(SpecialityID, @Speciality) SEPARATOR ',')
-     FROM tbl_SpecialityMaster WHERE FIND_IN_SET(SpecialityID, @Speciality)));
   IF @QueryType = 'Insert' THEN
     INSERT INTO tbl_DoctorMaster (DocName, DocAddress, DocMobileNo, DocImage, Speciality, Spnames, UserName,
       UserPassword, DigiSignPath, MSVCRegistrationNumber, UserID, IPAddress)
-    VALUES (@DocName, @DocAddress, @DocMobileNo, @DocImage, @Speciality, vSpnames, @UserName,
+    VALUES (@DocName, @DocAddress, @DocMobileNo, @DocImage, @Speciality, @Spnames, @UserName,
       @UserPassword, @DigiSignPath, @MSVCRegistrationNumber, @UserID, @IPAddress);
     SELECT LAST_INSERT_ID() AS DoctorID;
   ELSE
@@ -959,7 +955,7 @@ BEGIN
       DocMobileNo = COALESCE(@DocMobileNo, DocMobileNo),
       DocImage = IF(@DocImage IS NULL OR @DocImage = '', DocImage, @DocImage),
       Speciality = COALESCE(@Speciality, Speciality),
-      Spnames = IF(@Speciality IS NULL, Spnames, vSpnames),
+      Spnames = COALESCE(@Spnames, Spnames),
       UserName = IF(@UserName IS NULL OR @UserName = '', UserName, @UserName),
       UserPassword = IF(@UserPassword IS NULL OR @UserPassword = '', UserPassword, @UserPassword),
       DigiSignPath = IF(@DigiSignPath IS NULL OR @DigiSignPath = '', DigiSignPath, @DigiSignPath),
