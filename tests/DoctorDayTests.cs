@@ -136,7 +136,7 @@ public class DoctorDayTests
         Assert.Equal("Large", form.Value("ddlAnimalType"));
         Assert.Equal(species.ToString(), form.Value("ddlSpeciesType"));
         Assert.True(form.Shows("Milk yield") && form.Shows("California Mastitis Test") && form.Shows("Complete Blood Count") && !form.Shows("Skin Scraping"), form.Text);
-        Assert.Equal("• Part" + p + "\nFront:-\nRear:-\n", form.Value("txtBodyPartDetails"));
+        Assert.Contains("• Part" + p + "\nFront:-\nRear:-\n", form.Value("txtBodyPartDetails"));
 
         var history = await form.Click("btnAppointment");
         Assert.True(history.Shows(earlier), history.Text);

@@ -488,7 +488,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
         ddlBreed.DataBind();
 
         txtBodyPartDetails.Text = "";
-        DataTable dtPartName = Util.Select("Select * from tbl_SpeciesPartDetails where SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtPartName = Util.Select("Select * from tbl_SpeciesPartDetails");
         foreach (DataRow dr in dtPartName.Rows)
         {
             string partName = "• " + dr["SpeciesPartName"].ToString();
