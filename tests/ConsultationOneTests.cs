@@ -5,15 +5,7 @@ public class ConsultationOneTests
 
     static long Id(string sql, params (string, object)[] args) => Convert.ToInt64(Db.Scalar(sql + "; SELECT LAST_INSERT_ID()", args));
 
-    static async Task<(Browser, long)> Doctor(int speciality)
-    {
-        string user = Db.Unique("odoc");
-        long doctor = Id("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName) VALUES (@u, @s, @u)", ("@u", user), ("@s", speciality.ToString()));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Db.Doc123), ("@d", doctor));
-        var browser = new Browser();
-        await browser.LoginStaff(user, "doc123");
-        return (browser, doctor);
-    }
+    static Task<(Browser, long)> Doctor(int speciality) => Db.LoggedInDoctor(speciality, "odoc");
 
     // A patient of a new species (with one breed) of the given type, and a visit of theirs to the doctor; returns the visit.
     static long Visit(long doctor, int speciality, string patient, string type = "Small", int daysAgo = 0)

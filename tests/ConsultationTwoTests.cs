@@ -5,16 +5,7 @@ public class ConsultationTwoTests
 
     static long Id(string sql, params (string, object)[] args) => Convert.ToInt64(Db.Scalar(sql + "; SELECT LAST_INSERT_ID()", args));
 
-    // A doctor of the speciality, logged in.
-    static async Task<(Browser, long)> Doctor(int speciality)
-    {
-        string user = Db.Unique("cdoc");
-        long doctor = Id("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName) VALUES (@u, @s, @u)", ("@u", user), ("@s", speciality.ToString()));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Db.Doc123), ("@d", doctor));
-        var browser = new Browser();
-        await browser.LoginStaff(user, "doc123");
-        return (browser, doctor);
-    }
+    static Task<(Browser, long)> Doctor(int speciality) => Db.LoggedInDoctor(speciality, "cdoc");
 
     static long Species(string type, out long breed)
     {

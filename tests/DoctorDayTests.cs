@@ -13,7 +13,7 @@ public class DoctorDayTests
     {
         string name = Db.Unique("Dr");
         long doctor = Id("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName) VALUES (@n, @s, @n)", ("@n", name), ("@s", specialities));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @d)", ("@n", name), ("@p", Db.Doc123), ("@d", doctor));
+        Db.DoctorLogin(name, doctor);
         var browser = new Browser();
         await browser.LoginStaff(name, "doc123");
         return (browser, doctor, name);

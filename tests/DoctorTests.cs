@@ -21,7 +21,7 @@ public class DoctorTests
         string user = Db.Unique("dr");
         long id = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, DocMobileNo, Speciality, Spnames, UserName, UserPassword) VALUES (@n, @m, '1', 'Medicine', @u, @p); SELECT LAST_INSERT_ID();",
             ("@n", name), ("@m", mobile), ("@u", user), ("@p", Db.Doc123)));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @id)", ("@u", user), ("@p", Db.Doc123), ("@id", id));
+        Db.DoctorLogin(user, id);
         return (user, id);
     }
 

@@ -44,7 +44,7 @@ public class DatabaseLoginTests
     {
         string user = Db.Unique("doc");
         var id = Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName, UserPassword) VALUES (@n, '2', @n, @p); SELECT LAST_INSERT_ID();", ("@n", user), ("@p", Db.Doc123));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @id)", ("@n", user), ("@p", Db.Doc123), ("@id", id));
+        Db.DoctorLogin(user, id);
         var browser = new Browser();
         Assert.True((await browser.LoginStaff(user, "doc124")).Shows("Check User Name and Password"));
         var dashboard = await browser.LoginStaff(user, "doc123");

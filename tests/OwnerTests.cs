@@ -38,7 +38,7 @@ public class OwnerTests
         string animal = Db.Unique("Bruno"), doctorUser = Db.Unique("odoc"), complaint = Db.Unique("Limping");
         var (user, ids) = InsertOwner(animal);
         long doctor = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName, UserPassword) VALUES (@u, '1', @u, @p); SELECT LAST_INSERT_ID();", ("@u", doctorUser), ("@p", Db.Doc123)));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @id)", ("@u", doctorUser), ("@p", Db.Doc123), ("@id", doctor));
+        Db.DoctorLogin(doctorUser, doctor);
 
         var owner = new Browser();
         await owner.LoginOwner(user, "owner123");

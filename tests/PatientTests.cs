@@ -157,7 +157,7 @@ public class PatientTests
             Assert.True(reopened.Value("txtComplaint") == "Limping" && reopened.Shows("leg.png"));
         }
         var asDoctor = new Browser();
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@n, @p, 'Doctor', @id)", ("@n", doctor.name), ("@p", Db.Doc123), ("@id", doctor.id));
+        Db.DoctorLogin(doctor.name, doctor.id);
         await asDoctor.LoginStaff(doctor.name, "doc123");
         var consult = await (await asDoctor.Get("PatientProfileView.aspx?PatientID=" + patient)).Click("btnView");
         Assert.Equal("/MedicineForm.aspx?VisitID=" + visit, consult.Url.PathAndQuery);

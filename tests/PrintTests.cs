@@ -7,7 +7,7 @@ public class PrintTests
     {
         string user = Db.Unique("pdoc");
         var doctor = Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, DocMobileNo, Speciality, MSVCRegistrationNumber, UserName, UserPassword) VALUES ('Dr. Rao', '9876543210', @s, 'MSVC-42', @u, @p); SELECT LAST_INSERT_ID();", ("@s", speciality), ("@u", user), ("@p", Db.Doc123));
-        Db.Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Db.Doc123), ("@d", doctor));
+        Db.DoctorLogin(user, doctor);
         var patient = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType) VALUES ('Sheru', @o, 'Meena Joshi', 'Large'); SELECT LAST_INSERT_ID();", ("@o", Db.NextOwner()));
         var visit = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, DoctorID, Department, VisitStatus) VALUES (@p, CURDATE(), @d, @s, 'Attended'); SELECT LAST_INSERT_ID();", ("@p", patient), ("@d", doctor), ("@s", speciality)));
         Db.Scalar($"SET sql_mode=''; INSERT INTO {table} (PatientID, VisitDate, FollowUp, DoctorID, VisitID, {columns}) VALUES (@p, CURDATE(), '', @d, @v, {values})", ("@p", patient), ("@d", doctor), ("@v", visit));

@@ -187,6 +187,21 @@ public static class Db
     public const string Doc123 = "gexTjJUsRm8jWe2sU82wGw==";
     public const string Owner123 = "a3F6dzAVWHU8Dl3F4kWgfQ==";
 
+    // The staff login of a doctor row, with the password "doc123".
+    public static void DoctorLogin(string user, object doctorId) =>
+        Scalar("INSERT INTO tbl_UserMaster (UserName, UserPass, UserRoll, EmpID) VALUES (@u, @p, 'Doctor', @d)", ("@u", user), ("@p", Doc123), ("@d", doctorId));
+
+    // A new doctor of one speciality, logged in: (browser, DoctorID).
+    public static async Task<(Browser, long)> LoggedInDoctor(int speciality, string prefix)
+    {
+        string user = Unique(prefix);
+        long doctor = Convert.ToInt64(Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality, UserName) VALUES (@u, @s, @u); SELECT LAST_INSERT_ID()", ("@u", user), ("@s", speciality.ToString())));
+        DoctorLogin(user, doctor);
+        var browser = new Browser();
+        await browser.LoginStaff(user, "doc123");
+        return (browser, doctor);
+    }
+
     // An owner number no other owner has, as the pages number new owners.
     public static int NextOwner() => Convert.ToInt32(Scalar("SELECT COALESCE(MAX(OwnerID), 0) + 1 FROM tbl_PatientMaster"));
 
