@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Net;
 
 public class PrintTests
@@ -35,6 +36,18 @@ public class PrintTests
         Assert.Contains("<th>Food Intake</th>", english.Html);
     }
 
+    // The text drawn in a PDF: its content streams inflated.
+    static string PdfText(byte[] pdf)
+    {
+        string raw = System.Text.Encoding.Latin1.GetString(pdf), text = "";
+        foreach (Match m in Regex.Matches(raw, "stream\r?\n(.*?)\r?\nendstream", RegexOptions.Singleline))
+        {
+            using var inflated = new System.IO.Compression.ZLibStream(new MemoryStream(System.Text.Encoding.Latin1.GetBytes(m.Groups[1].Value)), System.IO.Compression.CompressionMode.Decompress);
+            try { text += new StreamReader(inflated, System.Text.Encoding.Latin1).ReadToEnd(); } catch (InvalidDataException) { } // an image
+        }
+        return text;
+    }
+
     [Fact]
     public async Task OtherSpecialityPrintsInBothLayoutsAndAsPdf()
     {
@@ -47,6 +60,9 @@ public class PrintTests
         var pdf = await browser.Get("PrintNew.aspx?VisitID=" + visit);
         Assert.Equal("application/pdf", pdf.ContentType);
         Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
+        Assert.EndsWith("%%EOF\n", System.Text.Encoding.ASCII.GetString(pdf.Bytes));
+        string text = PdfText(pdf.Bytes);
+        Assert.True(text.Contains("(Dr. Rao)") && text.Contains("(Reproductive Hist)") && text.Contains("(Laid eggs)"), text);
         var followUpPrint = await browser.Get("FollowUpPrint.aspx?FollowUpID=" + followUp);
         Assert.True(followUpPrint.Shows("Eating well") && followUpPrint.Shows("Continue tonic") && followUpPrint.Shows("Dr. Rao"));
     }

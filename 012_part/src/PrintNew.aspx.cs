@@ -75,10 +75,9 @@ using ITextEventsNamespace;
         Response.ContentType = "application/pdf";
         Response.Charset = string.Empty;
         Response.Cache.SetCacheability(HttpCacheability.Public);
-        Response.OutputStream.Write(PDFData.GetBuffer(), 0, PDFData.GetBuffer().Length);
+        Response.OutputStream.Write(PDFData.GetBuffer(), 0, (int)PDFData.Length);
         Response.OutputStream.Flush();
         Response.OutputStream.Close();
-        Response.Write(PDFData.GetBuffer());
         Response.End();
     }
 
@@ -112,8 +111,15 @@ using ITextEventsNamespace;
             cell.Border = Rectangle.LEFT_BORDER | Rectangle.RIGHT_BORDER;
             SubInfo.AddCell(cell);
         }
+        foreach (DataRow item in MainData.Rows)
+        {
+            table.AddCell(new Phrase(item["ColumnName"].ToString(), HeadingsFont));
+            table.AddCell(new Phrase(":", TableFont));
+            table.AddCell(new Phrase(item["ColumnData"].ToString(), TableFont));
+        }
         writter.CloseStream = false;
         document.Add(SubInfo);
+        document.Add(table);
         document.Close();
         return PDF;
     }
