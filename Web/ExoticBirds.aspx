@@ -13,7 +13,11 @@
     <asp:Label ID="lblVisitedDepart" runat="server" Visible="false" />
     <p>Visit Date <asp:TextBox ID="txtVisitDate" runat="server" /></p>
     <p>Owner Name <asp:TextBox ID="txtOwnerName" runat="server" />
-       Patient Name <asp:TextBox ID="txtPatientName" runat="server" /></p>
+        <ajaxToolkit:AutoCompleteExtender ID="txtOwnerName_AutoCompleteExtender" runat="server" TargetControlID="txtOwnerName"
+            ServicePath="~/AutoComplete.asmx" ServiceMethod="GetOwnerName" MinimumPrefixLength="1" />
+       Patient Name <asp:TextBox ID="txtPatientName" runat="server" />
+        <ajaxToolkit:AutoCompleteExtender ID="txtPatientName_AutoCompleteExtender" runat="server" TargetControlID="txtPatientName"
+            ServicePath="~/AutoComplete.asmx" ServiceMethod="GetPatientName" MinimumPrefixLength="1" /></p>
     <p>Gender <asp:DropDownList ID="ddlGender" runat="server"><asp:ListItem>Male</asp:ListItem><asp:ListItem>Female</asp:ListItem></asp:DropDownList>
        Species Type <asp:TextBox ID="txtSpeciesType" runat="server" />
        Age <asp:TextBox ID="txtAge" runat="server" />

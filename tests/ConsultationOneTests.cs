@@ -22,7 +22,8 @@ public class ConsultationOneTests
     static string Col(string table, string column, long visit) => Db.Text($"SELECT GROUP_CONCAT({column}) FROM {table} WHERE VisitID=@v", ("@v", visit));
 
     // Two patients: each consultation saved (insert) with its follow-up, the visit attended; the first reopened, changed and
-    // saved again (update); its history popup opens with its own consultation only and closes; Print goes to the print page.
+    // saved again (update); Print goes to the print page; its history popup lists its own consultations only, View loads the
+    // earlier one into the form, and the popup closes.
     static async Task Consult(string page, int speciality, string table, string diagBox, string diagColumn, string close, string type = "Small")
     {
         var (browser, doctor) = await Doctor(speciality);
@@ -35,6 +36,7 @@ public class ConsultationOneTests
         Assert.Equal(second, form2.Value("txtPatientName"));
         Assert.True((await form2.Set(diagBox, secondDiag).Click("btnSave")).Shows("added successfully"));
 
+        Db.Scalar($"INSERT INTO {table} SET PatientID=(SELECT PatientID FROM tbl_VisitMaster WHERE VisitID=@v), VisitID=0, VisitDate=UTC_DATE() - INTERVAL 30 DAY, {diagColumn}='earlier diagnosis'", ("@v", visit));
         var again = await browser.Get(page + "?VisitID=" + visit);
         Assert.Contains("$btnSave\" value=\"Update\"", again.Html);
         Assert.Equal("first diagnosis", again.Value(diagBox));
@@ -47,13 +49,16 @@ public class ConsultationOneTests
         Assert.Equal(NextWeek, Db.Text("SELECT GROUP_CONCAT(DATE_FORMAT(FollowUpDate, '%Y-%m-%d')) FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit)));
         Assert.Equal("", Col("tbl_FollowUp", "FollowUpID", other));
 
+        Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await updated.Click("btnPrint")).Url.PathAndQuery);
         Assert.False(updated.Shows("Previous Consultations"));
         var popup = await updated.Click("btnShow");
-        Assert.True(popup.Shows("Previous Consultations") && popup.Shows("fluids"), popup.Text);
+        Assert.True(popup.Shows("Previous Consultations") && popup.Shows("fluids") && popup.Shows("earlier diagnosis"), popup.Text);
         Assert.False(popup.Shows(secondDiag));
-        var closed = await popup.Click(close);
+        var viewed = await popup.Click(popup.LastName("btnView"));
+        Assert.Equal("earlier diagnosis", viewed.Value(diagBox));
+        var closed = await viewed.Click(close);
         Assert.False(closed.Shows("Previous Consultations"));
-        Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await closed.Click("btnPrint")).Url.PathAndQuery);
+        Assert.Equal("earlier diagnosis", closed.Value(diagBox));
     }
 
     [Fact]

@@ -53,17 +53,22 @@ public class ConsultationTwoTests
         Assert.Equal(followUp ? NextWeek : "", Db.Text("SELECT GROUP_CONCAT(DATE_FORMAT(FollowUpDate, '%Y-%m-%d')) FROM tbl_FollowUp WHERE VisitID=@v", ("@v", visit)));
     }
 
-    static async Task PopupAndPrint(Browser browser, string page, long visit, string show)
+    // Print goes to the print page; the history popup lists today's and an earlier consultation of the patient (its
+    // column and the further SET values given), View loads the earlier one into the form and the popup closes.
+    static async Task<FormPage> PopupAndPrint(Browser browser, string page, long visit, string show, string table, string textBox, string column, string set = "")
     {
+        Db.Scalar($"INSERT INTO {table} SET PatientID=(SELECT PatientID FROM tbl_VisitMaster WHERE VisitID=@v), VisitID=0, VisitDate=UTC_DATE() - INTERVAL 30 DAY, {column}='earlier note'{set}", ("@v", visit));
         var form = await browser.Get(page + "?VisitID=" + visit);
+        Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await form.Click("btnPrint")).Url.PathAndQuery);
         Assert.DoesNotContain("btnAppointmentPanelClose", form.Html);
         var popup = await form.Click(show);
         Assert.True(popup.Shows(Today), popup.Text);
-        var viewed = await popup.Click("View");
+        var viewed = await popup.Click(popup.LastName("View"));
+        Assert.Equal("earlier note", viewed.Value(textBox));
         var closed = await viewed.Click("btnAppointmentPanelClose");
         Assert.DoesNotContain("btnAppointmentPanelClose", closed.Html);
-        var print = await closed.Click("btnPrint");
-        Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
+        Assert.Equal("earlier note", closed.Value(textBox));
+        return closed;
     }
 
     [Fact]
@@ -79,7 +84,7 @@ public class ConsultationTwoTests
         Assert.Equal(farm, form.Value("txtPatientName"));
         Assert.True(form.Shows(" 12 ") && !form.Shows("777"), form.Text);
         await SaveThenUpdate(browser, "DairyForm.aspx", visit, "tbl_DairyConsult", "txtAssesment", "Assesment");
-        await PopupAndPrint(browser, "DairyForm.aspx", visit, "btnShow");
+        await PopupAndPrint(browser, "DairyForm.aspx", visit, "btnShow", "tbl_DairyConsult", "txtAssesment", "Assesment");
     }
 
     [Fact]
@@ -91,7 +96,9 @@ public class ConsultationTwoTests
             (await f.Select("ddlGivenAlongConcentrates", "Yes").PostBack("ddlGivenAlongConcentrates"))
                 .Check("chkConcentrateName$1").Check("chkConcentrateName$3").Set("txtMineralMixName", "Agrimin"));
         Assert.Equal("Groundnut Cake,Wheat Bran|Yes|Agrimin", Db.Text("SELECT CONCAT_WS('|', ConcentrateName, GivenAlongConcentrates, MineralMixName) FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit)));
-        await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow");
+        Assert.Equal("Agrimin", (await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit)).Value("txtMineralMixName"));
+        var earlier = await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow", "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis", ", GivenAlongConcentrates='No'");
+        Assert.DoesNotContain("txtMineralMixName", earlier.Html);
     }
 
     [Fact]
@@ -120,7 +127,7 @@ public class ConsultationTwoTests
         await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails",
             f => Task.FromResult(f.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3").Set("txtLayerVaccination", "Marek")));
         Assert.Equal("Layer|Foot Dip,Disinfection|Marek", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity, LayerVaccination) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
-        await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment");
+        await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment", "tbl_PoultryConsult", "txtShedDetails", "ShedDetails");
     }
 
     [Fact]

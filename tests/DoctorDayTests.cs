@@ -172,6 +172,26 @@ public class DoctorDayTests
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await reopened.Click("btnPrint")).Url.PathAndQuery);
     }
 
+    // The owner and patient boxes suggest "id#name" from AutoComplete.asmx; the ids picked there are the ones saved.
+    [Fact]
+    public async Task MedicineFormTakesTheOwnerAndPatientPickedFromTheirSuggestions()
+    {
+        var (browser, doctor, _) = await Doctor("1");
+        string p = Db.Unique("Pat"), treatment = Db.Unique("typed");
+        var (other, _) = Patient(Db.Unique("Pat"));
+        var (patient, _) = Patient(p);
+        var form = await browser.Get("MedicineForm.aspx?VisitID=" + Visit(other, doctor, 1, "Cough"));
+        Assert.True(form.Html.Contains("/AutoComplete.asmx/GetOwnerName") && form.Html.Contains("/AutoComplete.asmx/GetPatientName"), form.Html);
+        string owner = (await PatientTests.Suggest(browser, "GetOwnerName", "O" + p)).Single();
+        Assert.Equal(Db.Text("SELECT OwnerID FROM tbl_PatientMaster WHERE PatientID=@p", ("@p", patient)) + "#O" + p, owner);
+        form = await form.Set("txtOwnerName", owner).PostBack("txtOwnerName");
+        form = await form.Set("txtPatientName", (await PatientTests.Suggest(browser, "GetPatientName", p)).Single()).PostBack("txtPatientName");
+        Assert.Equal(p, form.Value("txtPatientName"));
+        var saved = await form.Set("txtTreatment", treatment).Click("btnSave");
+        Assert.True(saved.Shows("added successfully"), saved.Text);
+        Assert.Equal(patient.ToString(), Db.Text("SELECT GROUP_CONCAT(PatientID) FROM tbl_MedicineEntry WHERE Treatment=@t", ("@t", treatment)));
+    }
+
     [Fact]
     public async Task MedicineFormIsReadOnlyForAnotherDayAndEmptyForABadVisitID()
     {

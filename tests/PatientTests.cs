@@ -45,7 +45,7 @@ public class PatientTests
         return (Db.Scalar("SELECT OwnerID FROM tbl_PatientMaster WHERE PatientID = @p", ("@p", pid)), owner, pid, pet, phone);
     }
 
-    static async Task<string[]> Suggest(Browser browser, string method, string prefix)
+    internal static async Task<string[]> Suggest(Browser browser, string method, string prefix)
     {
         var body = new StringContent(JsonSerializer.Serialize(new { prefixText = prefix }), Encoding.UTF8, "application/json");
         var d = JsonDocument.Parse((await browser.Post(new Uri(Browser.Root + "AutoComplete.asmx/" + method), body)).Html).RootElement.GetProperty("d");

@@ -96,6 +96,9 @@ public class FormPage
         throw new InvalidOperationException("no control " + id + " on " + Url);
     }
 
+    // The posted name of the last control with this ID (a repeater's last row).
+    public string LastName(string id) => Regex.Matches(Html, "\\sname=\"([^\"]*\\$" + id + ")\"").Last().Groups[1].Value;
+
     public string Value(string id) => fields.LastOrDefault(f => f.Key == Name(id)).Value;
 
     public FormPage Set(string id, string value)

@@ -352,6 +352,7 @@ public partial class ExoticBirds : System.Web.UI.Page
     {
         String CommandArgument = ((System.Web.UI.WebControls.Button)sender).CommandArgument;
         RepeaterItem uxRepeaterRow = ((System.Web.UI.WebControls.Button)sender).NamingContainer as RepeaterItem;
+        getCurrentData(CommandArgument, sender, e);
     }
     protected void btnAppointmentPanelClose_Click(object sender, EventArgs e)
     {

@@ -227,6 +227,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
             txtSuggarCane.Text = dr["SuggarCane"].ToString();
             txtSilage.Text = dr["Silage"].ToString();
             bindddl(ddlGivenAlongConcentrates, dr["GivenAlongConcentrates"].ToString());
+            ddlGivenAlongConcentrates_SelectedIndexChanged(null, EventArgs.Empty);
             txtMineralMixName.Text = dr["MineralMixName"].ToString();
             txtNoOfTimesMineralMix.Text = dr["NoOfTimesMineralMix"].ToString();
             txtFeedMis.Text = dr["FeedMis"].ToString();
@@ -249,7 +250,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
     {
         string ID = (sender as Button).CommandArgument;
         RepeaterItem button = (sender as Button).NamingContainer as RepeaterItem;
-
+        getCurrentData(ID);
     }
     protected void btnAppointmentPanelClose_Click(object sender, EventArgs e)
     {

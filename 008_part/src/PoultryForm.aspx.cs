@@ -387,7 +387,7 @@ public partial class PoultryForm : System.Web.UI.Page
 
     protected void View_Click(object sender, EventArgs e)
     {
-
+        getCurrentData((sender as Button).CommandArgument);
     }
     protected void btnPrint_Click(object sender, EventArgs e)
     {
