@@ -36,7 +36,7 @@ public class ConsultationOneTests
         Assert.Equal(second, form2.Value("txtPatientName"));
         Assert.True((await form2.Set(diagBox, secondDiag).Click("btnSave")).Shows("added successfully"));
 
-        Db.Scalar($"INSERT INTO {table} SET PatientID=(SELECT PatientID FROM tbl_VisitMaster WHERE VisitID=@v), VisitID=0, VisitDate=UTC_DATE() - INTERVAL 30 DAY, {diagColumn}='earlier diagnosis'", ("@v", visit));
+        Db.EarlierConsultation(table, visit, diagColumn + "='earlier diagnosis'");
         var again = await browser.Get(page + "?VisitID=" + visit);
         Assert.Contains("$btnSave\" value=\"Update\"", again.Html);
         Assert.Equal("first diagnosis", again.Value(diagBox));

@@ -57,7 +57,7 @@ public class ConsultationTwoTests
     // column and the further SET values given), View loads the earlier one into the form and the popup closes.
     static async Task<FormPage> PopupAndPrint(Browser browser, string page, long visit, string show, string table, string textBox, string column, string set = "")
     {
-        Db.Scalar($"INSERT INTO {table} SET PatientID=(SELECT PatientID FROM tbl_VisitMaster WHERE VisitID=@v), VisitID=0, VisitDate=UTC_DATE() - INTERVAL 30 DAY, {column}='earlier note'{set}", ("@v", visit));
+        Db.EarlierConsultation(table, visit, column + "='earlier note'" + set);
         var form = await browser.Get(page + "?VisitID=" + visit);
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await form.Click("btnPrint")).Url.PathAndQuery);
         Assert.DoesNotContain("btnAppointmentPanelClose", form.Html);

@@ -205,6 +205,10 @@ public static class Db
         return (browser, doctor);
     }
 
+    // A consultation of the visit's patient 30 days back in a form's table, with the given "Column='value'" list.
+    public static void EarlierConsultation(string table, long visit, string values) =>
+        Scalar($"INSERT INTO {table} SET PatientID=(SELECT PatientID FROM tbl_VisitMaster WHERE VisitID=@v), VisitID=0, VisitDate=UTC_DATE() - INTERVAL 30 DAY, {values}", ("@v", visit));
+
     // An owner number no other owner has, as the pages number new owners.
     public static int NextOwner() => Convert.ToInt32(Scalar("SELECT COALESCE(MAX(OwnerID), 0) + 1 FROM tbl_PatientMaster"));
 
