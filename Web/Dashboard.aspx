@@ -6,7 +6,7 @@
         Doctor <asp:TextBox ID="txtDoctor" runat="server" AutoPostBack="true" OnTextChanged="txtDoctor_TextChanged" /></p>
     <asp:Calendar ID="Calender1" runat="server" OnSelectionChanged="Calender_SelectionChanged" />
     <h3>Visits</h3>
-    <asp:Repeater ID="RepeaterPatientVisit" runat="server" OnItemCreated="RepeaterPatientVisit_ItemCreated">
+    <asp:Repeater ID="RepeaterPatientVisit" runat="server" OnItemDataBound="RepeaterPatientVisit_ItemDataBound">
         <HeaderTemplate><table><tr><th>Visit</th><th>Date</th><th>Patient</th><th>Owner</th><th>Complaints</th><th>Department</th><th>Status</th><th>Open</th><th></th></tr></HeaderTemplate>
         <ItemTemplate><tr>
             <td><asp:Label ID="lblVisitID" runat="server" Text='<%# Eval("VisitID") %>' /></td>

@@ -82,6 +82,12 @@ public class DoctorDayTests
         Assert.True(c.All(byPatient.Shows), byPatient.Text);
         var byDoctor = await page.Set("txtDoctor", bName).PostBack("txtDoctor");
         Assert.True(byDoctor.Shows(c[3]) && byDoctor.Shows(c[4]) && !byDoctor.Shows(c[0]), byDoctor.Text);
+        var nameOnly = await page.Set("txtPatientName", p).PostBack("txtPatientName");
+        Assert.True(nameOnly.Status == System.Net.HttpStatusCode.OK && nameOnly.Html.Contains("<td>" + approved + "</td>"), nameOnly.Text);
+
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        Assert.EndsWith("/LoginPage.aspx", (await admin.Get("Dashboard.aspx")).Url.AbsolutePath);
     }
 
     [Fact]
@@ -96,7 +102,7 @@ public class DoctorDayTests
         string open = Regex.Match(page.Html, "<td>" + followUp + "</td>.*?name=\"([^\"]*btnBookAppointment)\"", RegexOptions.Singleline).Groups[1].Value;
         Assert.EndsWith("/VisitEntry.aspx?FollowUpID=" + followUp, (await page.Click(open)).Url.PathAndQuery);
         Assert.EndsWith("/PatientProfileView.aspx?PatientID=" + patient, (await page.Click(Row(page, visit, "btnProfile"))).Url.PathAndQuery);
-        Assert.EndsWith("/MedicineForm.aspx?VisitID=" + visit, (await Pick(page, visit, "")).Url.PathAndQuery);
+        Assert.EndsWith("/MedicineForm.aspx?VisitID=" + visit, (await Pick(page, visit, "1")).Url.PathAndQuery);
     }
 
     [Fact]
@@ -109,12 +115,17 @@ public class DoctorDayTests
         long visit = Visit(patient, doctor, 1, now);
         Visit(patient, doctor, 1, before, daysAgo: 2);
         Visit(patient, other, 1, others);
+        string longer = Db.Unique("longer"), shared = Db.Unique("shared");
+        Visit(patient, long.Parse("9" + doctor), 1, longer);
+        Db.Scalar("UPDATE tbl_VisitMaster SET DoctorID=@d WHERE VisitID=@v", ("@d", other + "," + doctor), ("@v", Visit(patient, other, 1, shared)));
 
         var page = await (await browser.Get("TimeLine.aspx")).Set("txtDate", Today).Click("btnSearch");
         Assert.True(page.Shows(now) && !page.Shows(before), page.Text);
+        Assert.True(page.Shows(shared) && !page.Shows(longer) && !page.Shows(others), page.Text);
         var earlier = await page.Set("txtDate", DateTime.UtcNow.AddDays(-2).ToString("yyyy-MM-dd")).Click("btnSearch");
         Assert.True(earlier.Shows(before) && !earlier.Shows(now), earlier.Text);
         Assert.EndsWith("/MedicineForm.aspx?VisitID=" + visit, (await Pick(page, visit, "1")).Url.PathAndQuery);
+        Assert.EndsWith("/LoginPage.aspx", (await (await new Browser().LoginAdmin()).Browser.Get("TimeLine.aspx")).Url.AbsolutePath);
     }
 
     // Loads the visit, the species' body parts, the animal type's lab exams and the patient's earlier consultation; the exam

@@ -14,7 +14,7 @@ public partial class Dashboard : System.Web.UI.Page
         {
             try
             {
-                if ((Session.Keys.Count <= 1) || (Context.Session["UserName"] == null && Session["RoleName"].ToString()!="Doctor"))
+                if ((Session.Keys.Count <= 1) || (Context.Session["UserName"] == null || Session["RoleName"].ToString()!="Doctor"))
                 {
                     Response.Redirect("LoginPage.aspx");
                 }
@@ -83,7 +83,7 @@ public partial class Dashboard : System.Web.UI.Page
         clear.Text = "";
         msg.Text = msgShow;
     }
-    protected void RepeaterPatientVisit_ItemCreated(object sender, RepeaterItemEventArgs e)
+    protected void RepeaterPatientVisit_ItemDataBound(object sender, RepeaterItemEventArgs e)
     {
 
         Label lblDepartmentName = (Label)e.Item.FindControl("lblDepartmentName");
@@ -138,7 +138,7 @@ public partial class Dashboard : System.Web.UI.Page
         string PatientName, OwnerName;
         values = searchText.Split('-');
         PatientName = values[0].Trim().Replace("'", "''");
-        OwnerName = values[1].Trim().Replace("'", "''");
+        OwnerName = values.Length > 1 ? values[1].Trim().Replace("'", "''") : "";
         DataTable dt = getData("PatientName='" + PatientName + "' and OwnerName='" + OwnerName + "'");
         RepeaterPatientVisit.DataSource = dt;
         RepeaterPatientVisit.DataBind();

@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Security;
@@ -18,7 +20,7 @@ public partial class TimeLine : System.Web.UI.Page
         {
             try
             {
-                if (Session.Keys.Count <= 1 || HttpContext.Current.Session["UserName"] == null && Session["RoleName"].ToString() != "Doctor")
+                if (Session.Keys.Count <= 1 || HttpContext.Current.Session["UserName"] == null || Session["RoleName"].ToString() != "Doctor")
                 {
                     Response.Redirect("LoginPage.aspx");
                 }
@@ -43,7 +45,11 @@ public partial class TimeLine : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = Util.Select("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + SqlText(txtDate.Text) + "' and DoctorID Like '%" + SqlText(lblUserID.Text) + "%'");
+            // DoctorID holds one doctor's id or a comma list of ids: match the doctor's id as a whole item of it.
+            SqlCommand cmd = new SqlCommand("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + SqlText(txtDate.Text) + "' and (DoctorID = @DoctorID or DoctorID like @DoctorID + ',%' or DoctorID like '%,' + @DoctorID or DoctorID like '%,' + @DoctorID + ',%')", new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString));
+            cmd.Parameters.AddWithValue("@DoctorID", lblUserID.Text);
+            DataTable dt = new DataTable();
+            new SqlDataAdapter(cmd).Fill(dt);
             ViewState["dt"] = dt;
 
             RepeaterPatientVisit.DataSource = dt;

@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -40,7 +42,11 @@ public partial class Dashboard : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = Util.Select("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + DateTime.Now + "' and DoctorID Like '%" + lblUserID.Text + "%'");
+            // DoctorID holds one doctor's id or a comma list of ids: match the doctor's id as a whole item of it.
+            SqlCommand cmd = new SqlCommand("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + DateTime.Now + "' and (DoctorID = @DoctorID or DoctorID like @DoctorID + ',%' or DoctorID like '%,' + @DoctorID or DoctorID like '%,' + @DoctorID + ',%')", new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString));
+            cmd.Parameters.AddWithValue("@DoctorID", lblUserID.Text);
+            DataTable dt = new DataTable();
+            new SqlDataAdapter(cmd).Fill(dt);
             ViewState["dt"] = dt;
             RepeaterPatientVisit.DataSource = dt;
             RepeaterPatientVisit.DataBind();
@@ -75,9 +81,10 @@ public partial class Dashboard : System.Web.UI.Page
         msg.Text = msgShow;
     }
 
-    protected void RepeaterPatientVisit_ItemCreated(object sender, RepeaterItemEventArgs e)
+    protected void RepeaterPatientVisit_ItemDataBound(object sender, RepeaterItemEventArgs e)
     {
         Label department = (Label)e.Item.FindControl("lblDepartmentName");
+        if (department == null) return; // header and footer items have no labels
         string url = department.Text;
         Label radiolitvisit = (Label)e.Item.FindControl("lblVisitID");
         string vid = radiolitvisit.Text;
