@@ -8,10 +8,10 @@ public class ConsultationOneTests
     static Task<(Browser, long)> Doctor(int speciality) => Db.LoggedInDoctor(speciality, "odoc");
 
     // A patient of a new species (with one breed) of the given type, and a visit of theirs to the doctor; returns the visit.
-    static long Visit(long doctor, int speciality, string patient, string type = "Small", int daysAgo = 0)
+    static long Visit(long doctor, int speciality, string patient, string type = "Small", int daysAgo = 0, bool breeds = true)
     {
         long species = Id("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, @t)", ("@s", Db.Unique("Sp")), ("@t", type));
-        long breed = Id("INSERT INTO tbl_BreedMaster (Breed, SpeciesID) VALUES (@b, @s)", ("@b", Db.Unique("Br")), ("@s", species));
+        long breed = breeds ? Id("INSERT INTO tbl_BreedMaster (Breed, SpeciesID) VALUES (@b, @s)", ("@b", Db.Unique("Br")), ("@s", species)) : 0;
         long id = Id("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, Sex, Age, Weight, SpeciesID, BreedID, PatientType) VALUES (@n, @o, 'Owner', 'Female', 2, '1', @s, @b, @t)",
             ("@n", patient), ("@o", Db.NextOwner()), ("@s", species), ("@b", breed), ("@t", type));
         return Id("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, Complaints, DoctorID, Department, DepartmentName, VisitStatus, TotalBill, Charges) " +
@@ -31,7 +31,9 @@ public class ConsultationOneTests
         long visit = Visit(doctor, speciality, first, type), other = Visit(doctor, speciality, second, type);
         var form = await browser.Get(page + "?VisitID=" + visit);
         Assert.Equal(first, form.Value("txtPatientName"));
-        Assert.True((await form.Set(diagBox, "first diagnosis").Set("txtTreatment", "rest").Set("txtFollowUpDate", NextWeek).Click("btnSave")).Shows("added successfully"));
+        var saved = await form.Set(diagBox, "first diagnosis").Set("txtTreatment", "rest").Set("txtFollowUpDate", NextWeek).Click("btnSave");
+        Assert.True(saved.Shows("added successfully") && (await saved.Click("btnSave")).Shows("added successfully"), saved.Text);
+        Assert.Equal("first diagnosis", Col("tbl_VisitMaster", "Diagnosis", visit));
         var form2 = await browser.Get(page + "?VisitID=" + other);
         Assert.Equal(second, form2.Value("txtPatientName"));
         Assert.True((await form2.Set(diagBox, secondDiag).Click("btnSave")).Shows("added successfully"));
@@ -73,6 +75,15 @@ public class ConsultationOneTests
     [Fact]
     public Task GynaecConsultation() => Consult("GynaecForm.aspx", 6, "tbl_GynacEntry", "txtTentativeDiag", "TentativeDiag", "btnClose", "Large");
 
+    [Fact]
+    public async Task ExoticBirdsKeepsTheSavedEnvironmentDetails()
+    {
+        var (browser, doctor) = await Doctor(2);
+        long visit = Visit(doctor, 2, Db.Unique("Bird"));
+        await (await browser.Get("ExoticBirds.aspx?VisitID=" + visit)).Set("txtEnvironmentDetails", "wire cage").Click("btnSave");
+        Assert.Equal("wire cage", (await browser.Get("ExoticBirds.aspx?VisitID=" + visit)).Value("txtEnvironmentDetails"));
+    }
+
     static readonly string[] Pages = { "ExoticBirds.aspx", "ExoticReptile.aspx", "VeterinaryHomeopathy.aspx", "GynaecForm.aspx" };
 
     [Fact]
@@ -86,6 +97,19 @@ public class ConsultationOneTests
             Assert.Equal("", form.Value("txtPatientName"));
         }
         Assert.True((await browser.Get("VeterinaryHomeopathy.aspx?VisitID=12x")).Shows("Invalid visit."));
+    }
+
+    [Fact]
+    public async Task ASpeciesWithoutBreedsLoadsTheVisitAndCanBePicked()
+    {
+        var (browser, doctor) = await Doctor(2);
+        foreach (var page in Pages.Skip(1))
+        {
+            var form = await browser.Get(page + "?VisitID=" + Visit(doctor, 2, Db.Unique("Nob"), "Large", breeds: false));
+            Assert.Equal("2", form.Value("txtAge"));
+            var picked = await form.PostBack("ddlSpeciesType");
+            Assert.True(picked.Status == System.Net.HttpStatusCode.OK && picked.Value("txtAge") == "2", picked.Text);
+        }
     }
 
     [Fact]
@@ -109,7 +133,7 @@ public class ConsultationOneTests
         foreach (var page in Pages)
         {
             Assert.EndsWith("/LoginPage.aspx", (await new Browser().Get(page + "?VisitID=1")).Url.AbsolutePath);
-            Assert.EndsWith("/Dashboard.aspx", (await admin.Get(page + "?VisitID=1")).Url.AbsolutePath);
+            Assert.EndsWith("/LoginPage.aspx", (await admin.Get(page + "?VisitID=1")).Url.AbsolutePath); // via Dashboard, which is for doctors only
             Assert.EndsWith("/Dashboard.aspx", (await doctor.Get(page)).Url.AbsolutePath);
         }
     }

@@ -26,7 +26,7 @@ public partial class ExoticBirds : System.Web.UI.Page
                 {
                     lblUserID.Text = Session["UserID"].ToString();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                    lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                    lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                     ddlEnvironment_SelectedIndexChanged(sender, e);
                     getData(sender, e);
                 }
@@ -132,6 +132,7 @@ public partial class ExoticBirds : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void bindddl(DropDownList ddl, String text)
@@ -279,6 +280,7 @@ public partial class ExoticBirds : System.Web.UI.Page
                 if (Insert == "Insert")
                 {
                     FollowUp();
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -319,6 +321,7 @@ public partial class ExoticBirds : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 

@@ -28,7 +28,7 @@ public partial class ExoticReptile : System.Web.UI.Page
                         lblUserID.Text = Session["UserID"].ToString();
                         BindGrid();
                         txtVisitDate.Text = System.DateTime.UtcNow.ToString("yyyy-MM-dd");
-                        lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                        lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                         getData(sender, e);
                     }
 
@@ -225,6 +225,7 @@ public partial class ExoticReptile : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message.ToString());
+            throw;
         }
 
     }
@@ -287,6 +288,7 @@ public partial class ExoticReptile : System.Web.UI.Page
                 if (queryType == "Insert")
                 {
                     FollowUp();
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -330,6 +332,7 @@ public partial class ExoticReptile : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message.ToString());
+            throw;
         }
 
     }
@@ -366,7 +369,8 @@ public partial class ExoticReptile : System.Web.UI.Page
     protected void ddlSpeciesType_SelectedIndexChanged(object sender, EventArgs e)
     {
         DataTable dtBreedMaster = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtBreedMaster1 = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtBreedMaster1 = rows.Length > 0 ? rows.CopyToDataTable() : dtBreedMaster.Clone();
         ddlBreed.DataSource = dtBreedMaster1;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";

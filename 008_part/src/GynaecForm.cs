@@ -27,7 +27,7 @@ public partial class GynaecForm : System.Web.UI.Page
                     lblUserID.Text = Session["UserID"].ToString();
                     BindGrid();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                    lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                    lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                     getData(sender, e);
                 }
                 else
@@ -283,6 +283,7 @@ public partial class GynaecForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -344,6 +345,7 @@ public partial class GynaecForm : System.Web.UI.Page
                 if (qtype == "Insert")
                 {
                     FollowUp();
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -386,6 +388,7 @@ public partial class GynaecForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -446,7 +449,8 @@ public partial class GynaecForm : System.Web.UI.Page
     {
 
         DataTable dt = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtBreed = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtBreed = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
         ddlBreed.DataSource = dtBreed;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";

@@ -25,7 +25,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
                     lblUserID.Text = Session["UserID"].ToString();
                     BindGrid();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                    lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                    lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
 
                     getData(sender, e);
                 }
@@ -140,6 +140,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     protected void View_Click(object sender, EventArgs e)
@@ -268,7 +269,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
 
             SP[0] = new SqlParameter("@VisitID", lblVisitID.Text);
             SP[1] = new SqlParameter("@Complaints", txtComplaint.Text);
-            SP[2] = new SqlParameter("@Diagnosis", txtMisc.Text);
+            SP[2] = new SqlParameter("@Diagnosis", txtTentDiag.Text);
             SP[3] = new SqlParameter("@Notes", txtMisc.Text);
             SP[4] = new SqlParameter("@Treatment", txtTreatment.Text);
             SP[5] = new SqlParameter("@Phy_Examination", txtAssociatedComplaint.Text);
@@ -286,6 +287,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
         #endregion
@@ -344,8 +346,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
                 if (Qtype == "Insert")
                 {
                     FollowUp();
-                   
-                    
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -374,7 +375,8 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
     {
 
         DataTable dtBreedMaster = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtBreed = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtBreed = rows.Length > 0 ? rows.CopyToDataTable() : dtBreedMaster.Clone();
         ddlBreed.DataSource = dtBreed;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
