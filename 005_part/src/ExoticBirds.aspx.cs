@@ -26,9 +26,9 @@ public partial class ExoticBirds : System.Web.UI.Page
                     lblUserID.Text = Session["UserID"].ToString();
                     BindGrid();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                    lblVisitID.Text = Request.QueryString["VisitID"].ToString();
-                    getData(sender, e);
+                    lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                     ddlEnvironment_SelectedIndexChanged(sender, e);
+                    getData(sender, e);
                 }
 
                 else
@@ -86,7 +86,7 @@ public partial class ExoticBirds : System.Web.UI.Page
                 ViewState["dtExoticBirds"] = dtEciticBirds;
                 RepeaterPatientVisit.DataSource = dtEciticBirds;
                 RepeaterPatientVisit.DataBind();
-                string BirdEntryID = Util.SelectFromDataTable("BirdEntryID", dtEciticBirds, "PatientID=" + lblPatientID.Text + " and VisitDate='" + Convert.ToDateTime(DateTime.Now.ToString().Substring(0, 10)) + "'");
+                string BirdEntryID = Util.SelectFromDataTable("BirdEntryID", dtEciticBirds, "PatientID=" + lblPatientID.Text + " and VisitDate='" + DateTime.UtcNow.ToString("yyyy-MM-dd") + "'");
                 if (BirdEntryID != "")
                 {
                     getCurrentData(BirdEntryID, sender, e);
@@ -116,6 +116,7 @@ public partial class ExoticBirds : System.Web.UI.Page
         {
             ddl.ClearSelection();
             ddl.Items.FindByText(text).Selected = true;
+            txt.Text = text;
             txt.Visible = false;
         }
         else
@@ -247,6 +248,7 @@ public partial class ExoticBirds : System.Web.UI.Page
             lblID.Text = dt.Rows[0][0].ToString();
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -295,6 +297,7 @@ public partial class ExoticBirds : System.Web.UI.Page
     {
         string id = (sender as System.Web.UI.WebControls.Button).CommandArgument;
         var nm = (sender as System.Web.UI.WebControls.Button).NamingContainer;
+        getCurrentData(id, sender, e);
     }
 
     protected void btnAppointmentPanelClose_Click(object sender, EventArgs e)

@@ -29,7 +29,7 @@ public partial class ExoticReptile : System.Web.UI.Page
                         lblUserID.Text = Session["UserID"].ToString();
                         BindGrid();
                         txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                        lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                        lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                         getData(sender, e);
                     }
                     else
@@ -94,7 +94,7 @@ public partial class ExoticReptile : System.Web.UI.Page
                 RepeaterPatientVisit.DataSource = dt1;
                 RepeaterPatientVisit.DataBind();
                 
-                string Dt1 = Util.SelectFromDataTable("ReptileEntryID", dt1, "PatientID=" + lblPatientID.Text + " and VisitDate='" + Convert.ToDateTime(DateTime.Now.ToString().Substring(0, 10)) + "'");
+                string Dt1 = Util.SelectFromDataTable("ReptileEntryID", dt1, "PatientID=" + lblPatientID.Text + " and VisitDate='" + DateTime.UtcNow.ToString("yyyy-MM-dd") + "'");
                 if (Dt1 != "")
                 {
                     getCurrentData(Dt1, sender, e);
@@ -120,6 +120,7 @@ public partial class ExoticReptile : System.Web.UI.Page
         {
             ddl.ClearSelection();
             ddl.Items.FindByText(text).Selected = true;
+            txt.Text = text;
             txt.Visible = false;
         }
         else
@@ -247,6 +248,7 @@ public partial class ExoticReptile : System.Web.UI.Page
             lblID.Text = dt.Rows[0][0].ToString();
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
         else
@@ -390,7 +392,8 @@ public partial class ExoticReptile : System.Web.UI.Page
     protected void ddlSpeciesType_SelectedIndexChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dt1 = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dt1 = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
         ddlBreed.DataSource = dt1;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";

@@ -26,7 +26,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
                     lblUserID.Text = Session["UserID"].ToString();
                     BindGrid();
                     txtVisitDate.Text = DateTime.UtcNow.ToString("yyyy-MM-dd");
-                    lblVisitID.Text = Request.QueryString["VisitID"].ToString();
+                    lblVisitID.Text = Server.HtmlEncode(Request.QueryString["VisitID"].ToString());
                     getData(sender, e);
                 }
                 else
@@ -189,6 +189,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
         var results = dtGetData.Select("HomeopathicID=" + HomeopathicID);
         foreach (DataRow dr in results)
         {
+            lblID.Text = HomeopathicID;
             lblPatientID.Text = dr["PatientID"].ToString();
             txtVisitDate.Text = dr["VisitDate"].ToString();
             txtComplaint.Text = dr["Complaint"].ToString();
@@ -293,6 +294,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
 
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -319,7 +321,8 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
     protected void ddlSpeciesType_SelectedIndexChanged(object sender, EventArgs e)
     {
         DataTable dtBreedMaster = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtBreed = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dtBreedMaster.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtBreed = rows.Length > 0 ? rows.CopyToDataTable() : dtBreedMaster.Clone();
         ddlBreed.DataSource = dtBreed;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
