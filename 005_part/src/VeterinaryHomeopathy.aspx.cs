@@ -100,7 +100,7 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
                 RepeaterPatientVisit.DataBind();
 
                 string System_Date_today = Util.getCurrentDateYYMMDD();
-                string CurrentDataIdForVisitDate = Util.SelectFromDataTable("HomeopathicID", dtLastPresConsult, "PatientID=" + lblPatientID.Text + " and VisitDate='" + Convert.ToDateTime(System_Date_today) + "'");
+                string CurrentDataIdForVisitDate = Util.SelectFromDataTable("HomeopathicID", dtLastPresConsult, "PatientID=" + lblPatientID.Text + " and VisitDate='" + System_Date_today + "'");
                 if (CurrentDataIdForVisitDate != "")
                 {
                     GetCurrentData(CurrentDataIdForVisitDate);
@@ -191,10 +191,10 @@ public partial class VeterinaryHomeopathy : System.Web.UI.Page
         {
             lblID.Text = HomeopathicID;
             lblPatientID.Text = dr["PatientID"].ToString();
-            txtVisitDate.Text = dr["VisitDate"].ToString();
+            txtVisitDate.Text = Util.getDateYYMMDD(dr["VisitDate"].ToString());
             txtComplaint.Text = dr["Complaint"].ToString();
             txtAdvice.Text = dr["Advice"].ToString();
-            txtFollowUpDate.Text = dr["FollowUpDate"].ToString();
+            txtFollowUpDate.Text = Util.getDateYYMMDD(dr["FollowUpDate"].ToString());
             lblDocID.Text = dr["DoctorID"].ToString();
             lblUserID.Text = dr["UserID"].ToString();
             lblVisitID.Text = dr["VisitID"].ToString();
