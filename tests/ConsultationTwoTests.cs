@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 // Speciality consultations, part two: DairyForm, LargeAnimalNutrition, SmallAnimalNutrition, PoultryForm, SmallRuminant.
 public class ConsultationTwoTests
 {
@@ -33,6 +35,29 @@ public class ConsultationTwoTests
 
     static bool Button(FormPage page, string id, string text) => page.Html.Contains("$" + id + "\" value=\"" + text + "\"");
 
+    // Runs a page action while the database refuses the given change (UPDATE/INSERT) of the visit's rows in a table.
+    internal static async Task<FormPage> Refusing(string change, string table, long visit, Func<Task<FormPage>> action)
+    {
+        string trigger = Db.Unique("refuse");
+        Db.Scalar($"CREATE TRIGGER {trigger} BEFORE {change} ON {table} FOR EACH ROW IF NEW.VisitID = {visit} THEN SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'refused'; END IF");
+        try { return await action(); }
+        finally { Db.Scalar($"DROP TRIGGER {trigger}"); }
+    }
+
+    // The form of a visit opens the visit's image by its address on the site; a species without breeds leaves the breed list empty.
+    internal static async Task ImageAndBreedlessSpecies(Browser browser, string page, long visit)
+    {
+        string species = Db.Unique("Sp");
+        long bare = Id("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, 'Large')", ("@s", species));
+        Db.Scalar("INSERT INTO tbl_PatientImages (PatientID, ImageName, ImgPath, VisitID) SELECT PatientID, 'x.png', '~/PatientImages/Pet/x.png', VisitID FROM tbl_VisitMaster WHERE VisitID=@v", ("@v", visit));
+        var form = await browser.Get(page + "?VisitID=" + visit);
+        var image = await form.PostBack(Regex.Match(form.Html, "[\\w$]*GridPatientImages\\$ctl\\d+\\$lnkPath").Value);
+        Assert.Contains("<script>window.open('/PatientImages/Pet/x.png','_blank');</script>", image.Html);
+        var breedless = await form.Select("ddlSpeciesType", species).PostBack("ddlSpeciesType");
+        Assert.Equal(bare.ToString(), breedless.Value("ddlSpeciesType"));
+        Assert.Null(breedless.Value("ddlBreed"));
+    }
+
     // Fill (the form's own fields), save (insert), reopen and save again (update): one row, changed; the visit attended
     // and the follow-up created once where the form does it.
     static async Task SaveThenUpdate(Browser browser, string page, long visit, string table, string textBox, string column,
@@ -41,7 +66,7 @@ public class ConsultationTwoTests
         var form = await browser.Get(page + "?VisitID=" + visit);
         if (fill != null) form = await fill(form);
         var saved = await form.Set(textBox, "first note").Set("txtFollowUpDate", NextWeek).Click("btnSave");
-        Assert.True(saved.Shows("added successfully"), saved.Text);
+        Assert.True(saved.Shows("added successfully") && Button(saved, "btnSave", "Update"), saved.Text);
         var again = await browser.Get(page + "?VisitID=" + visit);
         Assert.True(Button(again, "btnSave", "Update"), again.Text);
         Assert.Equal("first note", again.Value(textBox));
@@ -99,6 +124,7 @@ public class ConsultationTwoTests
         Assert.Equal("Agrimin", (await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit)).Value("txtMineralMixName"));
         var earlier = await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow", "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis", ", GivenAlongConcentrates='No'");
         Assert.DoesNotContain("txtMineralMixName", earlier.Html);
+        Assert.DoesNotMatch("chkConcentrateName\\$\\d+\" checked", earlier.Html);
     }
 
     [Fact]
@@ -127,7 +153,8 @@ public class ConsultationTwoTests
         await SaveThenUpdate(browser, "PoultryForm.aspx", visit, "tbl_PoultryConsult", "txtShedDetails", "ShedDetails",
             f => Task.FromResult(f.Select("ddlBirdsType", "Layer").Check("ddlSecurity$0").Check("ddlSecurity$3").Set("txtLayerVaccination", "Marek")));
         Assert.Equal("Layer|Foot Dip,Disinfection|Marek", Db.Text("SELECT CONCAT_WS('|', TypeOfBirds, Biosecurity, LayerVaccination) FROM tbl_PoultryConsult WHERE VisitID=@v", ("@v", visit)));
-        await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment", "tbl_PoultryConsult", "txtShedDetails", "ShedDetails");
+        var earlier = await PopupAndPrint(browser, "PoultryForm.aspx", visit, "btnAppointment", "tbl_PoultryConsult", "txtShedDetails", "ShedDetails");
+        Assert.DoesNotMatch("ddlSecurity\\$\\d+\" checked", earlier.Html);
     }
 
     [Fact]
@@ -149,8 +176,31 @@ public class ConsultationTwoTests
             return done.Check("chkLabExam$0");
         }, attends: false, followUp: false);
         Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_Ruminant WHERE VisitID=@v AND Phy_Examination LIKE 'Temperature:- Elevated%' AND LabExam <> ''", ("@v", visit)));
+        // Lab exams of an animal type (the form's Large, and Small) reopen without error; the Large one stays ticked.
+        Db.Scalar("UPDATE tbl_Ruminant SET LabExam=(SELECT GROUP_CONCAT(LabExamID ORDER BY LabExamFor DESC) FROM tbl_LabExamMaster WHERE LabExamName IN ('Skin Scraping', 'California Mastitis Test')) WHERE VisitID=@v", ("@v", visit));
+        var exams = await browser.Get("SmallRuminant.aspx?VisitID=" + visit);
+        Assert.Matches("chkLabExam\\$\\d+\" checked=\"checked\" value=\"" + Db.Text("SELECT LabExamID FROM tbl_LabExamMaster WHERE LabExamName='California Mastitis Test'") + "\"", exams.Html);
+        await ImageAndBreedlessSpecies(browser, "SmallRuminant.aspx", visit);
         var print = await (await browser.Get("SmallRuminant.aspx?VisitID=" + visit)).Click("btnPrint");
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);
+    }
+
+    // A visit update or follow-up that the database refuses is reported, not shown as saved.
+    [Fact]
+    public async Task FormsReportAVisitOrFollowUpTheyCouldNotSave()
+    {
+        foreach (var (page, speciality, type, visitUpdated) in new[] { ("DairyForm.aspx", 5, "Poultry/Dairy", true), ("LargeAnimalNutrition.aspx", 7, "Large", true),
+            ("SmallAnimalNutrition.aspx", 8, "Small", false), ("PoultryForm.aspx", 9, "Poultry/Dairy", true) })
+        {
+            var (browser, doctor) = await Doctor(speciality);
+            foreach (var (change, table) in visitUpdated ? new[] { ("UPDATE", "tbl_VisitMaster"), ("INSERT", "tbl_FollowUp") } : new[] { ("INSERT", "tbl_FollowUp") })
+            {
+                long visit = Visit(doctor, speciality, Db.Unique("Pat"), type);
+                var form = (await browser.Get(page + "?VisitID=" + visit)).Set("txtFollowUpDate", NextWeek);
+                var saved = await Refusing(change, table, visit, () => form.Click("btnSave"));
+                Assert.True(saved.Shows("refused") && !saved.Shows("added successfully"), page + " " + table + ": " + saved.Text);
+            }
+        }
     }
 
     [Fact]

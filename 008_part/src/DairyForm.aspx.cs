@@ -102,6 +102,7 @@ public partial class DairyForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void bindddl(DropDownList ddl, String text)
@@ -290,7 +291,7 @@ public partial class DairyForm : System.Web.UI.Page
             {
                 VisitEntry();
                 if (Type == "Insert")
-                { FollowUp(); }
+                { FollowUp(); btnSave.Text = "Update"; }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -328,6 +329,7 @@ public partial class DairyForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     protected void btnReset_Click(object sender, EventArgs e)

@@ -143,6 +143,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -181,6 +182,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void getCurrentData(string NutritionID)
@@ -330,6 +332,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
                 if (QTyped == "Insert")
                 {
                     FollowUp();
+                    btnSave.Text = "Update";
                 }
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -347,6 +350,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
 
     public void setSecurity(String str, CheckBoxList chkList)
     {
+        chkList.ClearSelection();
         string[] chbData = str.Split(',');
 
         for (int i = 0; i < chbData.Length; i++)

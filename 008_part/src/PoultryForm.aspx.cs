@@ -113,6 +113,7 @@ public partial class PoultryForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     
@@ -211,6 +212,7 @@ public partial class PoultryForm : System.Web.UI.Page
     {
         string[] stringSeparators = new string[] { "," };
         string[] words = str.Split(stringSeparators, StringSplitOptions.None);
+        ddlSecurity.ClearSelection();
         for (int j = 0; j < words.Length; j++)
         {
             if (ddlSecurity.Items.FindByText(words[j]) != null)
@@ -337,6 +339,7 @@ public partial class PoultryForm : System.Web.UI.Page
                if (strQueryType=="Insert")
                {
                   FollowUp();
+                  btnSave.Text = "Update";
                }
                ClearLabel(lblError, lblMsg, " added successfully");
             }
@@ -377,6 +380,7 @@ public partial class PoultryForm : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 

@@ -93,7 +93,7 @@ public partial class SmallRuminant : System.Web.UI.Page
                     ddlSpeciesType_SelectedIndexChanged(sender,e);
                 }
 
-                DataTable dtLabExam = Util.Select("Select * from tbl_LabExamMaster where LabExamFor='Both'");
+                DataTable dtLabExam = Util.Select("Select * from tbl_LabExamMaster where LabExamFor='Both' or LabExamFor=" + SqlQuote(ddlAnimalType.SelectedItem.Text));
                 chkLabExam.DataSource = dtLabExam;
                 chkLabExam.DataTextField = "LabExamName";
                 chkLabExam.DataValueField = "LabExamID";
@@ -305,6 +305,7 @@ public partial class SmallRuminant : System.Web.UI.Page
 
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -413,12 +414,14 @@ public partial class SmallRuminant : System.Web.UI.Page
                     string[] ID = str.Split(',');
                     foreach (string id in ID)
                     {
-                        chkLabExam.Items.FindByValue(id).Selected = true;
+                        ListItem item = chkLabExam.Items.FindByValue(id);
+                        if (item != null) item.Selected = true;
                     }
                 }
                 else
                 {
-                    chkLabExam.Items.FindByValue(str).Selected = true;
+                    ListItem item = chkLabExam.Items.FindByValue(str);
+                    if (item != null) item.Selected = true;
                 }
             }
 
@@ -479,7 +482,7 @@ public partial class SmallRuminant : System.Web.UI.Page
 
         if (lblDocID.Text.Contains(',') && lblDocID.Text.Contains(lblUserID.Text))
         {
-            lblDocID.Text = lblDocID.Text.Replace(lblUserID.Text, "");
+            lblDocID.Text = String.Join(",", lblDocID.Text.Split(',').Where(id => id.Trim() != lblUserID.Text));
             lblDocID.Text = Util.RemoveComma(lblDocID.Text);
         }
 
@@ -571,7 +574,8 @@ public partial class SmallRuminant : System.Web.UI.Page
     {
         DataTable dtBreed = (DataTable)ViewState["dtBreedMasterMain"];
 
-        DataTable dt = dtBreed.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dtBreed.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dt = rows.Length > 0 ? rows.CopyToDataTable() : dtBreed.Clone();
         ddlBreed.DataSource = dt;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
@@ -654,7 +658,7 @@ public partial class SmallRuminant : System.Web.UI.Page
     protected void lnkPath_Click(object sender, EventArgs e)
     {
         string value = (sender as LinkButton).CommandArgument;
-        string link = Server.MapPath(value);
-        Response.Write("<script>window.open('" + link + "','_blank');</script>");
+        string link = ResolveUrl(value);
+        Response.Write("<script>window.open('" + HttpUtility.JavaScriptStringEncode(link) + "','_blank');</script>");
     }
 }

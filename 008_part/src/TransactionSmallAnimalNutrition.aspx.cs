@@ -219,6 +219,7 @@ public class SmallAnimalNutrition : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -296,6 +297,7 @@ public class SmallAnimalNutrition : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 FollowUp();
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
 
             }
