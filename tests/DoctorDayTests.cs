@@ -170,6 +170,26 @@ public class DoctorDayTests
         string department = Db.Text("SELECT SpecialityName FROM tbl_SpecialityMaster WHERE SpecialityID=1");
         Assert.Matches(Regex.Escape(complaint) + "\\s+" + Regex.Escape(department) + "\\s+Attended", (await browser.Get("Dashboard.aspx")).Text);
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, (await reopened.Click("btnPrint")).Url.PathAndQuery);
+        var popup = await reopened.Click("btnAppointment");
+        var pastViewed = await popup.Click(Regex.Match(popup.Html, "name=\"([^\"]*RepeaterPatientVisit\\$ctl\\d+\\$View)\"").Groups[1].Value);
+        Assert.Equal(earlier, pastViewed.Value("txtTreatment"));
+        Assert.DoesNotMatch("chkLabExam\\$\\d+\" checked", pastViewed.Html);
+    }
+
+    // An image opens by its address on the site; a species without breeds leaves the breed list empty; a visit update
+    // or follow-up that the database refuses is reported, not shown as saved.
+    [Fact]
+    public async Task MedicineFormOpensImagesTakesABreedlessSpeciesAndReportsWhatItCouldNotSave()
+    {
+        var (browser, doctor, _) = await Doctor("1");
+        await ConsultationTwoTests.ImageAndBreedlessSpecies(browser, "MedicineForm.aspx", Visit(Patient(Db.Unique("Pat")).Item1, doctor, 1, "Cough"));
+        foreach (var (change, table) in new[] { ("UPDATE", "tbl_VisitMaster"), ("INSERT", "tbl_FollowUp") })
+        {
+            long refused = Visit(Patient(Db.Unique("Pat")).Item1, doctor, 1, "Cough");
+            var page = (await browser.Get("MedicineForm.aspx?VisitID=" + refused)).Set("txtFollowUpDate", NextWeek);
+            var saved = await ConsultationTwoTests.Refusing(change, table, refused, () => page.Click("btnSave"));
+            Assert.True(saved.Shows("refused") && !saved.Shows("added successfully"), table + ": " + saved.Text);
+        }
     }
 
     // The owner and patient boxes suggest "id#name" from AutoComplete.asmx; the ids picked there are the ones saved.

@@ -152,6 +152,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void BindGrid()
@@ -321,6 +322,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
             txtMisc.Text = row["Miscellaneous"].ToString();
             lblVisitID.Text = row["VisitID"].ToString();
             txtBodyPartDetails.Text = row["BodyPartDetails"].ToString();
+            chkLabExam.ClearSelection();
             String Val = row["LabExam"].ToString();
             if (Val != "")
             {
@@ -375,6 +377,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -384,7 +387,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
         string DeptStatus = lblDepartment.Text;
         if (lblDocID.Text.Contains(',') && lblDocID.Text.Contains(lblUserID.Text))
         {
-            lblDocID.Text = lblDocID.Text.Replace(lblUserID.Text, "");
+            lblDocID.Text = String.Join(",", lblDocID.Text.Split(',').Where(id => id.Trim() != lblUserID.Text));
             lblDocID.Text = Util.RemoveComma(lblDocID.Text);
         }
 
@@ -481,7 +484,8 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
     protected void ddlSpeciesType_SelectedIndexChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtNew = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtNew = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
         ddlBreed.DataSource = dtNew;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
@@ -580,7 +584,7 @@ public partial class MedicineForm :System.Web.UI.Page,  System.Web.SessionState.
     protected void lnkPath_Click(object sender, EventArgs e)
     {
         string path = (sender as LinkButton).CommandArgument;
-        string Path = Server.MapPath(path);
-        Response.Write("<script>window.open('" + Path + "','_blank');</script>");
+        string Path = ResolveUrl(path);
+        Response.Write("<script>window.open('" + HttpUtility.JavaScriptStringEncode(Path) + "','_blank');</script>");
     }
 }

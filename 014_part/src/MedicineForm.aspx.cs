@@ -109,7 +109,7 @@ public partial class MedicineForm : System.Web.UI.Page
                 ViewState["dtMedicineEntry"] = dtGetMedicine;
                 RepeaterPatientVisit.DataSource = dtGetMedicine;
                 RepeaterPatientVisit.DataBind();
-                string MedicineEntryID = Util.SelectFromDataTable("MedicineEntryID", dtGetMedicine, "PatientID=" + lblPatientID.Text + " and VisitDate='" + Convert.ToDateTime(DateTime.Now.ToString().Substring(0, 10)) + "'");
+                string MedicineEntryID = Util.SelectFromDataTable("MedicineEntryID", dtGetMedicine, "PatientID=" + lblPatientID.Text + " and VisitDates='" + DateTime.Now.ToString("yyyy-MM-dd") + "'");
                 if (MedicineEntryID != "")
                 {
                     getCurrentData(MedicineEntryID);
@@ -211,6 +211,7 @@ public partial class MedicineForm : System.Web.UI.Page
             {
 
                 VisitEntry();
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
 
             }
@@ -324,6 +325,7 @@ public partial class MedicineForm : System.Web.UI.Page
         catch (Exception Ex)
         {
             ClearLabel(lblMsg, lblError, Ex.Message);
+            throw;
         }
     }
 
@@ -333,7 +335,7 @@ public partial class MedicineForm : System.Web.UI.Page
         String sDepart = lblDepartment.Text;
         if (lblDocID.Text.Contains(',') && lblDocID.Text.Contains(lblUserID.Text))
         {
-            lblDocID.Text = (lblDocID.Text).Replace(lblUserID.Text, "");
+            lblDocID.Text = String.Join(",", (lblDocID.Text).Split(',').Where(id => id.Trim() != lblUserID.Text));
             lblDocID.Text = Util.RemoveComma(lblDocID.Text);
         }
         if (sDepartName.Contains(',') && sDepart.Contains(','))
@@ -418,7 +420,8 @@ public partial class MedicineForm : System.Web.UI.Page
     protected void ddlSpeciesType_SelectedIndexChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtBreedMasterMain"];
-        DataTable dtBreed = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable<DataRow>();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable dtBreed = rows.Length > 0 ? rows.CopyToDataTable<DataRow>() : dt.Clone();
         ddlBreed.DataSource = dtBreed;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
