@@ -242,7 +242,7 @@ public class DoctorDayTests
         var bad = await browser.Get("MedicineForm.aspx?VisitID=12x");
         Assert.Equal("", bad.Value("txtPatientName"));
         Assert.Contains("$btnSave\" value=\"Save\"", bad.Html);
-        Assert.EndsWith("/Dashboard.aspx", (await (await new Browser().LoginAdmin()).Browser.Get("MedicineForm.aspx?VisitID=" + past)).Url.AbsolutePath);
+        Assert.EndsWith("/LoginPage.aspx", (await (await new Browser().LoginAdmin()).Browser.Get("MedicineForm.aspx?VisitID=" + past)).Url.AbsolutePath); // via Dashboard, which is for doctors only
     }
 
     [Fact]
