@@ -3,6 +3,8 @@ using System.Net;
 
 public class PrintTests
 {
+    static readonly string Today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+
     // A doctor, a patient and today's visit with a saved consultation in the given table.
     static async Task<(Browser browser, long visit, long followUp)> Visit(string table, string speciality, string columns, string values)
     {
@@ -30,10 +32,18 @@ public class PrintTests
         Assert.DoesNotContain("Doctor ID", print.Html);
         Assert.Contains("Complete Blood Count", print.Html); // lab exams by name
         Assert.True(print.Html.IndexOf("Lab Exam") < print.Html.IndexOf("<th>Treatment"));
+        Assert.Contains($"<th>Visit Date</th><td>{Today}</td>", print.Html);
+        Assert.Contains("<th>Follow Up</th><td>-</td>", print.Html); // no follow-up date
+        var print1 = await browser.Get("Print1.aspx?VisitID=" + visit);
+        Assert.Contains($"<th>Visit Date</th><td>{Today}</td>", print1.Html);
+        Assert.Contains("<th>Follow Up</th><td>NAD</td>", print1.Html);
+        Assert.Contains("<th>Milk Yeild</th><td>NAD</td>", print1.Html); // a large animal's fields
         var marathi = await print.Set("ddlLanguage", "mr").PostBack("ddlLanguage");
         Assert.Contains("<th>आहार</th><td>Reduced</td>", marathi.Html);
         var english = await marathi.Set("ddlLanguage", "en").PostBack("ddlLanguage");
         Assert.Contains("<th>Food Intake</th>", english.Html);
+        var (shortBrowser, shortVisit, _) = await Visit("tbl_MedicineEntry", "1", "TentativeDiag", "'Sprain'");
+        Assert.Contains("<th>Tentative Diag</th><td>Sprain</td>", (await shortBrowser.Get("Print.aspx?VisitID=" + shortVisit)).Html); // fewer rows than places to move
     }
 
     // The text drawn in a PDF: its content streams inflated.
@@ -51,20 +61,42 @@ public class PrintTests
     [Fact]
     public async Task OtherSpecialityPrintsInBothLayoutsAndAsPdf()
     {
-        var (browser, visit, followUp) = await Visit("tbl_ExoticBirds", "2", "Complaint, ReproductiveHist, Dyspned", "'Feather loss', 'Laid eggs', 'Mild'");
+        var (browser, visit, followUp) = await Visit("tbl_ExoticBirds", "2", "Complaint, ReproductiveHist, Dyspned, Assesment, Advice, Feeding",
+            "'Feather loss', 'Laid eggs', 'Mild', 'Thin', 'Warm cage', 'Seeds < 5 g a day'");
         var print = await browser.Get("Print.aspx?VisitID=" + visit);
         Assert.Contains("<th>Reproductive History</th><td>Laid eggs</td>", print.Html);
         Assert.Contains("<th>Dyspnea</th>", print.Html);
+        Assert.True(print.Html.IndexOf("<th>Follow Up") < print.Html.IndexOf("<th>Advice") && print.Html.IndexOf("<th>Advice") < print.Html.IndexOf("<th>Assesment"));
         var print1 = await browser.Get("Print1.aspx?VisitID=" + visit);
         Assert.True(print1.Shows("Feather loss") && print1.Shows("Dr. Rao"));
+        Assert.Contains($"<th>Visit Date</th><td>{Today}</td>", print1.Html);
+        Assert.Contains("<th>Feeding</th><td>Seeds &lt; 5 g a day</td>", print1.Html);
         var pdf = await browser.Get("PrintNew.aspx?VisitID=" + visit);
         Assert.Equal("application/pdf", pdf.ContentType);
         Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
         Assert.EndsWith("%%EOF\n", System.Text.Encoding.ASCII.GetString(pdf.Bytes));
+        var client = (HttpClient)typeof(Browser).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(browser);
+        Assert.False((await client.GetAsync("PrintNew.aspx?VisitID=" + visit)).Headers.CacheControl?.Public ?? false); // a patient's PDF is kept by no shared cache
         string text = PdfText(pdf.Bytes);
         Assert.True(text.Contains("(Dr. Rao)") && text.Contains("(Reproductive Hist)") && text.Contains("(Laid eggs)"), text);
         var followUpPrint = await browser.Get("FollowUpPrint.aspx?FollowUpID=" + followUp);
         Assert.True(followUpPrint.Shows("Eating well") && followUpPrint.Shows("Continue tonic") && followUpPrint.Shows("Dr. Rao"));
+        Assert.Contains($"<th>FollowUpDate</th><td>{Today}</td>", followUpPrint.Html);
+    }
+
+    [Fact]
+    public async Task OnlyTheVisitsDoctorOrAnAdminPrintsIt()
+    {
+        var (_, visit, followUp) = await Visit("tbl_MedicineEntry", "1", "Complaint", "'Cough'");
+        var (other, _) = await Db.LoggedInDoctor(1, "pother");
+        Assert.EndsWith("/Dashboard.aspx", (await other.Get("Print.aspx?VisitID=" + visit)).Url.AbsolutePath);
+        Assert.DoesNotContain("Print1", (await other.Get("Print1.aspx?VisitID=" + visit)).Url.AbsolutePath);
+        Assert.NotEqual("application/pdf", (await other.Get("PrintNew.aspx?VisitID=" + visit)).ContentType);
+        Assert.EndsWith("/Dashboard.aspx", (await other.Get("FollowUpPrint.aspx?FollowUpID=" + followUp)).Url.AbsolutePath);
+        Assert.EndsWith("/Dashboard.aspx", (await other.Get("FollowUpPrint.aspx?FollowUpID=999999999")).Url.AbsolutePath); // no such follow-up
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        Assert.True((await admin.Get("Print.aspx?VisitID=" + visit)).Shows("Sheru"));
     }
 
     [Fact]

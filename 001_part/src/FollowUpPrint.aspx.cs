@@ -28,6 +28,11 @@ public partial class FollowUpPrint : System.Web.UI.Page
                 }
               
                 DataTable dt = util.Select("Select * from VW_FollowUP where FollowUpID=" + FollowUpID);
+                if (dt.Rows.Count == 0 || !dt.Rows[0]["DoctorID"].ToString().Split(',').Contains(Convert.ToString(Session["UserID"])))
+                {
+                    Response.Redirect("Dashboard.aspx");
+                    return;
+                }
                 lblDoctorName.Text = dt.Rows[0]["DocName"].ToString();
                 lblSepciality.Text = dt.Rows[0]["SpecialityName"].ToString();
                 lblContactNo.Text = dt.Rows[0]["DocMobileNo"].ToString();
@@ -67,7 +72,7 @@ public partial class FollowUpPrint : System.Web.UI.Page
                             {
                                 if ((dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]).ToString().Length > 10)
                                 {
-                                    ColData = ((dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]).ToString().Substring(0, 10));
+                                    ColData = string.Format("{0:yyyy-MM-dd}", dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]);
                                 }
                             }
                             if (ColData == "")

@@ -34,7 +34,8 @@ public partial class Print : System.Web.UI.Page
              
                 //This will be used to bind Doctor Details
                 DataTable dt = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitID);
-                if (dt != null)
+                if (dt != null && dt.Rows.Count > 0 && (Convert.ToString(Session["RoleName"]) == "Admin"
+                    || Convert.ToString(Session["RoleName"]) == "Doctor" && dt.Rows[0]["DoctorID"].ToString().Split(',').Contains(Convert.ToString(Session["UserID"]))))
                 {                  
                     lblDoctorName.Text = dt.Rows[0]["DocName"].ToString();
                     lblSepciality.Text = dt.Rows[0]["SpecialityName"].ToString();
@@ -87,7 +88,7 @@ public partial class Print : System.Web.UI.Page
                                                 ColData = replace(dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString());
                                                 if (columnName.Contains("Date") || columnName == "FollowUp")
                                                 {
-                                                    ColData = dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString().Substring(0, 10);
+                                                    ColData = string.Format("{0:yyyy-MM-dd}", dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]);
                                                     if (ColData == "1900-01-01")
                                                     {
                                                         ColData = "-";
@@ -112,7 +113,7 @@ public partial class Print : System.Web.UI.Page
                                             ColData = replace(dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString());
                                             if (columnName.Contains("Date") || columnName == "FollowUp")
                                             {
-                                                ColData = dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString().Substring(0, 10);
+                                                ColData = string.Format("{0:yyyy-MM-dd}", dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]);
                                                 if (ColData == "1900-01-01")
                                                 {
                                                     ColData = "-";
@@ -138,7 +139,7 @@ public partial class Print : System.Web.UI.Page
                                             ColData = replace(dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString());
                                             if (columnName.Contains("Date") || columnName == "FollowUp")
                                             {
-                                                ColData = dtOdd.Rows[0][dtOdd.Columns[k].ColumnName].ToString().Substring(0, 10);
+                                                ColData = string.Format("{0:yyyy-MM-dd}", dtOdd.Rows[0][dtOdd.Columns[k].ColumnName]);
                                                 if (ColData == "1900-01-01")
                                                 {
                                                     ColData = "-";
@@ -190,9 +191,10 @@ public partial class Print : System.Web.UI.Page
 
     public DataTable ReturnTable(DataTable dtOddTable)
     {
-        for (int i = 0; i < dtOddTable.Rows.Count; i++)
+        DataRow[] rows = dtOddTable.Rows.Cast<DataRow>().ToArray();//each row once, in its order before any is moved
+        for (int i = 0; i < rows.Length; i++)
         {
-            DataRow dr = dtOddTable.Rows[i];
+            DataRow dr = rows[i];
             dr.BeginEdit();
             string a = dr["ColumnName"].ToString();
             if (dr["ColumnName"].ToString().Contains("Assesment"))//to move Assesment Details at the bottom of the report
@@ -210,7 +212,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();//To insert at the end
                 newRow.ItemArray = removeRow.ItemArray;//NewRow and OldRow should have same itemarray
                 dtOddTable.Rows.Remove(removeRow);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 1);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 1));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Treatment"))//to move Treatment details at the thrid place from the bottom of the report
@@ -219,7 +221,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();//To insert at the end
                 newRow.ItemArray = removeRow.ItemArray;//NewRow and OldRow should have same itemarray
                 dtOddTable.Rows.Remove(removeRow);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 2);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 2));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Lab"))//to move Lab details at the fourth place from the bottom of the report
@@ -228,7 +230,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();//To insert at the end
                 newRow.ItemArray = removeRow.ItemArray;//NewRow and OldRow should have same itemarray
                 dtOddTable.Rows.Remove(removeRow);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 3);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 3));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Tentative"))//to move Tentative Diagnosis details at the fifth place from the bottom of the report
@@ -237,7 +239,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();//To insert at the end
                 newRow.ItemArray = removeRow.ItemArray;//NewRow and OldRow should have same itemarray
                 dtOddTable.Rows.Remove(removeRow);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 4);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 4));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString() == "Dworming")

@@ -22,6 +22,11 @@ public partial class FollowUpPrint : System.Web.UI.Page
             {
                 string FollowUpID = FollowUpNo.ToString();
                 DataTable dt = util.Select("Select * from VW_FollowUP where FollowUpID="+FollowUpID);
+                if (dt.Rows.Count == 0 || !dt.Rows[0]["DoctorID"].ToString().Split(',').Contains(Convert.ToString(Session["UserID"])))
+                {
+                    Response.Redirect("Dashboard.aspx");
+                    return;
+                }
                 
                 lblDoctorName.Text=dt.Rows[0]["DocName"].ToString();
                 lblSepciality.Text=dt.Rows[0]["SpecialityName"].ToString();
@@ -58,7 +63,7 @@ public partial class FollowUpPrint : System.Web.UI.Page
                             {
                                 if(dtData.Rows[0][dtData.Columns[i]].ToString().Length>10)
                                 {
-                                    ColVal = dtData.Rows[0][dtData.Columns[i]].ToString().Substring(0, 10);
+                                    ColVal = string.Format("{0:yyyy-MM-dd}", dtData.Rows[0][dtData.Columns[i]]);
                                 }
                             }
                             

@@ -23,7 +23,8 @@ public partial class Print : System.Web.UI.Page
                 
                 DataTable dtPatientDetails = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitID);
                 
-                if (dtPatientDetails != null && dtPatientDetails.Rows.Count > 0)
+                if (dtPatientDetails != null && dtPatientDetails.Rows.Count > 0 && (Convert.ToString(Session["RoleName"]) == "Admin"
+                    || Convert.ToString(Session["RoleName"]) == "Doctor" && dtPatientDetails.Rows[0]["DoctorID"].ToString().Split(',').Contains(Convert.ToString(Session["UserID"]))))
                 {
                     lblDoctorName.Text = dtPatientDetails.Rows[0]["DocName"].ToString();
                     lblSepciality.Text = dtPatientDetails.Rows[0]["SpecialityName"].ToString();
@@ -75,7 +76,7 @@ public partial class Print : System.Web.UI.Page
                                         ColVal = replace(dtData.Rows[0][dtData.Columns[i]].ToString());
                                         if (ColName.Contains("Date") || ColName == "FollowUp")
                                         {
-                                            ColVal = dtData.Rows[0][dtData.Columns[i]].ToString().Substring(0, 10);
+                                            ColVal = string.Format("{0:yyyy-MM-dd}", dtData.Rows[0][dtData.Columns[i]]);
                                             if(ColVal == "1900-01-01")
                                             {
                                                 ColVal = "-";
@@ -106,7 +107,7 @@ public partial class Print : System.Web.UI.Page
                                     ColVal = replace(dtData.Rows[0][dtData.Columns[i]].ToString());
                                     if (ColName.Contains("Date") || ColName == "FollowUp")
                                     {
-                                        ColVal = dtData.Rows[0][dtData.Columns[i]].ToString().Substring(0, 10);
+                                        ColVal = string.Format("{0:yyyy-MM-dd}", dtData.Rows[0][dtData.Columns[i]]);
                                         if(ColVal == "1900-01-01")
                                             {
                                                 ColVal = "-";

@@ -23,7 +23,8 @@ public partial class Print1 : System.Web.UI.Page
                 
                 DataTable dtPatientDetails = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitID);
                 
-                if (dtPatientDetails != null && dtPatientDetails.Rows.Count > 0)
+                if (dtPatientDetails != null && dtPatientDetails.Rows.Count > 0 && (Convert.ToString(Session["RoleName"]) == "Admin"
+                    || Convert.ToString(Session["RoleName"]) == "Doctor" && dtPatientDetails.Rows[0]["DoctorID"].ToString().Split(',').Contains(Convert.ToString(Session["UserID"]))))
                 {
                     lblDoctorName.Text = dtPatientDetails.Rows[0]["DocName"].ToString();
                     lblSepciality.Text = dtPatientDetails.Rows[0]["SpecialityName"].ToString();
@@ -65,15 +66,15 @@ public partial class Print1 : System.Web.UI.Page
                         if (ColName == Cname && !ColName.Contains("ID")&&!ColName.Contains("TotalBill")&&!ColName.Contains("Charges"))
                         {
                             if(TableName == "tbl_MedicineEntry"){
-                                if(!((AnimalType == "Small" && ColName == "StageOfLactPreg")
-                                   ||(ColName == "ChangeInDiet" ||ColName == "LastTimeSimilarSymptoms" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination")
-                                   || (AnimalType == "Equine"  && ColName == "ChangeInDiet")
-                                   || (ColName == "LastTimeSimilarSymptoms" ||ColName == "StageOfLactPreg" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination")))
+                                if(!((AnimalType == "Small" && (ColName == "StageOfLactPreg"
+                                   ||ColName == "ChangeInDiet" ||ColName == "LastTimeSimilarSymptoms" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination"))
+                                   || (AnimalType == "Equine"  && (ColName == "ChangeInDiet"
+                                   || ColName == "LastTimeSimilarSymptoms" ||ColName == "StageOfLactPreg" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination"))))
                                 {
                                     ColVal = replace(dtData.Rows[0][dtData.Columns[i]].ToString());                                   
                                     if (ColName.Contains("Date") || ColName == "FollowUp")
                                     {
-                                        ColVal = dtData.Rows[0][dtData.Columns[i]].ToString().Substring(0, 10);
+                                        ColVal = string.Format("{0:yyyy-MM-dd}", dtData.Rows[0][dtData.Columns[i]]);
                                         if(ColVal == "1900-01-01")
                                         {
                                             ColVal = "NAD";
@@ -105,7 +106,7 @@ public partial class Print1 : System.Web.UI.Page
                                 ColVal = replace(dtData.Rows[0][dtData.Columns[i]].ToString());
                                 if (ColName.Contains("Date") || ColName == "FollowUp")
                                 {
-                                    ColVal = dtData.Rows[0][dtData.Columns[i]].ToString().Substring(0, 10);
+                                    ColVal = string.Format("{0:yyyy-MM-dd}", dtData.Rows[0][dtData.Columns[i]]);
                                     if(ColVal == "1900-01-01")
                                         {
                                             ColVal = "-";
@@ -174,7 +175,7 @@ public partial class Print1 : System.Web.UI.Page
         return ExamName;
     }    
     public string replace(string str){
-                                            
+                                            str = HttpUtility.HtmlEncode(str);
                                             if (str.Contains("\n"))
                                             {
                                                 str = str.Replace("\n", "<br />");

@@ -32,6 +32,10 @@ using ITextEventsNamespace;
                     }
                     VisitID = visitNumber.ToString();
                     DataTable dt = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitID);
+                    if (dt.Rows.Count == 0 || !dt.Rows[0]["DoctorID"].ToString().Split(',').Contains(Session["UserID"].ToString()))
+                    {
+                        return;
+                    }
                     lblDoctorName.Text = dt.Rows[0]["DocName"].ToString();
                     lblSepciality.Text = dt.Rows[0]["SpecialityName"].ToString();
                     lblContactNo.Text = dt.Rows[0]["DocMobileNo"].ToString();
@@ -65,7 +69,7 @@ using ITextEventsNamespace;
                             {
                                 if (a.Contains("Date")|| a=="FollowUp")
                                 {
-                                    Notes = dtQuestions.Rows[0][dtQuestions.Columns[j]].ToString().Substring(0, 10);
+                                    Notes = string.Format("{0:yyyy-MM-dd}", dtQuestions.Rows[0][dtQuestions.Columns[j]]);
                                 }
                                 if (a.Contains("LabExam"))
                                 {

@@ -30,6 +30,10 @@ using ITextEventsNamespace;
                     }
                     VisitID = visitNumber.ToString();
                     DataTable PatientData = util.Select("Select * from VW_VisitPatientDetails where VisitID=" + VisitID);
+                    if (PatientData.Rows.Count == 0 || !PatientData.Rows[0]["DoctorID"].ToString().Split(',').Contains(Session["UserID"].ToString()))
+                    {
+                        return;
+                    }
 
                     string Tablename = PatientData.Rows[0]["TableName"].ToString();
                     DataTable dtQuestions = util.Select("Select *,CONVERT(char(10), VisitDate, 126) as VisitDate,CONVERT(char(10), FollowUp, 126) as FollowUp " +
@@ -74,7 +78,7 @@ using ITextEventsNamespace;
         Response.ClearHeaders();
         Response.ContentType = "application/pdf";
         Response.Charset = string.Empty;
-        Response.Cache.SetCacheability(HttpCacheability.Public);
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
         Response.OutputStream.Write(PDFData.GetBuffer(), 0, (int)PDFData.Length);
         Response.OutputStream.Flush();
         Response.OutputStream.Close();
