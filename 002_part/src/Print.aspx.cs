@@ -104,7 +104,7 @@ public partial class Print : System.Web.UI.Page
 
                                                 if (ColumnName.Contains("Date") || ColumnName == "FollowUp")
                                                 {
-                                                    ColumnData = dt.Rows[0][dt.Columns[j]].ToString().Substring(0, 10);
+                                                    ColumnData = string.Format("{0:yyyy-MM-dd}", dt.Rows[0][dt.Columns[j]]);
 
                                                     if (ColumnData == "1900-01-01")
                                                     {
@@ -153,7 +153,7 @@ public partial class Print : System.Web.UI.Page
 
                                             if (ColumnName.Contains("Date") || ColumnName == "FollowUp")
                                             {
-                                                ColumnData = dt.Rows[0][dt.Columns[j]].ToString().Substring(0, 10);
+                                                ColumnData = string.Format("{0:yyyy-MM-dd}", dt.Rows[0][dt.Columns[j]]);
 
                                                 if (ColumnData == "1900-01-01")
                                                 {
@@ -198,7 +198,7 @@ public partial class Print : System.Web.UI.Page
 
                                         if (ColumnName.Contains("Date") || ColumnName == "FollowUp")
                                         {
-                                            ColumnData = dt.Rows[0][dt.Columns[j]].ToString().Substring(0, 10);
+                                            ColumnData = string.Format("{0:yyyy-MM-dd}", dt.Rows[0][dt.Columns[j]]);
 
                                             if (ColumnData == "1900-01-01")
                                             {
@@ -211,7 +211,7 @@ public partial class Print : System.Web.UI.Page
                                             ColumnData = LabExams(ColumnData);
 
                                         }
-                                        else if (ColumnData != "" && ColumnData != "Select")
+                                        if (ColumnData != "" && ColumnData != "Select")
                                         {
                                             DataRow row = dtOddTable.NewRow();
                                             row["ColumnName"] = AddSpace(dtColumnName.Rows[j]["ColumnName"].ToString());
@@ -257,9 +257,10 @@ public partial class Print : System.Web.UI.Page
 
     public DataTable ReturnTable(DataTable dtOddTable)
     {
-        for (int k = 0; k < dtOddTable.Rows.Count; k++)
+        DataRow[] rows = dtOddTable.Rows.Cast<DataRow>().ToArray();
+        for (int k = 0; k < rows.Length; k++)
         {
-            DataRow dr = dtOddTable.Rows[k];
+            DataRow dr = rows[k];
             dr.BeginEdit();
             string ColumnName = dr["ColumnName"].ToString();
             if (dr["ColumnName"].ToString().Contains("Assesment"))
@@ -277,7 +278,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();
                 newRow.ItemArray = r.ItemArray;
                 dtOddTable.Rows.Remove(r);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 1);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 1));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Treatment"))
@@ -286,7 +287,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();
                 newRow.ItemArray = r.ItemArray;
                 dtOddTable.Rows.Remove(r);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 2);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 2));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Lab"))
@@ -295,7 +296,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();
                 newRow.ItemArray = r.ItemArray;
                 dtOddTable.Rows.Remove(r);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 3);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 3));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString().Contains("Tentative"))
@@ -304,7 +305,7 @@ public partial class Print : System.Web.UI.Page
                 DataRow newRow = dtOddTable.NewRow();
                 newRow.ItemArray = r.ItemArray;
                 dtOddTable.Rows.Remove(r);
-                dtOddTable.Rows.InsertAt(newRow, dtOddTable.Rows.Count - 4);
+                dtOddTable.Rows.InsertAt(newRow, Math.Max(0, dtOddTable.Rows.Count - 4));
                 dtOddTable.AcceptChanges();
             }
             else if (dr["ColumnName"].ToString() == "Dworming")
@@ -388,7 +389,7 @@ public partial class Print : System.Web.UI.Page
 
     protected void ddlLanguage_SelectedIndexChanged(object sender, EventArgs e)
     {
-        DataTable dtOddTable = (DataTable)ViewState["dtOddTable"];
+        DataTable dtOddTable = ((DataTable)ViewState["dtOddTable"]).Copy();
 
         foreach (DataRow row in dtOddTable.Rows)
         {

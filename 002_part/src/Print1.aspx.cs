@@ -49,13 +49,13 @@ public partial class Print1 : System.Web.UI.Page
                         {
                             if (TableName == "tbl_MedicineEntry")
                             {
-                                if (!(PatientType == "Small" && ColumnName == "StageOfLactPreg" || ColumnName == "ChangeInDiet" || ColumnName == "LastTimeSimilarSymptoms" || ColumnName == "MilkYeild" || ColumnName == "NoOfPreg" || ColumnName == "Rumination" || PatientType == "Equine" && ColumnName == "ChangeInDiet"
-                                    || ColumnName == "LastTimeSimilarSymptoms" || ColumnName == "StageOfLactPreg" || ColumnName == "MilkYeild" || ColumnName == "NoOfPreg" || ColumnName == "Rumination"))
+                                if (!(PatientType == "Small" && (ColumnName == "StageOfLactPreg" || ColumnName == "ChangeInDiet" || ColumnName == "LastTimeSimilarSymptoms" || ColumnName == "MilkYeild" || ColumnName == "NoOfPreg" || ColumnName == "Rumination") || PatientType == "Equine" && (ColumnName == "ChangeInDiet"
+                                    || ColumnName == "LastTimeSimilarSymptoms" || ColumnName == "StageOfLactPreg" || ColumnName == "MilkYeild" || ColumnName == "NoOfPreg" || ColumnName == "Rumination")))
                                 {
                                     ColumnData = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
                                     if (ColumnName.Contains("Date") || ColumnName == "FollowUp")
                                     {
-                                        ColumnData = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                        ColumnData = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
                                         if (ColumnData == "1900-01-01")
                                         {
                                             ColumnData = "NAD";
@@ -83,9 +83,10 @@ public partial class Print1 : System.Web.UI.Page
                             }
                             else
                             {
+                                ColumnData = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
                                 if (ColumnName.Contains("Date") || ColumnName == "FollowUp")
                                 {
-                                    ColumnData = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                    ColumnData = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
                                     if (ColumnData == "1900-01-01")
                                     {
                                         ColumnData = "-";
@@ -154,6 +155,7 @@ public partial class Print1 : System.Web.UI.Page
     }
     public string replace(string str)
     {
+        str = HttpUtility.HtmlEncode(str);
         if (str.Contains("\n"))
         {
             str = str.Replace("\n", "<br />");

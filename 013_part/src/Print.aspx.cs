@@ -72,14 +72,14 @@ public partial class Print : System.Web.UI.Page
                             {
                                 if (Entry_Type == "tbl_MedicineEntry")
                                 {
-                                    if ((ptype == "Small" && columnfromDTWithoutValue == "StageOfLactPreg") || (columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination") || ptype == "Equine" && columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination")
+                                    if ((ptype == "Small" && (columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination")) || ptype == "Equine" && (columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination"))
                                     { }
                                     else
                                     {
                                         data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
                                         if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
                                         {
-                                            data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                            data = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
                                             if (data == "1900-01-01")
                                             {
                                                 data = "-";
@@ -104,24 +104,25 @@ public partial class Print : System.Web.UI.Page
                                         dtBase.AcceptChanges();
                                     }
                                 }
-                                else if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
-                                {
-                                    data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
-                                    if (data == "1900-01-01")
-                                    {
-                                        data = "-";
-                                    }
-                                }
-                                else if (columnfromDTWithoutValue.Contains("LabExam"))
-                                {
-                                    data = LabExams(data);
-                                }
-                                else if(data=="")
-                                {
-                                    data = "NAD";
-                                }
                                 else
                                 {
+                                    data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
+                                    if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
+                                    {
+                                        data = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
+                                        if (data == "1900-01-01")
+                                        {
+                                            data = "-";
+                                        }
+                                    }
+                                    else if (columnfromDTWithoutValue.Contains("LabExam"))
+                                    {
+                                        data = LabExams(data);
+                                    }
+                                    if(data=="")
+                                    {
+                                        data = "NAD";
+                                    }
                                     DataRow dr = dtBase.NewRow();
                                     dr["ColumnName"] = AddSpace(dtWithoutValues.Rows[i]["ColumnName"].ToString());
                                     dr["ColumnData"] = data;

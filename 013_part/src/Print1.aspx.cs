@@ -66,14 +66,14 @@ public partial class Print1 : System.Web.UI.Page
                         {
                             if (Entry_Type == "tbl_MedicineEntry")
                             {
-                                if ((ptype == "Small" && columnfromDTWithoutValue == "StageOfLactPreg") || (columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination") || ptype == "Equine" && columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination")
+                                if ((ptype == "Small" && (columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination")) || ptype == "Equine" && (columnfromDTWithoutValue == "ChangeInDiet" || columnfromDTWithoutValue == "LastTimeSimilarSymptoms" || columnfromDTWithoutValue == "StageOfLactPreg" || columnfromDTWithoutValue == "MilkYeild" || columnfromDTWithoutValue == "NoOfPreg" || columnfromDTWithoutValue == "Rumination"))
                                 { }
                                 else
                                 {
                                     data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
                                     if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
                                     {
-                                        data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                        data = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
                                         if (data == "1900-01-01")
                                         {
                                             data = "NAD";
@@ -101,9 +101,10 @@ public partial class Print1 : System.Web.UI.Page
                             }
                             else
                             {
+                                data = replace(dt1.Rows[0][dt1.Columns[i]].ToString());
                                 if (columnfromDTWithoutValue.Contains("Date") || columnfromDTWithoutValue == "FollowUp")
                                 {
-                                    data = dt1.Rows[0][dt1.Columns[i]].ToString().Substring(0, 10);
+                                    data = string.Format("{0:yyyy-MM-dd}", dt1.Rows[0][dt1.Columns[i]]);
                                     if (data == "1900-01-01")
                                     {
                                         data = "-";
