@@ -30,6 +30,11 @@ public partial class FollowUpPrint : System.Web.UI.Page
                 FollowUpID = followUpIdValue.ToString();
 
                 DataTable dtPatient = util.Select("Select * from VW_FollowUP where FollowUpID=" + FollowUpID);
+                if (dtPatient.Rows.Count == 0)
+                {
+                    Response.Redirect("Dashboard.aspx");
+                    return;
+                }
 
                 lblDoctorName.Text = dtPatient.Rows[0]["DocName"].ToString();
                 lblSepciality.Text = dtPatient.Rows[0]["SpecialityName"].ToString();

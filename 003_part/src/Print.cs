@@ -68,10 +68,10 @@ public partial class Print : System.Web.UI.Page
                             if (ColName == Cname && !ColName.Contains("ID")&&!ColName.Contains("TotalBill")&&!ColName.Contains("Charges"))
                             {
                                 if(TableName == "tbl_MedicineEntry"){
-                                    if(!((AnimalType == "Small" && ColName == "StageOfLactPreg")
-                                       ||(ColName == "ChangeInDiet" ||ColName == "LastTimeSimilarSymptoms" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination")
-                                       || (AnimalType == "Equine"  && ColName == "ChangeInDiet")
-                                       || (ColName == "LastTimeSimilarSymptoms" ||ColName == "StageOfLactPreg" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination")))
+                                    if(!((AnimalType == "Small" && (ColName == "StageOfLactPreg"
+                                       ||ColName == "ChangeInDiet" ||ColName == "LastTimeSimilarSymptoms" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination"))
+                                       || (AnimalType == "Equine"  && (ColName == "ChangeInDiet"
+                                       || ColName == "LastTimeSimilarSymptoms" ||ColName == "StageOfLactPreg" ||ColName == "MilkYeild" ||ColName == "NoOfPreg" || ColName == "Rumination"))))
                                     {
                                         ColVal = replace(dtData.Rows[0][dtData.Columns[i]].ToString());
                                         if (ColName.Contains("Date") || ColName == "FollowUp")
