@@ -75,8 +75,7 @@ public class PrintTests
         Assert.Equal("application/pdf", pdf.ContentType);
         Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
         Assert.EndsWith("%%EOF\n", System.Text.Encoding.ASCII.GetString(pdf.Bytes));
-        var client = (HttpClient)typeof(Browser).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(browser);
-        Assert.False((await client.GetAsync("PrintNew.aspx?VisitID=" + visit)).Headers.CacheControl?.Public ?? false); // a patient's PDF is kept by no shared cache
+        Assert.False(pdf.Headers.CacheControl?.Public ?? false); // a patient's PDF is kept by no shared cache
         string text = PdfText(pdf.Bytes);
         Assert.True(text.Contains("(Dr. Rao)") && text.Contains("(Reproductive Hist)") && text.Contains("(Laid eggs)"), text);
         var followUpPrint = await browser.Get("FollowUpPrint.aspx?FollowUpID=" + followUp);

@@ -42,13 +42,14 @@ public class FormPage
     public string Html;
     public HttpStatusCode Status;
     public string ContentType;
+    public HttpResponseHeaders Headers;
     public byte[] Bytes;
     readonly List<KeyValuePair<string, string>> fields = new();
     readonly Dictionary<string, (string file, byte[] data)> files = new();
 
     internal static async Task<FormPage> Read(Browser browser, HttpResponseMessage response)
     {
-        var page = new FormPage { Browser = browser, Url = response.RequestMessage.RequestUri, Status = response.StatusCode };
+        var page = new FormPage { Browser = browser, Url = response.RequestMessage.RequestUri, Status = response.StatusCode, Headers = response.Headers };
         page.Bytes = await response.Content.ReadAsByteArrayAsync();
         page.ContentType = response.Content.Headers.ContentType?.MediaType ?? "";
         page.Html = page.ContentType.Contains("pdf") ? "" : System.Text.Encoding.UTF8.GetString(page.Bytes);
