@@ -25,6 +25,12 @@ public class LoginTests
             var page = await new Browser().Get(path);
             Assert.EndsWith("/LoginPage.aspx", page.Url.AbsolutePath);
         }
+        // A doctor's page posted back after the session has gone (without its cookie) changes nothing.
+        var (doctor, id) = await Db.LoggedInDoctor(1, "doc");
+        var form = (await doctor.Get("ProfileSettings.aspx")).Set("txtPassword", "stranger1");
+        form.Browser = new Browser();
+        Assert.EndsWith("/LoginPage.aspx", (await form.Click("btnSave")).Url.AbsolutePath);
+        Assert.Equal(Db.Doc123, Db.Text("SELECT UserPass FROM tbl_UserMaster WHERE EmpID = @id AND UserRoll = 'Doctor'", ("@id", id)));
     }
 }
 

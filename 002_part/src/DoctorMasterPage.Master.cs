@@ -7,7 +7,7 @@ public partial class DoctorMasterPage : System.Web.UI.MasterPage
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!this.IsPostBack)
+        if (!this.IsPostBack || this.Session["UserName"] == null)
         {
             if (this.Session["UserName"] == null)
             {

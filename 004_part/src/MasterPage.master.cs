@@ -3,9 +3,9 @@ public partial class MasterPage : System.Web.UI.MasterPage
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Only the first load checks the session; postbacks skip the redirect and keep the label
-        // from view state.
-        if (!IsPostBack)
+        // The first load and any postback without a session check the session; a logged-in
+        // user's postbacks keep the label from view state.
+        if (!IsPostBack || Session["UserName"] == null)
         {
             //From Session                  
             if (Session["UserName"] == null)

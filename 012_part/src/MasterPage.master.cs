@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || Session["UserName"] == null)
         {
             if (Session["UserName"] == null)
             {
