@@ -41,11 +41,15 @@ public class MasterTests
         form = await Row(await browser.Get(page + ".aspx"), name);
         Assert.Equal(name, form.Value(box));
         if (item == "Medicine") Assert.Equal("5 ml twice a day", form.Value("txtDose"));
-        Assert.True((await form.Set(box, renamed).Click("btnSave")).Shows(item + " added successfully"));
+        var saved = await form.Set(box, renamed).Click("btnSave");
+        Assert.True(saved.Shows(item + " added successfully"));
+        if (item == "Medicine") Assert.True(saved.Shows(renamed));
         Assert.Equal("0,1", Db.Text($"SELECT CONCAT(SUM({column} = @a), ',', SUM({column} = @b)) FROM {table}", ("@a", name), ("@b", renamed)));
 
         form = await Row(await browser.Get(page + ".aspx"), renamed);
-        Assert.True((await form.Click("btnDelete")).Shows(item + " Deleted successfully"));
+        var deleted = await form.Click("btnDelete");
+        Assert.True(deleted.Shows(item + " Deleted successfully"));
+        if (item == "Medicine") Assert.False(deleted.Shows(renamed));
         Assert.Equal("0", Db.Text($"SELECT COUNT(*) FROM {table} WHERE {column} = @b", ("@b", renamed)));
         Assert.False((await browser.Get(page + ".aspx")).Shows(renamed));
     }
@@ -59,7 +63,11 @@ public class MasterTests
         form = await form.Set("txtPartName", "Head").Set("txtPartDetails", "Skull").Click("btnAdd");
         form = await form.Set("txtPartName", "Leg").Set("txtPartDetails", "Four").Click("btnAdd");
         Assert.True(form.Shows("Head") && form.Shows("Leg"));
+        form = await form.Click("btnSave");
+        Assert.True(form.Shows("Species added successfully"));
+        // A second Save updates the species and its parts instead of adding them again.
         Assert.True((await form.Click("btnSave")).Shows("Species added successfully"));
+        Assert.Equal("1,2", Db.Text("SELECT CONCAT(COUNT(DISTINCT s.SpeciesID), ',', COUNT(*)) FROM tbl_SpeciesMaster s JOIN tbl_SpeciesPartDetails p ON p.SpeciesID = s.SpeciesID WHERE s.Species = @n", ("@n", name)));
         string id = Db.Text("SELECT SpeciesID FROM tbl_SpeciesMaster WHERE Species = @n AND SpeciesType = 'Large'", ("@n", name));
 
         form = await Row(await browser.Get("SpeciesMaster.aspx"), name);
@@ -89,6 +97,15 @@ public class MasterTests
         form = await Row(await Row(form, species), "Gamma", "Delete");
         Assert.False(form.Shows("Gamma"));
         Assert.Equal("Alpha,Bravo", Db.Text("SELECT GROUP_CONCAT(Breed ORDER BY BreedID) FROM tbl_BreedMaster WHERE SpeciesID = @s", ("@s", speciesId)));
+
+        // A breed added and deleted before saving, then one added after it: each row keeps its own number.
+        form = await Row(await browser.Get("BreedMaster.aspx"), species);
+        foreach (var breed in new[] { "Delta", "Echo" })
+            form = await form.Set("txtBreedName", breed).Click("btnAdd");
+        form = await Row(form, "Delta", "Delete");
+        form = await (await Row(await form.Set("txtBreedName", "Foxtrot").Click("btnAdd"), "Echo")).Set("txtBreedName", "Echo2").Click("btnAdd");
+        await form.Click("btnSave");
+        Assert.Equal("Alpha,Bravo,Echo2,Foxtrot", Db.Text("SELECT GROUP_CONCAT(Breed ORDER BY BreedID) FROM tbl_BreedMaster WHERE SpeciesID = @s", ("@s", speciesId)));
     }
 
     [Fact]
@@ -122,5 +139,12 @@ public class MasterTests
     {
         foreach (var page in new[] { "DepartmentMaster", "SpecialityMaster", "SpeciesMaster", "BreedMaster", "MedicineMaster", "VaccineMaster" })
             Assert.EndsWith("/LoginPage.aspx", (await new Browser().Get(page + ".aspx")).Url.AbsolutePath);
+
+        // A post-back after the session has gone (sent without the admin's cookie) saves nothing.
+        string name = Db.Unique("Department");
+        var form = (await (await Admin()).Get("DepartmentMaster.aspx")).Set("txtDepartmentName", name);
+        form.Browser = new Browser();
+        Assert.EndsWith("/LoginPage.aspx", (await form.Click("btnSave")).Url.AbsolutePath);
+        Assert.Equal("0", Db.Text("SELECT COUNT(*) FROM tbl_DepartmentMaster WHERE DepartmentName = @n", ("@n", name)));
     }
 }

@@ -93,6 +93,7 @@ public partial class MedicineMaster : System.Web.UI.Page
             if(lblID.Text!="")
             {
                 ClearLabel(lblError, lblMsg, "Medicine added successfully");
+                BindGrid();
             }
             else
             {
@@ -127,6 +128,7 @@ public partial class MedicineMaster : System.Web.UI.Page
                 
                 ClearLabel(lblError, lblMsg, "Medicine Deleted successfully");
                 btnSave.Text = "Save";
+                BindGrid();
             }
             else
             {

@@ -105,6 +105,8 @@ public partial class VaccineMaster : System.Web.UI.Page
             if(lblID.Text!="")
             {
                 ClearLabel(lblError, lblMsg, "Vaccine added successfully");
+                BindGrid();
+                ddlSpeciesType.SelectedValue = param[3].Value.ToString();
             }
             else
             {

@@ -88,10 +88,11 @@ public partial class BreedMaster : System.Web.UI.Page
         int index = Convert.ToInt32(e.RowIndex);
         DataTable dtMedicine = ViewState["dtBreedMaster"] as DataTable;
         string breedID = dtMedicine.Rows[index]["breedid"].ToString();
-        int breedNo = int.Parse(breedID);
+        int breedNo = Util.convertToInt(breedID);
         dtMedicine.Rows[index].Delete();
         Util.Delete("delete from tbl_BreedMaster where breedid=" + breedNo);
         dtMedicine.AcceptChanges();
+        dtMedicine = Util.afterDelete(dtMedicine);
         ViewState["dtBreedMaster"] = dtMedicine;
         GridBreeds.DataSource = dtMedicine;
         GridBreeds.DataBind();

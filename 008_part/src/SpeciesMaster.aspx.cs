@@ -117,6 +117,7 @@ public partial class SpeciesMaster : System.Web.UI.Page
             {
                 AddPartDetails();
                 ClearLabel(lblError, lblMsg, "Species added successfully");
+                btnSave.Text = "Update";
             }
             else
             {
@@ -163,12 +164,15 @@ public partial class SpeciesMaster : System.Web.UI.Page
                 arrPara[5] = new SqlParameter("@UserID", lblUserID.Text);
                 arrPara[6] = new SqlParameter("@IPAddress", Util.getIpAddress());
                 DataTable dt1 = Util.ProcedureCallForSelect("Proc_tbl_SpeciesPartDetails", arrPara);
+                dr["SpeciesPartDetailsID"] = dt1.Rows[0][0].ToString();
+                dr["Stat"] = "Old";
                 i = i + 1;
             }
         }
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
