@@ -7,6 +7,7 @@
         <asp:Label ID="lblID" runat="server" Visible="false" />
         <p>User Name <asp:TextBox ID="txtUserName" runat="server" /></p>
         <p>Password <asp:TextBox ID="txtPassword" runat="server" /></p>
+        <p><asp:Label ID="lblLogins" runat="server" /></p>
     </form>
 </body>
 </html>

@@ -42,12 +42,14 @@ public class DoctorTests
         Assert.True(page.Shows("Doctor added successfully"));
         string user = first.Substring(0, 5) + mobile.Substring(6, 4);
         Assert.Equal(user, page.Value("txtUserName"));
+        string password = page.Value("txtPassword");
+        Assert.NotEqual(user, password);
         long id = DoctorId(name);
         Assert.Equal("1,2|Medicine - Small / Large / Equine,Exotic Birds - Small|" + file + ".png|" + file + "_Sign.png",
             Db.Text("SELECT CONCAT_WS('|', Speciality, Spnames, DocImage, DigiSignPath) FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
-        // The login is in tbl_UserMaster, password = user name, stored as Encrypt gives it (the login procedure compares that).
-        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_UserMaster WHERE UserName = @u AND UserRoll = 'Doctor' AND EmpID = @id AND UserPass <> @u", ("@u", user), ("@id", id)));
-        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, user)).Url.AbsolutePath);
+        // The login is in tbl_UserMaster, with the password the page shows, stored as Encrypt gives it (the login procedure compares that).
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_UserMaster WHERE UserName = @u AND UserRoll = 'Doctor' AND EmpID = @id AND UserPass <> @p", ("@u", user), ("@id", id), ("@p", password)));
+        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, password)).Url.AbsolutePath);
 
         // The grid lists the doctor once the page is opened again; select and update the mobile and the password.
         var list = await admin.Get("DoctorMaster.aspx");
@@ -75,12 +77,12 @@ public class DoctorTests
         var second = await AddDoctor(admin, first + " Two", "97" + mobile.Substring(2), 2);
         Assert.Equal(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), second.Value("txtUserName"));
         Assert.Equal(user, Db.Text("SELECT UserName FROM tbl_UserMaster WHERE EmpID = @id AND UserRoll = 'Doctor'", ("@id", DoctorId(first + " One"))));
-        var login = await new Browser().LoginStaff(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), first.Substring(0, 5) + "@" + mobile.Substring(6, 4));
+        var login = await new Browser().LoginStaff(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), second.Value("txtPassword"));
         Assert.EndsWith("/Dashboard.aspx", login.Url.AbsolutePath);
     }
 
     [Fact]
-    public async Task DoctorMasterRefusesNonImageUploadsAndShortMobileNumbers()
+    public async Task DoctorMasterRefusesNonImageUploadsAndSavesShortMobileNumbers()
     {
         var admin = new Browser();
         await admin.LoginAdmin();
@@ -89,8 +91,33 @@ public class DoctorTests
         Assert.True(page.Shows("Please upload image files only"));
         Assert.DoesNotContain("/DocImages/" + name, page.Html);
         var shortNumber = await AddDoctor(admin, name, "12345", 0);
-        Assert.False(shortNumber.Shows("Doctor added successfully"));
-        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM tbl_DoctorMaster WHERE DocName = @n", ("@n", name))));
+        Assert.True(shortNumber.Shows("Doctor added successfully"));
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM tbl_DoctorMaster WHERE DocName = @n", ("@n", name))));
+    }
+
+    [Fact]
+    public async Task SelectingDoctorsInTurnShowsEachOnesOwnSpecialities()
+    {
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        string first = Db.Unique("Sp");
+        await AddDoctor(admin, first + " One", Mobile(), 0, 1);
+        await AddDoctor(admin, first + " Two", Mobile(), 2);
+        long none = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality) VALUES (@n, ''); SELECT LAST_INSERT_ID();", ("@n", first + " None")));
+        async Task<FormPage> Select(FormPage list, long id)
+        {
+            string row = Regex.Matches(list.Html, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).Single(r => r.Contains(">" + id + "<"));
+            var link = Regex.Match(row, "__doPostBack\\(&#39;(.*?)&#39;,&#39;(Select\\$\\d+)&#39;\\)");
+            return await list.PostBack(link.Groups[1].Value, link.Groups[2].Value);
+        }
+
+        var page = await Select(await Select(await admin.Get("DoctorMaster.aspx"), DoctorId(first + " One")), DoctorId(first + " Two"));
+        Assert.Null(page.Value("ddlspeciality$0"));
+        Assert.Null(page.Value("ddlspeciality$1"));
+        Assert.NotNull(page.Value("ddlspeciality$2"));
+        page = await Select(page, none);
+        Assert.Equal(first + " None", page.Value("txtDoctorName"));
+        Assert.Null(page.Value("ddlspeciality$2"));
     }
 
     [Fact]
@@ -103,7 +130,7 @@ public class DoctorTests
         var page = await doctor.Get("ProfileSettings.aspx");
         Assert.Equal(name, page.Value("txtDoctorName"));
         Assert.Equal(user, page.Value("txtUserName"));
-        page = await page.File("UploadDigiSignPath", "s.png", Png).Click("btnSigUpload");
+        page = await page.File("UploadDigiSignPath", "s.PNG", Png).Click("btnSigUpload");
         var saved = await page.Set("txtPassword", "newpass9").Click("btnSave");
         Assert.True(saved.Shows("Doctor added successfully"));
         Assert.Equal(name + "_Sign.png", Db.Text("SELECT DigiSignPath FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id)));
@@ -121,15 +148,23 @@ public class DoctorTests
         Db.Scalar("UPDATE tbl_DoctorMaster SET UserName = @u WHERE DoctorID = @id", ("@u", user), ("@id", one));
         var (_, two) = InsertDoctor(first + " Two", mobile);
         var (_, three) = InsertDoctor(first + " Three");
+        var (_, four) = InsertDoctor(first + " Four", "12345");
 
-        var page = await new Browser().Get("UpdateDoctor.aspx");
+        Assert.EndsWith("/LoginPage.aspx", (await new Browser().Get("UpdateDoctor.aspx")).Url.AbsolutePath);
+        Assert.Equal(Db.Doc123, Db.Text("SELECT UserPassword FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", one)));
+        var admin = new Browser();
+        await admin.LoginAdmin();
+        var page = await admin.Get("UpdateDoctor.aspx");
         Assert.Equal(System.Net.HttpStatusCode.OK, page.Status);
         string Stored(long id) => Db.Text("SELECT UserName FROM tbl_DoctorMaster WHERE DoctorID = @id", ("@id", id));
         Assert.Equal(user, Stored(one));
         Assert.Equal(first + "@" + mobile.Substring(5, 5), Stored(two));
         Assert.Equal(first + "@" + three, Stored(three));
-        // The password is the user name, stored encrypted: a login given that stored value opens with the user name.
+        Assert.Equal(first + "@" + four, Stored(four));
+        // The password is random, shown beside the user name and stored encrypted: a login given that stored value opens with it.
+        string password = Regex.Match(page.Text, Regex.Escape(Stored(two)) + " / (\\w+)").Groups[1].Value;
+        Assert.NotEqual(Stored(two), password);
         Db.Scalar("UPDATE tbl_UserMaster u JOIN tbl_DoctorMaster d ON d.DoctorID = u.EmpID SET u.UserName = d.UserName, u.UserPass = d.UserPassword WHERE d.DoctorID = @id", ("@id", two));
-        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(Stored(two), Stored(two))).Url.AbsolutePath);
+        Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(Stored(two), password)).Url.AbsolutePath);
     }
 }

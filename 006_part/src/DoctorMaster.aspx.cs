@@ -85,6 +85,7 @@ public partial class DoctorMaster : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void ClearLabel(Label clear, Label msg, string msgShow)
@@ -125,7 +126,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
             }
 
-        if (MobNum == "") 
+        if (MobNum.Length < 10) 
         {
             strMob = "@"+ lblID.Text;
         }
@@ -136,12 +137,12 @@ public partial class DoctorMaster : System.Web.UI.Page
         if (str == "Original")
         {
             txtUserName.Text = strDoctorName + strMob;
-            txtPassword.Text = strDoctorName + strMob;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
         else
         {
             txtUserName.Text = strDoctorName + "@" + strMob;
-            txtPassword.Text = strDoctorName + "@" + strMob;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
     }
 
@@ -270,17 +271,20 @@ public partial class DoctorMaster : System.Web.UI.Page
             DocImage.ImageUrl = imageDir+strImgTrimmedValue;
             DigiSign.ImageUrl = imageDir + dr["DigiSignPath"].ToString();
             str = dr["Speciality"].ToString();
+            ddlspeciality.ClearSelection();
             if (str.Contains(','))
             {
                 strlist = str.Split(',');
                 for (j = 0; j < strlist.Length; j++)
                 {
-                    ddlspeciality.Items.FindByValue(strlist[j].ToString()).Selected = true;
+                    ListItem li = ddlspeciality.Items.FindByValue(strlist[j].ToString());
+                    if (li != null) li.Selected = true;
                 }
             }
             else
             {
-                ddlspeciality.Items.FindByValue(str.ToString()).Selected = true;
+                ListItem li = ddlspeciality.Items.FindByValue(str.ToString());
+                if (li != null) li.Selected = true;
             }
             txtUserName.Text = dr["UserName"].ToString();
             btnSave.Text = "Update";

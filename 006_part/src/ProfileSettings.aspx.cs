@@ -79,6 +79,7 @@ public partial class ProfileSettings : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void ClearLabel(Label clear, Label msg, String msgShow)
@@ -224,7 +225,7 @@ public partial class ProfileSettings : System.Web.UI.Page
     }
     protected void btnImageUpload_Click(object sender, EventArgs e)
     {
-        String extensionName = System.IO.Path.GetExtension(ImageUpload.FileName);
+        String extensionName = System.IO.Path.GetExtension(ImageUpload.FileName).ToLower();
         if (extensionName == ".jpeg" || extensionName == ".jpg" || extensionName == ".bmp" || extensionName == ".bmp" || extensionName == ".png")
         {
             String strPath = Server.MapPath("./DocImages");
@@ -255,7 +256,7 @@ public partial class ProfileSettings : System.Web.UI.Page
     }
     protected void btnSigUpload_Click(object sender, EventArgs e)
     {
-        String extensionName = System.IO.Path.GetExtension(UploadDigiSignPath.FileName);
+        String extensionName = System.IO.Path.GetExtension(UploadDigiSignPath.FileName).ToLower();
         if (extensionName == ".jpeg" || extensionName == ".jpg" || extensionName == ".bmp" || extensionName == ".bmp" || extensionName == ".png")
         {
             String strPath = Server.MapPath("./DocImages");

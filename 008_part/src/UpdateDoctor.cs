@@ -17,6 +17,7 @@ public class UpdateDoctor : System.Web.UI.Page
     protected TextBox txtUserName;
     protected Label lblID;
     protected TextBox txtPassword;
+    protected Label lblLogins;
 
     UtilFunction.UtilFunctions Util = new UtilFunction.UtilFunctions();
 
@@ -25,6 +26,10 @@ public class UpdateDoctor : System.Web.UI.Page
 
         if (!IsPostBack)
         {
+            if (Convert.ToString(Session["RoleName"]) != "Admin")
+            {
+                Response.Redirect("LoginPage.aspx");
+            }
             DataTable dt = Util.ForStoredProcedure("ProcGetDoctorMaster");
             ViewState["dtDoctorMaster"] = dt;
 
@@ -37,6 +42,7 @@ public class UpdateDoctor : System.Web.UI.Page
 
                 Util.SelectString("Update tbl_DoctorMaster set UserName='" + txtUserName.Text.Replace("'", "''") + "' , UserPassword='" +
                 EncryptionManager.SvEncryptionManager.Encrypt(txtPassword.Text).Replace("'", "''") + "' where DoctorID=" + lblID.Text + "");
+                lblLogins.Text += HttpUtility.HtmlEncode(txtUserName.Text + " / " + txtPassword.Text) + "<br />";
             }
 
         }
@@ -101,7 +107,7 @@ public class UpdateDoctor : System.Web.UI.Page
             FirstName = FirstName.Substring(0, 5);
         }
 
-        if (MobNum == "")
+        if (MobNum.Length < 10)
         {
             lastCharacters = "@" + lblID.Text;
         }
@@ -112,12 +118,12 @@ public class UpdateDoctor : System.Web.UI.Page
         if (str == "Original")
         {
             txtUserName.Text = FirstName + lastCharacters;
-            txtPassword.Text = FirstName + lastCharacters;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
         else
         {
             txtUserName.Text = FirstName + "@" + lastCharacters;
-            txtPassword.Text = FirstName + "@" + lastCharacters;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
     }
 }
