@@ -82,6 +82,7 @@ public partial class ProfileSettings : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -153,7 +154,7 @@ public partial class ProfileSettings : System.Web.UI.Page
         var results = dtGetData.Select("DoctorID=" + DoctorID);
         foreach (DataRow dr in results)
         {
-            string uploadFile = Server.MapPath("~/DocImages/");
+            string uploadFile = "/DocImages/";
             lblID.Text = dr["DoctorID"].ToString();
             txtDoctorName.Text = dr["DocName"].ToString();
             txtDocAddress.Text = dr["DocAddress"].ToString();
@@ -192,7 +193,7 @@ public partial class ProfileSettings : System.Web.UI.Page
                     if (Directory.Exists(strPath))
                     {
                         string strBasePath = Path.GetFullPath(strPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-                        string strFullPathWithFileName = Path.GetFullPath(strPath + "/" + txtDoctorName.Text + strFileType);
+                        string strFullPathWithFileName = Path.GetFullPath(strPath + "/" + Util.RemoveWhitespace(txtDoctorName.Text.Trim()) + strFileType);
                         string strFileDirectory = Path.GetDirectoryName(strFullPathWithFileName);
                         if (strFileDirectory == null || !string.Equals(strFileDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), strBasePath, StringComparison.OrdinalIgnoreCase))
                         {

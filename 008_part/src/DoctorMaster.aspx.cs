@@ -88,6 +88,7 @@ public partial class DoctorMaster : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
 
     }
@@ -107,7 +108,7 @@ public partial class DoctorMaster : System.Web.UI.Page
     }
     /// <summary>
     /// Builds a login name from the doctor's name and mobile number, then checks it against the
-    /// other doctors already loaded. On a clash it switches to the "@" form and checks again.
+    /// other doctors already loaded. On a clash it switches to the "@" form.
     /// </summary>
     public void checkUserName(string DoctorName, string MobNum)
     {
@@ -127,7 +128,6 @@ public partial class DoctorMaster : System.Web.UI.Page
         if (val == 1)
         {
             createUserNamePassword("New", DoctorName, MobNum);
-            checkUserName(DoctorName, MobNum);
         }
     }
     public void createUserNamePassword(string str, string DoctorName, string MobNum)
@@ -144,8 +144,8 @@ public partial class DoctorMaster : System.Web.UI.Page
         {
             FirstName = FirstName.Substring(0, 5);
         }
-        // With no mobile number, "@" and the doctor ID are used instead of the digits.
-        if (MobNum == "")
+        // With no ten-character mobile number, "@" and the doctor ID are used instead of the digits.
+        if (MobNum.Length < 10)
         {
             UNmobNum = "@" + lblID.Text;
         }
@@ -155,17 +155,17 @@ public partial class DoctorMaster : System.Web.UI.Page
             // "9876543210" gives "3210".
             UNmobNum = MobNum.Substring(6, 4);
         }
-        // The password is always set equal to the login name. "Original" gives "Rames3210", and
+        // The password is random and shown in its box. "Original" gives the login "Rames3210", and
         // any other value gives "Rames@3210".
         if (str == "Original")
         {
             txtUserName.Text = FirstName + UNmobNum;
-            txtPassword.Text = FirstName + UNmobNum;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
         else
         {
             txtUserName.Text = FirstName + "@" + UNmobNum;
-            txtPassword.Text = FirstName + "@" + UNmobNum;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
     }
     protected void btnSave_Click(object sender, EventArgs e)
@@ -233,7 +233,7 @@ public partial class DoctorMaster : System.Web.UI.Page
         DataTable Dt = (DataTable)ViewState["dtDoctorMaster"];
         foreach (DataRow row in Dt.Select("DoctorID=" + DocID))
         {
-            string DocImagePath = Server.MapPath("~/DocImages/");
+            string DocImagePath = "/DocImages/";
             lblID.Text = row["DoctorID"].ToString();
             txtDoctorName.Text = row["DocName"].ToString();
             txtDocAddress.Text = row["DocAddress"].ToString();
@@ -273,7 +273,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
                     // The image file is named after the doctor, so uploading again for the same
                     // name replaces the earlier file.
-                    string NewFilePath = OriVaccineImagePath + "/" + txtDoctorName.Text + fileExt;
+                    string NewFilePath = OriVaccineImagePath + "/" + Util.RemoveWhitespace(txtDoctorName.Text.Trim()) + fileExt;
                     // The path is rejected if the typed name leads outside DocImages, for example
                     // through "..\".
                     if (!IsInsideFolder(OriVaccineImagePath, NewFilePath))
@@ -313,9 +313,9 @@ public partial class DoctorMaster : System.Web.UI.Page
                 if (Directory.Exists(OriVaccineImagePath))
                 {
 
-                    // GetFileName removes any client-side folder part and keeps only the name of
-                    // the uploaded signature file.
-                    string SignFileName = Path.GetFileName(UploadDigiSignPath.FileName);
+                    // The signature file is named after the doctor, so two doctors' files with the
+                    // same client file name do not replace each other.
+                    string SignFileName = Util.RemoveWhitespace(txtDoctorName.Text.Trim()) + "_Sign" + fileExt;
                     string NewFilePath = OriVaccineImagePath + "/" + SignFileName;
                     if (!IsInsideFolder(OriVaccineImagePath, NewFilePath))
                     {

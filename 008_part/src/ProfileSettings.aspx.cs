@@ -94,6 +94,7 @@ public partial class ProfileSettings : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -199,9 +200,9 @@ public partial class ProfileSettings : System.Web.UI.Page
     }
     protected void btnImageUpload_Click(object sender, EventArgs e)
     {
-        string fileExt = System.IO.Path.GetExtension(ImageUpload.FileName);
+        string fileExt = System.IO.Path.GetExtension(ImageUpload.FileName).ToLower();
 
-        if (fileExt == ".jpeg" || fileExt == ".jpg" || fileExt == ".bmp" || fileExt == ".bmp")
+        if (fileExt == ".jpeg" || fileExt == ".jpg" || fileExt == ".bmp" || fileExt == ".png")
         {
             string saveDir = Server.MapPath("./DocImages");
 

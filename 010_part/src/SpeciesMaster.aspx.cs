@@ -152,6 +152,7 @@ public partial class SpeciesMaster : System.Web.UI.Page
             {              
                 AddPartDetails();
                 ClearLabel(lblError, lblMsg, "Species added successfully");
+                btnSave.Text = "Update";
             }
             else
             {
@@ -195,7 +196,7 @@ public partial class SpeciesMaster : System.Web.UI.Page
             {
                 DataRow dr1 = dt.Rows[i];
                 string query = "Insert";
-                // Rows added on this page carry "New" and are always inserted.
+                // Rows added on this page carry "New" and are inserted once; saving marks them "Old".
                 if (dr1["Stat"].ToString() == "Old")
                 {
                     query = "Update";
@@ -209,6 +210,8 @@ public partial class SpeciesMaster : System.Web.UI.Page
                 partPar[6] = new System.Data.SqlClient.SqlParameter("@IPAddress", Util.getIpAddress());
 
                 DataTable dtadd = Util.ProcedureCallForSelect("Proc_tbl_SpeciesPartDetails", partPar);
+                dr1["SpeciesPartDetailsID"] = dtadd.Rows[0][0].ToString();
+                dr1["Stat"] = "Old";
 
                 i = i + 1;
             }
@@ -216,6 +219,7 @@ public partial class SpeciesMaster : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     protected void btnReset_Click(object sender, EventArgs e)

@@ -94,6 +94,7 @@ public partial class DoctorMaster : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -109,7 +110,7 @@ public partial class DoctorMaster : System.Web.UI.Page
         createUserNamePassword("Original", DoctorName,MobNum);
      
        int flag = 0;
-       string whereclause = "UserName='" + txtUserName.Text + "'";
+       string whereclause = "UserName='" + txtUserName.Text.Replace("'", "''") + "'";
        string whereclause1 = "DoctorID<>'" + Util.convertToInt(lblID.Text) + "'";
        foreach (DataRow dr in dt.Select(whereclause + " and " + whereclause1 + ""))
        {
@@ -136,7 +137,7 @@ public partial class DoctorMaster : System.Web.UI.Page
             UserNamePassword1 = UserNamePassword1.Substring(0, 5);
         }
 
-        if (MobNum == "")
+        if (MobNum.Length < 10)
         {
             ID = "@" + lblID.Text;
         }
@@ -148,12 +149,12 @@ public partial class DoctorMaster : System.Web.UI.Page
         if (str == "Original")
         {
             txtUserName.Text = UserNamePassword1 + ID;
-            txtPassword.Text = UserNamePassword1 + ID;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
         else
         {
             txtUserName.Text = UserNamePassword1 + '@' + ID;
-            txtPassword.Text = UserNamePassword1 + '@' + ID;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
     }
 
@@ -168,7 +169,10 @@ public partial class DoctorMaster : System.Web.UI.Page
             {
                 query_type = "Update";
             }
-            checkUserName(txtDoctorName.Text,txtMobNum.Text);
+            if (btnSave.Text == "Save")
+            {
+                checkUserName(txtDoctorName.Text,txtMobNum.Text);
+            }
             param[0] = new SqlParameter("@QueryType", query_type);
             param[1] = new SqlParameter("@DoctorID", lblID.Text);
             param[2] = new SqlParameter("@DocName", txtDoctorName.Text);

@@ -195,6 +195,7 @@ public partial class SpeciesMaster : System.Web.UI.Page
         catch(Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 

@@ -17,6 +17,10 @@ public partial class UpdateDoctor : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
+            if (Convert.ToString(Session["RoleName"]) != "Admin")
+            {
+                Response.Redirect("LoginPage.aspx");
+            }
             DataTable dtDoctorMaster = Util.ForStoredProcedure("ProcGetDoctorMaster");
             ViewState["dtDoctorMaster"] = dtDoctorMaster;
 
@@ -66,7 +70,6 @@ public partial class UpdateDoctor : System.Web.UI.Page
         if (check == 1)
         {
             createUserNamePassword("New", DoctorName, MobNum);
-            checkUserName(DoctorName, MobNum);
         }
     }
     public void createUserNamePassword(String str, String DoctorName, String MobNum)
@@ -79,7 +82,7 @@ public partial class UpdateDoctor : System.Web.UI.Page
         {
             Name = Name.Substring(0, 5);
         }
-        if (MobNum == "")
+        if (MobNum.Length < 10)
         {
             num = "@" + lblID.Text;
         }
