@@ -73,7 +73,8 @@ public class DoctorTests
         var admin = new Browser();
         await admin.LoginAdmin();
         string first = Db.Unique("Cd"), mobile = Mobile(), user = first.Substring(0, 5) + mobile.Substring(6, 4);
-        Assert.True((await AddDoctor(admin, first + " One", mobile, 0)).Shows("Doctor added successfully"));
+        Assert.True((await (await AddDoctor(admin, first + " One", mobile, 0)).Click("btnSave")).Shows("Doctor added successfully"));
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_DoctorMaster WHERE DocName = @n", ("@n", first + " One")));
         var second = await AddDoctor(admin, first + " Two", "97" + mobile.Substring(2), 2);
         Assert.Equal(first.Substring(0, 5) + "@" + mobile.Substring(6, 4), second.Value("txtUserName"));
         Assert.Equal(user, Db.Text("SELECT UserName FROM tbl_UserMaster WHERE EmpID = @id AND UserRoll = 'Doctor'", ("@id", DoctorId(first + " One"))));

@@ -36,7 +36,8 @@ public class MasterTests
         string name = Db.Unique(item), renamed = name + "b", box = "txt" + column;
         var form = (await browser.Get(page + ".aspx")).Set(box, name);
         if (item == "Medicine") form.Set("txtDose", "5 ml twice a day");
-        Assert.True((await form.Click("btnSave")).Shows(item + " added successfully"));
+        Assert.True((await (await form.Click("btnSave")).Click("btnSave")).Shows(item + " added successfully"));
+        Assert.Equal("1", Db.Text($"SELECT COUNT(*) FROM {table} WHERE {column} = @a", ("@a", name)));
 
         form = await Row(await browser.Get(page + ".aspx"), name);
         Assert.Equal(name, form.Value(box));
@@ -115,11 +116,14 @@ public class MasterTests
         string species = Db.Unique("Species"), vaccine = Db.Unique("Vaccine");
         int speciesId = NewSpecies(species);
         var form = (await browser.Get("VaccineMaster.aspx")).Select("ddlSpeciesType", species).Set("txtVaccineName", vaccine);
-        Assert.True((await form.Click("btnSave")).Shows("Vaccine added successfully"));
+        Assert.True((await (await form.Click("btnSave")).Click("btnSave")).Shows("Vaccine added successfully"));
+        Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_VaccinationMaster WHERE VaccineName = @v", ("@v", vaccine)));
 
         form = await Row(await browser.Get("VaccineMaster.aspx"), vaccine);
         Assert.Equal(speciesId.ToString(), form.Value("ddlSpeciesType"));
-        await form.Set("txtVaccineName", vaccine + "b").Click("btnSave");
+        form = await form.Set("txtVaccineName", vaccine + "b").Click("btnSave");
+        Assert.True(form.Shows(vaccine + "b"));
+        Assert.Equal(speciesId.ToString(), form.Value("ddlSpeciesType"));
         Assert.Equal(speciesId.ToString(), Db.Text("SELECT SpeciesID FROM tbl_VaccinationMaster WHERE VaccineName = @v", ("@v", vaccine + "b")));
         Assert.Equal("0", Db.Text("SELECT COUNT(*) FROM tbl_VaccinationMaster WHERE VaccineName = @v", ("@v", vaccine)));
     }

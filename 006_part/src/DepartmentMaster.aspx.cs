@@ -93,6 +93,7 @@ public partial class DepartmentMaster : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 ClearLabel(lblError, lblMsg, "Department added successfully");
+                btnSave.Text = "Update";
             }
             else
             {

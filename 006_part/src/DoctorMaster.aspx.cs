@@ -231,6 +231,7 @@ public partial class DoctorMaster : System.Web.UI.Page
             {
                 addUserData();
                 ClearLabel(lblError, lblMsg, "Doctor added successfully");
+                btnSave.Text = "Update";
             }
             else
             {

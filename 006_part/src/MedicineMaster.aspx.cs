@@ -93,6 +93,7 @@ public partial class MedicineMaster : System.Web.UI.Page
             if(lblID.Text!="")
             {
                 ClearLabel(lblError, lblMsg, "Medicine added successfully");
+                btnSave.Text = "Update";
                 BindGrid();
             }
             else

@@ -117,6 +117,7 @@ public partial class SpecialityMaster : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 ClearLabel(lblError, lblMsg, "Speciality added successfully");
+                btnSave.Text = "Update";
             }
             else
             {

@@ -131,6 +131,9 @@ public partial class VaccineMaster : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 ClearLabel(lblError, lblMsg, "Vaccine added successfully");
+                btnSave.Text = "Update";
+                BindGrid();
+                ddlSpeciesType.SelectedValue = _arrPara[3].Value.ToString();
             }
             else
             {
