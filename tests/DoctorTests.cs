@@ -139,6 +139,13 @@ public class DoctorTests
         Assert.True((await new Browser().LoginStaff(user, "doc123")).Shows("Check User Name and Password"));
         Assert.EndsWith("/Dashboard.aspx", (await new Browser().LoginStaff(user, "newpass9")).Url.AbsolutePath);
         Assert.Contains("src=\"/DocImages/" + name + "_Sign.png\"", (await doctor.Get("ProfileSettings.aspx")).Html);
+
+        // A doctor with no speciality stored gets the profile loaded for updating.
+        var (bare, bareId) = InsertDoctor(Db.Unique("Ij"));
+        Db.Scalar("UPDATE tbl_DoctorMaster SET Speciality = '' WHERE DoctorID = @id", ("@id", bareId));
+        var other = new Browser();
+        await other.LoginStaff(bare, "doc123");
+        Assert.Equal(bare, (await other.Get("ProfileSettings.aspx")).Value("txtUserName"));
     }
 
     [Fact]

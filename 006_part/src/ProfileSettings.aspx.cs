@@ -211,12 +211,14 @@ public partial class ProfileSettings : System.Web.UI.Page
                 for (int i = 0; i < specialityIds.Length; i++)
                 {
 
-                    this.ddlspeciality.Items.FindByValue(specialityIds[i].ToString()).Selected = true;
+                    ListItem li = this.ddlspeciality.Items.FindByValue(specialityIds[i].ToString());
+                    if (li != null) li.Selected = true;
                 }
             }
             else
             {
-                ddlspeciality.Items.FindByValue(Specialityy.ToString()).Selected = true;
+                ListItem li = ddlspeciality.Items.FindByValue(Specialityy.ToString());
+                if (li != null) li.Selected = true;
             }
 
             txtUserName.Text = dataRow["UserName"].ToString();
