@@ -93,6 +93,8 @@ public partial class MedicineMaster : System.Web.UI.Page
             if(lblID.Text!="")
             {
                 ClearLabel(lblError, lblMsg, "Medicine added successfully");
+                btnSave.Text = "Update";
+                BindGrid();
             }
             else
             {
@@ -127,6 +129,7 @@ public partial class MedicineMaster : System.Web.UI.Page
                 
                 ClearLabel(lblError, lblMsg, "Medicine Deleted successfully");
                 btnSave.Text = "Save";
+                BindGrid();
             }
             else
             {

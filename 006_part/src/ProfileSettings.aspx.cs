@@ -79,6 +79,7 @@ public partial class ProfileSettings : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     public void ClearLabel(Label clear, Label msg, String msgShow)
@@ -210,12 +211,14 @@ public partial class ProfileSettings : System.Web.UI.Page
                 for (int i = 0; i < specialityIds.Length; i++)
                 {
 
-                    this.ddlspeciality.Items.FindByValue(specialityIds[i].ToString()).Selected = true;
+                    ListItem li = this.ddlspeciality.Items.FindByValue(specialityIds[i].ToString());
+                    if (li != null) li.Selected = true;
                 }
             }
             else
             {
-                ddlspeciality.Items.FindByValue(Specialityy.ToString()).Selected = true;
+                ListItem li = ddlspeciality.Items.FindByValue(Specialityy.ToString());
+                if (li != null) li.Selected = true;
             }
 
             txtUserName.Text = dataRow["UserName"].ToString();
@@ -224,7 +227,7 @@ public partial class ProfileSettings : System.Web.UI.Page
     }
     protected void btnImageUpload_Click(object sender, EventArgs e)
     {
-        String extensionName = System.IO.Path.GetExtension(ImageUpload.FileName);
+        String extensionName = System.IO.Path.GetExtension(ImageUpload.FileName).ToLower();
         if (extensionName == ".jpeg" || extensionName == ".jpg" || extensionName == ".bmp" || extensionName == ".bmp" || extensionName == ".png")
         {
             String strPath = Server.MapPath("./DocImages");
@@ -255,7 +258,7 @@ public partial class ProfileSettings : System.Web.UI.Page
     }
     protected void btnSigUpload_Click(object sender, EventArgs e)
     {
-        String extensionName = System.IO.Path.GetExtension(UploadDigiSignPath.FileName);
+        String extensionName = System.IO.Path.GetExtension(UploadDigiSignPath.FileName).ToLower();
         if (extensionName == ".jpeg" || extensionName == ".jpg" || extensionName == ".bmp" || extensionName == ".bmp" || extensionName == ".png")
         {
             String strPath = Server.MapPath("./DocImages");
