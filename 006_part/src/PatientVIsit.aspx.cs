@@ -151,6 +151,7 @@ public partial class PatientVIsit : System.Web.UI.Page
 
             if (saveFlag == "1")
             {
+                string visitID = lblID.Text;
                 foreach (ListItem li in ChkDepartment.Items)
                 {
                     if (li.Selected)
@@ -158,17 +159,17 @@ public partial class PatientVIsit : System.Web.UI.Page
                         SqlParameter[] sqlParam = new SqlParameter[17];
                         string QueryType = "";
                         string VisitStatus = "";
-                        if (lblID.Text != "")
+                        if (visitID != "")
                         {
                             QueryType = "Update";
                         }
-                        if (lblID.Text == "")
+                        if (visitID == "")
                         {
                             VisitStatus = "Pending";
                             QueryType = "Insert";
                         }
                         sqlParam[0] = new SqlParameter("@QueryType", QueryType);
-                        sqlParam[1] = new SqlParameter("@VisitID", lblID.Text);
+                        sqlParam[1] = new SqlParameter("@VisitID", visitID);
                         sqlParam[2] = new SqlParameter("@PatientID", lblPatientID.Text);
                         sqlParam[3] = new SqlParameter("@VisitDate", DateTime.Parse(txtVisitDate.Text));
                         sqlParam[4] = new SqlParameter("@Complaints", txtComplaint.Text);
@@ -197,6 +198,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -336,6 +338,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
 
@@ -488,7 +491,12 @@ public partial class PatientVIsit : System.Web.UI.Page
     {
         if (ImageUpload.HasFile)
         {
-            string strFileExtn = Path.GetExtension(ImageUpload.FileName);
+            string strFileExtn = Path.GetExtension(ImageUpload.FileName).ToLowerInvariant();
+            if (strFileExtn != ".jpeg" && strFileExtn != ".jpg" && strFileExtn != ".bmp" && strFileExtn != ".png")
+            {
+                ClearLabel(lblMsg, lblError, "Please upload image files only");
+                return;
+            }
             string fileName = Path.GetFileName(ImageUpload.FileName);
             string path = txtOwnerName.Text + "-" + txtPatientName.Text + "/" + txtVisitDate.Text;
             string baseDirectory = Server.MapPath("./PatientImages/");
@@ -714,7 +722,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         DataTable dt = (DataTable)ViewState["dtDoctorMaster"];
         DataTable dtSou = (DataTable)ViewState["dtSpecialityMaster"];
         ddlDoctor.Items.Clear();
-        int temp = util.convertToInt(txtCharges.Text);
+        int temp = 0;
         foreach (ListItem li in ChkDepartment.Items)
         {
             if (li.Selected)
@@ -733,10 +741,11 @@ public partial class PatientVIsit : System.Web.UI.Page
                 {
                     int charge = util.convertToInt(dr["Price"].ToString());
                     txtCharges.Text = charge.ToString();
+                    temp += charge;
                 }
             }
         }
-        txtTotalBill.Text = (util.convertToInt(txtCharges.Text) + temp).ToString();
+        txtTotalBill.Text = temp.ToString();
     }
 
     protected void ddlPatientType_SelectedIndexChanged(object sender, EventArgs e)

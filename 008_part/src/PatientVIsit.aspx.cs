@@ -83,6 +83,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         if (dtVisit.Rows.Count > 0)
         {
             DataRow dr = dtVisit.Rows[0];
+            lblID.Text = dr["VisitID"].ToString();
             txtComplaint.Text = dr["Complaints"].ToString();
             txtRemarks.Text = dr["Remarks"].ToString();
             txtAdminNote.Text = dr["AdminNote"].ToString();    
@@ -139,6 +140,7 @@ public partial class PatientVIsit : System.Web.UI.Page
     {
         try
         {
+            string visitID = lblID.Text;
             foreach (System.Web.UI.WebControls.ListItem chkDepart in ChkDepartment.Items)
             {
 
@@ -149,17 +151,17 @@ public partial class PatientVIsit : System.Web.UI.Page
                     SqlParameter[] param = new SqlParameter[17];
                     string Qry = "";
                     string Visit = "";
-                    if (lblID.Text != "")
+                    if (visitID != "")
                     {
                         Qry = "Update";
                     }
-                    if (lblID.Text == "")
+                    if (visitID == "")
                     {
                         Visit = "Pending";
                         Qry = "Insert";
                     }
                     param[0] = new SqlParameter("@QueryType", Qry);
-                    param[1] = new SqlParameter("@VisitID", lblID.Text);
+                    param[1] = new SqlParameter("@VisitID", visitID);
                     param[2] = new SqlParameter("@PatientID", lblPatientID.Text);
                     param[3] = new SqlParameter("@VisitDate", Convert.ToDateTime(txtVisitDate.Text));
                     param[4] = new SqlParameter("@Complaints", txtComplaint.Text);
@@ -186,6 +188,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
 
 
@@ -251,7 +254,7 @@ public partial class PatientVIsit : System.Web.UI.Page
             {
                 AddVisit(sender, e);
                 AddImages();
-                if (ddlPatientType.SelectedValue == "2")
+                if (ddlPatientType.SelectedValue == "4")
                 {
                     AddFirmEntry();
                 }
@@ -295,7 +298,7 @@ public partial class PatientVIsit : System.Web.UI.Page
                 }
                 param[0] = new SqlParameter("@QueryType", Qry);
                 param[1] = new SqlParameter("@PatientEntryID", dr["PatientEntryID"].ToString());
-                param[2] = new SqlParameter("@PatientID", lblID.Text);
+                param[2] = new SqlParameter("@PatientID", lblPatientID.Text);
                 param[3] = new SqlParameter("@SpeciesTypeID", dr["SpeciesTypeID"].ToString());
                 param[4] = new SqlParameter("@BreedID", dr["BreedID"].ToString());
                 param[5] = new SqlParameter("@CountOfAnimal", dr["CountOfAnimal"].ToString());
@@ -309,6 +312,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     protected void btnAdd_Click(object sender, EventArgs e)
@@ -364,7 +368,6 @@ public partial class PatientVIsit : System.Web.UI.Page
         foreach (DataRow row in dr)
         {
             lblPatientEntryID.Text = row["PatientEntryID"].ToString();
-            lblID.Text = row["PatientID"].ToString();
             if (row["SpeciesTypeID"].ToString() != "")
             {
                 ddlSpeciesType.ClearSelection();
@@ -458,7 +461,12 @@ public partial class PatientVIsit : System.Web.UI.Page
         if (ImageUpload.HasFile)
         {
             string fileName = Path.GetFileName(ImageUpload.FileName);
-            string FileExtension = Path.GetExtension(fileName);
+            string FileExtension = Path.GetExtension(fileName).ToLowerInvariant();
+            if (FileExtension != ".jpeg" && FileExtension != ".jpg" && FileExtension != ".bmp" && FileExtension != ".png")
+            {
+                ClearLabel(lblMsg, lblError, "Please upload image files only");
+                return;
+            }
             string folderName = txtOwnerName.Text + "-" + txtPatientName.Text + "/" + txtVisitDate.Text;
             string imagesRoot = Server.MapPath("./PatientImages");
             String folderPath = Server.MapPath("./PatientImages/" + folderName);
@@ -518,7 +526,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         {
             if (dr["Stat"].ToString() == "Old")
             {
-                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblID.Text.Replace("'", "''") + "' and ImageName='" + dr["ImageName"].ToString().Replace("'", "''") + "'");
+                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblPatientID.Text.Replace("'", "''") + "' and ImageName='" + dr["ImageName"].ToString().Replace("'", "''") + "'");
             }
             deleteFile(dr["ImageName"].ToString());
             dr.Delete();
@@ -549,7 +557,7 @@ public partial class PatientVIsit : System.Web.UI.Page
                 txtNos.Text = dr["nos"].ToString();
                 if (ddlPatientType.SelectedItem.Text == "Firm")
                 {
-                    DataTable dt = util.Select("Select  0 AS SrNo,*,'Old' as Stat from VW_FirmPatient where PatientID=" + util.convertToInt(lblID.Text) + " and OwnerID=" + util.convertToInt(lblOwnerID.Text) + "");
+                    DataTable dt = util.Select("Select  0 AS SrNo,*,'Old' as Stat from VW_FirmPatient where PatientID=" + util.convertToInt(lblPatientID.Text) + " and OwnerID=" + util.convertToInt(lblOwnerID.Text) + "");
                     dt = util.afterDelete(dt);
                     ViewState["dtFirmEntry"] = dt;
                     RepeaterPatientVisit.DataSource = dt;
@@ -579,7 +587,7 @@ public partial class PatientVIsit : System.Web.UI.Page
 
 
                 }
-                SqlParameter[] param = new SqlParameter[1] { new SqlParameter("@PatientID", SqlDbType.VarChar) { Value = lblID.Text } };
+                SqlParameter[] param = new SqlParameter[1] { new SqlParameter("@PatientID", SqlDbType.VarChar) { Value = lblPatientID.Text } };
                 DataTable dt1 = util.ProcedureCallForSelect("ProcGetPatientImages", param);
                 for (int i = 0; i < dt1.Rows.Count; i++)
                 {
@@ -608,7 +616,11 @@ public partial class PatientVIsit : System.Web.UI.Page
     protected void txtPatientName_TextChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtPatientNew"];
-        foreach (DataRow dr in dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "' and OwnerID=" + lblOwnerID.Text + " "))
+        if (dt == null)
+        {
+            return;
+        }
+        foreach (DataRow dr in dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "' and OwnerID=" + util.convertToInt(lblOwnerID.Text) + " "))
         {
             string patID = dr["PatientID"].ToString();
             getData(patID, sender, e);
@@ -647,7 +659,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         DataTable dtDoctor = (DataTable)ViewState["dtDoctorMaster"];
         DataTable dt = (DataTable)ViewState["dtSpecialityMaster"];
         ddlDoctor.Items.Clear();
-        int Dochtotal = util.convertToInt(txtCharges.Text);
+        int Dochtotal = 0;
         foreach (System.Web.UI.WebControls.ListItem chkDepart in ChkDepartment.Items)
         {
             if (chkDepart.Selected)
@@ -666,6 +678,7 @@ public partial class PatientVIsit : System.Web.UI.Page
 
                     int total = util.convertToInt(dr["Price"].ToString());
                     txtCharges.Text = total.ToString();
+                    Dochtotal += total;
                 }
             }
             if (!chkDepart.Selected)
@@ -679,15 +692,9 @@ public partial class PatientVIsit : System.Web.UI.Page
                         ddlDoctor.Items.Remove(li);
                     }
                 }
-                foreach (DataRow dr in dt.Select("SpecialityID=" + chkDepart.Value))
-                {
-
-                    int total = util.convertToInt(dr["Price"].ToString());
-                    txtCharges.Text = total.ToString();
-                }
             }
         }
-        txtTotalBill.Text = (util.convertToInt(txtCharges.Text) + Dochtotal).ToString();
+        txtTotalBill.Text = Dochtotal.ToString();
     }
     protected void ddlPatientType_SelectedIndexChanged(object sender, EventArgs e)
     {
