@@ -111,7 +111,7 @@ public partial class Home : System.Web.UI.Page
         string PatientName = txtPatientName.Text;
         string[] namesEntered = PatientName.Split('-');
         string entPatName = namesEntered[0].Trim().Replace("'", "''");
-        string entOwnerName = namesEntered[1].Trim().Replace("'", "''");
+        string entOwnerName = namesEntered.Length > 1 ? namesEntered[1].Trim().Replace("'", "''") : "";
 
         DataTable dt = getData("PatientName='" + entPatName + "' and OwnerName='" + entOwnerName + "'");
         RepeaterPatientVisit.DataSource = dt;

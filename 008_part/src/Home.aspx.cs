@@ -111,7 +111,7 @@ public partial class Home : System.Web.UI.Page
         string name = txtPatientName.Text;
         string[] fullname = name.Split('-');
         string patientName = fullname[0].Trim().Replace("'", "''");
-        string ownerName = fullname[1].Trim().Replace("'", "''");
+        string ownerName = fullname.Length > 1 ? fullname[1].Trim().Replace("'", "''") : "";
         DataTable dt;
         dt = getData("PatientName='" + patientName + "' and OwnerName='" + ownerName + "'");
         RepeaterPatientVisit.DataSource = dt;
