@@ -68,6 +68,10 @@ public partial class PatientProfileView : System.Web.UI.Page
     protected void txtPatientName_TextChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtPatientNew"];
+        if (dt == null)
+        {
+            return;
+        }
         foreach (DataRow row in dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "'"))
         {
             string PatientID = row["PatientID"].ToString();
@@ -82,6 +86,7 @@ public partial class PatientProfileView : System.Web.UI.Page
             foreach (DataRow row in dt.Select("PatientID=" + PatientID))
             {
                 lblID.Text = row["PatientID"].ToString();
+                lblOwnerID.Text = row["OwnerID"].ToString();
                 txtPatientName.Text = row["PatientName"].ToString();
                 txtOwnerName.Text = row["OwnerName"].ToString();
                 txtWaNo.Text = row["WANo"].ToString();
@@ -184,7 +189,8 @@ public partial class PatientProfileView : System.Web.UI.Page
     {
         ddlBreed.Items.Clear();
         DataTable dt = (DataTable)ViewState["dtBreedMaster"];
-        DataTable filtered = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable filtered = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
         ddlBreed.DataSource = filtered;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";

@@ -82,6 +82,10 @@ public partial class PatientProfile : System.Web.UI.Page
     {
 
         DataTable dt = (DataTable)ViewState["dtPatientNew"];
+        if (dt == null)
+        {
+            return;
+        }
         foreach (DataRow patientrow in (dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "'")))
         {
             string PatientID = patientrow["PatientID"].ToString();
@@ -97,6 +101,7 @@ public partial class PatientProfile : System.Web.UI.Page
             foreach (DataRow dr in (dt.Select("PatientID=" + PatientID)))
             {
                 lblID.Text = dr["PatientID"].ToString();
+                lblOwnerID.Text = dr["OwnerID"].ToString();
                 txtPatientName.Text = dr["PatientName"].ToString();
                 txtOwnerName.Text = dr["OwnerName"].ToString();
                 txtWaNo.Text = dr["WANo"].ToString();
@@ -194,7 +199,8 @@ public partial class PatientProfile : System.Web.UI.Page
         ddlBreed.Items.Clear();
         DataTable dt = (DataTable)ViewState["dtBreedMaster"];
 
-        DataTable filteredDt = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue).CopyToDataTable();
+        DataRow[] rows = dt.Select("SpeciesID=" + ddlSpeciesType.SelectedValue);
+        DataTable filteredDt = rows.Length > 0 ? rows.CopyToDataTable() : dt.Clone();
         ddlBreed.DataSource = filteredDt;
         ddlBreed.DataTextField = "Breed";
         ddlBreed.DataValueField = "BreedID";
