@@ -161,6 +161,10 @@ public partial class PatientMaster : System.Web.UI.Page
         {
             clearLabels();
             checkUserName();
+            if (txtPassword.Attributes["Pass"] != "")
+            {
+                txtPassword.Text = txtPassword.Attributes["Pass"];
+            }
 
             SqlParameter[] _arrPara = new SqlParameter[24];
             string QueryType = "Insert";
@@ -189,7 +193,7 @@ public partial class PatientMaster : System.Web.UI.Page
             _arrPara[14] = new SqlParameter("@Allergies", (txtAllergies.Text));
             _arrPara[15] = new SqlParameter("@PrevHistory", (txtHistory.Text));
             _arrPara[16] = new SqlParameter("@UserName", txtUserName.Text);
-            _arrPara[17] = new SqlParameter("@UserPassword", EncryptionManager.SvEncryptionManager.Encrypt(txtPassword.Attributes["Pass"].ToString()));
+            _arrPara[17] = new SqlParameter("@UserPassword", EncryptionManager.SvEncryptionManager.Encrypt(txtPassword.Text));
             _arrPara[18] = new SqlParameter("@UserID", lblUserID.Text);
             _arrPara[19] = new SqlParameter("@IPAddress", util.getIpAddress());
             _arrPara[20] = new SqlParameter("@OwnerID", (lblOwnerID.Text));
