@@ -56,6 +56,10 @@ public partial class VisitEntry : System.Web.UI.Page
     public string getPageList(CheckBoxList chk, string str)
     {
         string List = "";
+        if (str == "Department")
+        {
+            lblDepartment.Text = "";
+        }
 
         foreach (ListItem li in chk.Items)
         {
@@ -72,8 +76,7 @@ public partial class VisitEntry : System.Web.UI.Page
             }
         }
 
-        // lblDepartment is only appended to here, so a second call in the same request would
-        // repeat the names.
+        // lblDepartment is cleared above and appended to here, so each call lists the names once.
         if (str == "Department")
         {
             lblDepartment.Text = util.RemoveComma(lblDepartment.Text);
@@ -100,7 +103,7 @@ public partial class VisitEntry : System.Web.UI.Page
         DataTable dt = dtDoctorMaster.Clone();
         ViewState["dtTemp"] = dt;
 
-        DataTable dtVisit = util.Select("Select * from tbl_VisitMaster where VisitDate='" + Convert.ToDateTime(DateTime.Now).ToString() + "'");
+        DataTable dtVisit = util.Select("Select * from tbl_VisitMaster where VisitDate='" + DateTime.Now.ToString("yyyy-MM-dd") + "'");
         ViewState["dtVisit"] = dtVisit;
       
             
@@ -271,11 +274,13 @@ public partial class VisitEntry : System.Web.UI.Page
         //getPatientDetails
         DataTable dtOld=(DataTable)ViewState["dtVisit"];
         string id;
-            id = util.SelectFromDataTable("VisitID", dtOld, "PatientID=" + ddlPatientName.SelectedItem.Value + " and VisitDate='" + Convert.ToDateTime(DateTime.Now.ToString().Substring(0,10)) + "'");
+            id = util.SelectFromDataTable("VisitID", dtOld, "PatientID=" + ddlPatientName.SelectedItem.Value + " and VisitDate='" + DateTime.Today + "'");
         // An empty id means no visit for this patient today; the form is left blank for a new
         // entry.
         if (id != "")
         {
+            lblID.Text = id;
+            btnSave.Text = "Update";
             long patientID;
             long.TryParse(ddlPatientName.SelectedItem.Value, out patientID);
             long visitID;
@@ -292,12 +297,14 @@ public partial class VisitEntry : System.Web.UI.Page
                     string[] strarray = str1.Split(',');
                     foreach (string st in strarray)
                     {
-                        ChkDepartment.Items.FindByValue(st).Selected = true;
+                        ListItem department = ChkDepartment.Items.FindByValue(st);
+                        if (department != null) department.Selected = true;
                     }
                 }
                 else
                 {
-                    ChkDepartment.Items.FindByValue(str1).Selected = true;
+                    ListItem department = ChkDepartment.Items.FindByValue(str1);
+                    if (department != null) department.Selected = true;
                 }
 
                 string str2 = dt.Rows[i]["DoctorID"].ToString();
@@ -306,12 +313,14 @@ public partial class VisitEntry : System.Web.UI.Page
                     string[] strarray = str2.Split(',');
                     foreach (string st in strarray)
                     {
-                        ddlDoctor.Items.FindByValue(st).Selected = true;
+                        ListItem doctor = ddlDoctor.Items.FindByValue(st);
+                        if (doctor != null) doctor.Selected = true;
                     }
                 }
                 else
                 {
-                    ddlDoctor.Items.FindByValue(str2).Selected = true;
+                    ListItem doctor = ddlDoctor.Items.FindByValue(str2);
+                    if (doctor != null) doctor.Selected = true;
                 }
 
 
@@ -330,8 +339,10 @@ public partial class VisitEntry : System.Web.UI.Page
                     txtAdvice.Text = dr["Advice"].ToString();
                     txtFollowUpDate.Text = dr["FollowUpDate"].ToString();
 
-                    ddlDoctor.Items.FindByValue(dr["DoctorID"].ToString()).Selected = true;
-                    ChkDepartment.Items.FindByValue(dr["Department"].ToString()).Selected = true;
+                    ListItem attendedDoctor = ddlDoctor.Items.FindByValue(dr["DoctorID"].ToString());
+                    if (attendedDoctor != null) attendedDoctor.Selected = true;
+                    ListItem attendedDepartment = ChkDepartment.Items.FindByValue(dr["Department"].ToString());
+                    if (attendedDepartment != null) attendedDepartment.Selected = true;
                 }
             }
         }

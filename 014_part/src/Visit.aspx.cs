@@ -44,6 +44,10 @@ public partial class VisitEntry : System.Web.UI.Page
     public string getPageList(CheckBoxList chk, string str )
     {
         string id="";
+        if (str == "Department")
+        {
+            lblDepartment.Text = "";
+        }
         foreach(ListItem li in chk.Items)
         {
             if(li.Selected==true)
@@ -81,7 +85,7 @@ public partial class VisitEntry : System.Web.UI.Page
         ddlDoctor.DataValueField = "DoctorID";
         ddlDoctor.DataBind();
 
-        DataTable dtVisit = util.Select("Select * from tbl_VisitMaster where VisitDate='" + Convert.ToDateTime(DateTime.Now) + "'");
+        DataTable dtVisit = util.Select("Select * from tbl_VisitMaster where VisitDate='" + DateTime.Now.ToString("yyyy-MM-dd") + "'");
         ViewState["dtVisit"] = dtVisit;
     }
 
@@ -180,11 +184,13 @@ public partial class VisitEntry : System.Web.UI.Page
 
        splitString(txtPatientName.Text, txtPatientName, lblPatientID);
        DataTable dtPatientMaster = (DataTable)ViewState["dtVisit"];
-       string VisitID = util.SelectFromDataTable("VisitID", dtPatientMaster, "PatientID=" + lblPatientID.Text + " and VisitDate='" + Convert.ToDateTime(DateTime.Now.ToString().Substring(0, 10)) +"'");
+       string VisitID = util.SelectFromDataTable("VisitID", dtPatientMaster, "PatientID=" + util.convertToInt(lblPatientID.Text) + " and VisitDate='" + DateTime.Today +"'");
        int visitID;
        int patientID;
        if (VisitID != "" && int.TryParse(VisitID, out visitID) && int.TryParse(lblPatientID.Text, out patientID))
        {
+           lblID.Text = VisitID;
+           btnSave.Text = "Update";
            DataTable dt = util.Select("Select * from VW_PatientVisit where VisitID=" + visitID + " and PatientID=" + patientID);
            for (int i = 0; i < dt.Rows.Count; i++)
            {
