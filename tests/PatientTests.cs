@@ -80,6 +80,12 @@ public class PatientTests
         Assert.Equal("rex.png", Db.Text("SELECT GROUP_CONCAT(ImageName) FROM tbl_PatientImages WHERE PatientID = @p", ("@p", id)));
         Assert.False(await OwnerLogsIn(user, "secret2"));
         Assert.True(await OwnerLogsIn(user, "secret1"));
+
+        string owner2 = Db.Unique("Ow"), phone2 = Phone(), user2 = owner2.Substring(0, 5) + phone2.Substring(5);
+        page = await (await browser.Get("PatientMaster.aspx")).Select("ddlSpeciesType", sp.species).PostBack("ddlSpeciesType");
+        page = await page.Set("txtOwnerName", owner2).Set("txtPatientName", Db.Unique("Rex")).Set("txtWaNo", phone2).Select("ddlBreed", sp.breed).Click("btnSave");
+        Assert.True(page.Shows("Patient added successfully") && page.Value("txtPassword") == user2);
+        Assert.True(await OwnerLogsIn(user2, user2));
     }
 
     [Fact]
@@ -135,6 +141,7 @@ public class PatientTests
         page.Set("txtOwnerName", owner).Set("txtWaNo", Phone()).Set("txtPatientName", pet).Select("ddlBreed", sp.breed);
         page = await page.Check("ChkDepartment$0").PostBack("ChkDepartment$0");
         Assert.Equal("500", page.Value("txtCharges"));
+        Assert.True((await page.File("ImageUpload", "leg.aspx", Encoding.UTF8.GetBytes("x")).Click("btnImageUpload")).Shows("Please upload image files only"));
         page = await page.Select("ddlDoctor", doctor.name).Set("txtComplaint", "Limping").File("ImageUpload", "leg.png", Png).Click("btnImageUpload");
         Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
         var visit = Db.Scalar("SELECT v.VisitID FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @p AND p.OwnerName = @o AND v.Department = '1' AND v.DoctorID = @d AND v.Charges = 500 AND v.VisitStatus = 'Pending' AND v.VisitDate = CURDATE()", ("@p", pet), ("@o", owner), ("@d", doctor.id));
@@ -176,6 +183,13 @@ public class PatientTests
         Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
         Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", known.patientId)));
 
+        page = await (await browser.Get("PatientVIsit.aspx")).Set("txtOwnerName", known.ownerId + "#x").PostBack("txtOwnerName");
+        page = await (await page.Set("txtPatientName", known.patient).PostBack("txtPatientName")).Check("ChkDepartment$0").Check("ChkDepartment$1").PostBack("ChkDepartment$1");
+        Assert.Equal("900", page.Value("txtTotalBill"));
+        Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
+        Assert.Equal("1,1,4", Db.Text("SELECT GROUP_CONCAT(Department ORDER BY VisitID) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", known.patientId)));
+        Assert.Equal("500", (await page.Check("ChkDepartment$1", false).PostBack("ChkDepartment$1")).Value("txtTotalBill"));
+
         var hens = Species("Poultry/Dairy");
         var cows = Species("Poultry/Dairy");
         string firm = Db.Unique("Farm");
@@ -199,6 +213,25 @@ public class PatientTests
         Assert.True((await page.Check("ChkDepartment$1").Click("btnSave")).Shows("Visit added successfully"));
         Assert.Equal("5,9", Db.Text("SELECT GROUP_CONCAT(v.Department ORDER BY v.VisitID) FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @f", ("@f", firm)));
         Assert.Equal("12,250", Db.Text("SELECT GROUP_CONCAT(f.CountOfAnimal ORDER BY f.CountOfAnimal) FROM tbl_FirmEntry f JOIN tbl_PatientMaster p ON p.PatientID = f.PatientID WHERE p.PatientName = @f", ("@f", firm)));
+    }
+
+    [Fact]
+    public async Task TheProfilesShowAFirmsAnimalsFromTheGridAndBearANameBeforeAnOwnerAndASpeciesWithoutBreeds()
+    {
+        var browser = await Admin();
+        var hens = Species("Poultry/Dairy");
+        string firm = Db.Unique("Farm"), bare = Db.Unique("Sp");
+        Db.Scalar("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, 'Small')", ("@s", bare));
+        var pid = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType) SELECT @f, COALESCE(MAX(OwnerID), 0) + 1, @f, 'Poultry/Dairy' FROM tbl_PatientMaster; SELECT LAST_INSERT_ID()", ("@f", firm));
+        Db.Scalar("INSERT INTO tbl_FirmEntry (PatientID, OwnerID, SpeciesTypeID, BreedID, CountOfAnimal) SELECT PatientID, OwnerID, @s, @b, 75 FROM tbl_PatientMaster WHERE PatientID = @p", ("@s", hens.id), ("@b", hens.breedId), ("@p", pid));
+        foreach (var url in new[] { "PatientProfileView.aspx", "PatientProfile.aspx" })
+        {
+            Assert.Equal(HttpStatusCode.OK, (await (await browser.Get(url)).Set("txtPatientName", firm).PostBack("txtPatientName")).Status);
+            Assert.Equal(HttpStatusCode.OK, (await (await browser.Get(url)).Select("ddlSpeciesType", bare).PostBack("ddlSpeciesType")).Status);
+            var page = await browser.Get(url);
+            var select = Regex.Match(WebUtility.HtmlDecode(page.Html), "__doPostBack\\('([^']*GridPatientMaster)','(Select\\$\\d+)'\\)(?:(?!</tr>).)*<td>" + pid + "</td>", RegexOptions.Singleline);
+            Assert.True((await page.Select("ddlPatientType", "Firm").PostBack(select.Groups[1].Value, select.Groups[2].Value)).Shows(hens.breed));
+        }
     }
 
     [Fact]
@@ -234,6 +267,7 @@ public class PatientTests
         var byDate = await home.PostBack(home.Name("txtDoctor").Replace("txtDoctor", "Calender1"), day);
         Assert.True(byDate.Shows("Booked ahead") && !byDate.Shows(cough));
 
+        Assert.Equal(HttpStatusCode.OK, (await home.Set("txtPatientName", known.patient).PostBack("txtPatientName")).Status);
         var mine = await home.Set("txtPatientName", known.patient + " - " + known.owner).PostBack("txtPatientName");
         Assert.True((await mine.Click(InRow(mine, known.patient, "btnBookAppointment"))).Shows("Followup approved"));
         Assert.Equal("Approved", Db.Text("SELECT FollowUpStatus FROM tbl_FollowUp WHERE FollowUpID = @f", ("@f", followUp)));
