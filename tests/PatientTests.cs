@@ -143,9 +143,10 @@ public class PatientTests
         Assert.Equal("500", page.Value("txtCharges"));
         Assert.True((await page.File("ImageUpload", "leg.aspx", Encoding.UTF8.GetBytes("x")).Click("btnImageUpload")).Shows("Please upload image files only"));
         page = await page.Select("ddlDoctor", doctor.name).Set("txtComplaint", "Limping").File("ImageUpload", "leg.png", Png).Click("btnImageUpload");
-        Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
+        var saved = await page.Click("btnSave");
+        Assert.True(saved.Shows("Visit added successfully") && (await saved.Click("btnSave")).Shows("Visit added successfully"));
         var visit = Db.Scalar("SELECT v.VisitID FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @p AND p.OwnerName = @o AND v.Department = '1' AND v.DoctorID = @d AND v.Charges = 500 AND v.VisitStatus = 'Pending' AND v.VisitDate = CURDATE()", ("@p", pet), ("@o", owner), ("@d", doctor.id));
-        Assert.Equal("leg.png", Db.Text("SELECT ImageName FROM tbl_PatientImages WHERE VisitID = @v", ("@v", visit)));
+        Assert.Equal("leg.png", Db.Text("SELECT GROUP_CONCAT(ImageName) FROM tbl_PatientImages WHERE VisitID = @v", ("@v", visit)));
 
         var home = await browser.Get("Home.aspx");
         Assert.True(home.Shows(pet) && home.Shows("Limping"));
@@ -202,7 +203,8 @@ public class PatientTests
         Assert.True(page.Shows(hens.breed) && page.Shows(cows.breed));
         page = await (await page.Click(InRow(page, hens.breed, "btnView"))).Set("txtNos", "250").Click("btnAdd");
         page.Set("txtOwnerName", Db.Unique("Ow")).Set("txtWaNo", Phone()).Set("txtPatientName", firm).Check("ChkDepartment$0");
-        Assert.True((await page.Click("btnSave")).Shows("Visit added successfully"));
+        page = await page.Click("btnAddPatient");
+        Assert.True(page.Shows("Patient added successfully") && (await page.Check("ChkDepartment$0").Click("btnSave")).Shows("Visit added successfully"));
         Assert.Equal("12,250", Db.Text("SELECT GROUP_CONCAT(f.CountOfAnimal ORDER BY f.CountOfAnimal) FROM tbl_FirmEntry f JOIN tbl_PatientMaster p ON p.PatientID = f.PatientID AND p.OwnerID = f.OwnerID WHERE p.PatientName = @f AND p.PatientType = 'Poultry/Dairy'", ("@f", firm)));
         Assert.Equal("5", Db.Text("SELECT v.Department FROM tbl_VisitMaster v JOIN tbl_PatientMaster p ON p.PatientID = v.PatientID WHERE p.PatientName = @f", ("@f", firm)));
 

@@ -66,8 +66,11 @@ public partial class PatientVIsit : System.Web.UI.Page
             sqlParam[5] = new SqlParameter("@IPAddress", util.getIpAddress());
             sqlParam[6] = new SqlParameter("@ImgPath", row["imgpath"].ToString());
             sqlParam[7] = new SqlParameter("@VisitID", lblID.Text);
-            util.ProcedureCallForSelect("Proc_tbl_PatientImages", sqlParam);
+            DataTable dtImage = util.ProcedureCallForSelect("Proc_tbl_PatientImages", sqlParam);
+            row["ImageID"] = dtImage.Rows[0][0].ToString();
+            row["Stat"] = "Old";
         }
+        ViewState["dtPatientImages"] = dtPI;
     }
 
     public void getVisitData(string VisitID, object sender, EventArgs e)
@@ -332,8 +335,13 @@ public partial class PatientVIsit : System.Web.UI.Page
                 sqlParam[6] = new SqlParameter("@OwnerID", lblOwnerID.Text);
                 sqlParam[7] = new SqlParameter("@UserID", lblUserID.Text);
                 sqlParam[8] = new SqlParameter("@IPAddress", util.getIpAddress());
-                util.ProcedureCallForSelect("Proc_tbl_FirmEntry", sqlParam);
+                DataTable dtEntry = util.ProcedureCallForSelect("Proc_tbl_FirmEntry", sqlParam);
+                row["PatientEntryID"] = dtEntry.Rows[0][0].ToString();
+                row["Stat"] = "Old";
             }
+            ViewState["dtFirmEntry"] = dtFirmEntry;
+            RepeaterPatientVisit.DataSource = dtFirmEntry;
+            RepeaterPatientVisit.DataBind();
         }
         catch (Exception ex)
         {

@@ -71,8 +71,11 @@ public partial class PatientVIsit : System.Web.UI.Page
             ImageParam[5] = new SqlParameter("@IPAddress", util.getIpAddress());
             ImageParam[6] = new SqlParameter("@ImgPath", dr["imgpath"].ToString());
             ImageParam[7] = new SqlParameter("@VisitID", lblID.Text);
-            util.ProcedureCallForSelect("Proc_tbl_PatientImages", ImageParam);
+            DataTable dtImage = util.ProcedureCallForSelect("Proc_tbl_PatientImages", ImageParam);
+            dr["ImageID"] = dtImage.Rows[0][0].ToString();
+            dr["Stat"] = "Old";
         }
+        ViewState["dtPatientImages"] = dtImages;
     }
 
     public void getVisitData(string VisitID, object sender, EventArgs e)
@@ -305,9 +308,14 @@ public partial class PatientVIsit : System.Web.UI.Page
                 param[6] = new SqlParameter("@OwnerID", lblOwnerID.Text);
                 param[7] = new SqlParameter("@UserID", lblUserID.Text);
                 param[8] = new SqlParameter("@IPAddress", util.getIpAddress());
-                util.ProcedureCallForSelect("Proc_tbl_FirmEntry", param);
+                DataTable dtEntry = util.ProcedureCallForSelect("Proc_tbl_FirmEntry", param);
+                dr["PatientEntryID"] = dtEntry.Rows[0][0].ToString();
+                dr["Stat"] = "Old";
 
             }
+            ViewState["dtFirmEntry"] = dtFirm;
+            RepeaterPatientVisit.DataSource = dtFirm;
+            RepeaterPatientVisit.DataBind();
         }
         catch (Exception ex)
         {
