@@ -86,6 +86,9 @@ public class PatientTests
         page = await page.Set("txtOwnerName", owner2).Set("txtPatientName", Db.Unique("Rex")).Set("txtWaNo", phone2).Select("ddlBreed", sp.breed).Click("btnSave");
         Assert.True(page.Shows("Patient added successfully") && page.Value("txtPassword") == user2);
         Assert.True(await OwnerLogsIn(user2, user2));
+        page = await page.File("ImageUpload", "rex.png", Png).Click("btnImageUpload");
+        Assert.True((await (await page.Click("btnSave")).Click("btnSave")).Shows("Patient added successfully"));
+        Assert.Equal("1 1", Db.Text("SELECT CONCAT(COUNT(DISTINCT p.PatientID), ' ', COUNT(i.ImageID)) FROM tbl_PatientMaster p LEFT JOIN tbl_PatientImages i ON i.PatientID = p.PatientID WHERE p.OwnerName = @o", ("@o", owner2)));
     }
 
     [Fact]

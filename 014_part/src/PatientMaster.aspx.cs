@@ -209,7 +209,7 @@ public partial class PatientMaster : System.Web.UI.Page
             if (lblID.Text != "")
             {
                 AddImages();
-             
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, "Patient added successfully");
             }
             else
@@ -252,8 +252,11 @@ public partial class PatientMaster : System.Web.UI.Page
                 _arrPara[4] = new SqlParameter("@UserID", lblUserID.Text);
                 _arrPara[5] = new SqlParameter("@IPAddress", util.getIpAddress());
                 _arrPara[6] = new SqlParameter("@imgpath", dtRow["ImgPath"].ToString());
-                util.ProcedureCallForSelect("Proc_tbl_PatientImages", _arrPara); i++;
+                DataTable dtImage = util.ProcedureCallForSelect("Proc_tbl_PatientImages", _arrPara); i++;
+                dtRow["ImageID"] = dtImage.Rows[0][0].ToString();
+                dtRow["Stat"] = "Old";
             }
+            ViewState["dtPatientImages"] = dt;
         }
     }
     public void getData(string PatientID, Object sender, EventArgs e)
