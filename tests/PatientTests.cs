@@ -167,6 +167,8 @@ public class PatientTests
             Assert.Equal("/PatientVIsit.aspx?VisitID=" + visit, reopened.Url.PathAndQuery);
             Assert.True(reopened.Value("txtComplaint") == "Limping" && reopened.Shows("leg.png"));
         }
+        await (await browser.Get("PatientVIsit.aspx?VisitID=" + visit)).PostBack("ctl00$ContentPlaceHolder1$GridPatientImages", "Delete$0");
+        Assert.Equal("0", Db.Text("SELECT COUNT(*) FROM tbl_PatientImages WHERE VisitID = @v", ("@v", visit)));
         var asDoctor = new Browser();
         Db.DoctorLogin(doctor.name, doctor.id);
         await asDoctor.LoginStaff(doctor.name, "doc123");
