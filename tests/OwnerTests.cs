@@ -50,9 +50,9 @@ public class OwnerTests
         Assert.Equal(animal, page.Value("txtPatientName"));
         var saved = await page.Check(Item(page, "ChkDepartment", "Medicine - Small / Large / Equine")).Check(Item(page, "ddlDoctor", doctorUser))
             .Set("txtComplaint", complaint).Click("btnSave");
-        Assert.True(saved.Shows("added successfully"));
+        Assert.True(saved.Shows("added successfully") && (await saved.Click("btnSave")).Shows("added successfully"));
         Assert.Equal($"{doctor}|1|Owner|{complaint}|{DateTime.UtcNow:yyyy-MM-dd}", Db.Text(
-            "SELECT CONCAT_WS('|', DoctorID, Department, AddedBy, Complaints, VisitDate) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", ids[0])));
+            "SELECT GROUP_CONCAT(CONCAT_WS('|', DoctorID, Department, AddedBy, Complaints, VisitDate)) FROM tbl_VisitMaster WHERE PatientID = @p", ("@p", ids[0])));
 
         // The complaint is shown only in the day's visit lists (both pages also list every patient by name).
         Assert.True((await new Browser().LoginAdmin()).Shows(complaint));

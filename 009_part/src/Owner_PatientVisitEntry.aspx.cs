@@ -138,6 +138,7 @@ using UtilFunction;
             lblID.Text = dt.Rows[0][0].ToString();
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
