@@ -71,8 +71,11 @@ public partial class PatientVIsit : System.Web.UI.Page
             ImageParam[5] = new SqlParameter("@IPAddress", util.getIpAddress());
             ImageParam[6] = new SqlParameter("@ImgPath", dr["imgpath"].ToString());
             ImageParam[7] = new SqlParameter("@VisitID", lblID.Text);
-            util.ProcedureCallForSelect("Proc_tbl_PatientImages", ImageParam);
+            DataTable dtImage = util.ProcedureCallForSelect("Proc_tbl_PatientImages", ImageParam);
+            dr["ImageID"] = dtImage.Rows[0][0].ToString();
+            dr["Stat"] = "Old";
         }
+        ViewState["dtPatientImages"] = dtImages;
     }
 
     public void getVisitData(string VisitID, object sender, EventArgs e)
@@ -83,6 +86,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         if (dtVisit.Rows.Count > 0)
         {
             DataRow dr = dtVisit.Rows[0];
+            lblID.Text = dr["VisitID"].ToString();
             txtComplaint.Text = dr["Complaints"].ToString();
             txtRemarks.Text = dr["Remarks"].ToString();
             txtAdminNote.Text = dr["AdminNote"].ToString();    
@@ -139,6 +143,7 @@ public partial class PatientVIsit : System.Web.UI.Page
     {
         try
         {
+            string visitID = lblID.Text;
             foreach (System.Web.UI.WebControls.ListItem chkDepart in ChkDepartment.Items)
             {
 
@@ -149,17 +154,17 @@ public partial class PatientVIsit : System.Web.UI.Page
                     SqlParameter[] param = new SqlParameter[17];
                     string Qry = "";
                     string Visit = "";
-                    if (lblID.Text != "")
+                    if (visitID != "")
                     {
                         Qry = "Update";
                     }
-                    if (lblID.Text == "")
+                    if (visitID == "")
                     {
                         Visit = "Pending";
                         Qry = "Insert";
                     }
                     param[0] = new SqlParameter("@QueryType", Qry);
-                    param[1] = new SqlParameter("@VisitID", lblID.Text);
+                    param[1] = new SqlParameter("@VisitID", visitID);
                     param[2] = new SqlParameter("@PatientID", lblPatientID.Text);
                     param[3] = new SqlParameter("@VisitDate", Convert.ToDateTime(txtVisitDate.Text));
                     param[4] = new SqlParameter("@Complaints", txtComplaint.Text);
@@ -186,6 +191,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
 
 
@@ -251,7 +257,7 @@ public partial class PatientVIsit : System.Web.UI.Page
             {
                 AddVisit(sender, e);
                 AddImages();
-                if (ddlPatientType.SelectedValue == "2")
+                if (ddlPatientType.SelectedValue == "4")
                 {
                     AddFirmEntry();
                 }
@@ -295,20 +301,26 @@ public partial class PatientVIsit : System.Web.UI.Page
                 }
                 param[0] = new SqlParameter("@QueryType", Qry);
                 param[1] = new SqlParameter("@PatientEntryID", dr["PatientEntryID"].ToString());
-                param[2] = new SqlParameter("@PatientID", lblID.Text);
+                param[2] = new SqlParameter("@PatientID", lblPatientID.Text);
                 param[3] = new SqlParameter("@SpeciesTypeID", dr["SpeciesTypeID"].ToString());
                 param[4] = new SqlParameter("@BreedID", dr["BreedID"].ToString());
                 param[5] = new SqlParameter("@CountOfAnimal", dr["CountOfAnimal"].ToString());
                 param[6] = new SqlParameter("@OwnerID", lblOwnerID.Text);
                 param[7] = new SqlParameter("@UserID", lblUserID.Text);
                 param[8] = new SqlParameter("@IPAddress", util.getIpAddress());
-                util.ProcedureCallForSelect("Proc_tbl_FirmEntry", param);
+                DataTable dtEntry = util.ProcedureCallForSelect("Proc_tbl_FirmEntry", param);
+                dr["PatientEntryID"] = dtEntry.Rows[0][0].ToString();
+                dr["Stat"] = "Old";
 
             }
+            ViewState["dtFirmEntry"] = dtFirm;
+            RepeaterPatientVisit.DataSource = dtFirm;
+            RepeaterPatientVisit.DataBind();
         }
         catch (Exception ex)
         {
             ClearLabel(lblMsg, lblError, ex.Message);
+            throw;
         }
     }
     protected void btnAdd_Click(object sender, EventArgs e)
@@ -364,7 +376,6 @@ public partial class PatientVIsit : System.Web.UI.Page
         foreach (DataRow row in dr)
         {
             lblPatientEntryID.Text = row["PatientEntryID"].ToString();
-            lblID.Text = row["PatientID"].ToString();
             if (row["SpeciesTypeID"].ToString() != "")
             {
                 ddlSpeciesType.ClearSelection();
@@ -458,7 +469,12 @@ public partial class PatientVIsit : System.Web.UI.Page
         if (ImageUpload.HasFile)
         {
             string fileName = Path.GetFileName(ImageUpload.FileName);
-            string FileExtension = Path.GetExtension(fileName);
+            string FileExtension = Path.GetExtension(fileName).ToLowerInvariant();
+            if (FileExtension != ".jpeg" && FileExtension != ".jpg" && FileExtension != ".bmp" && FileExtension != ".png")
+            {
+                ClearLabel(lblMsg, lblError, "Please upload image files only");
+                return;
+            }
             string folderName = txtOwnerName.Text + "-" + txtPatientName.Text + "/" + txtVisitDate.Text;
             string imagesRoot = Server.MapPath("./PatientImages");
             String folderPath = Server.MapPath("./PatientImages/" + folderName);
@@ -518,7 +534,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         {
             if (dr["Stat"].ToString() == "Old")
             {
-                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblID.Text.Replace("'", "''") + "' and ImageName='" + dr["ImageName"].ToString().Replace("'", "''") + "'");
+                util.Delete("Delete from tbl_PatientImages where PatientID='" + lblPatientID.Text.Replace("'", "''") + "' and ImageName='" + dr["ImageName"].ToString().Replace("'", "''") + "'");
             }
             deleteFile(dr["ImageName"].ToString());
             dr.Delete();
@@ -549,7 +565,7 @@ public partial class PatientVIsit : System.Web.UI.Page
                 txtNos.Text = dr["nos"].ToString();
                 if (ddlPatientType.SelectedItem.Text == "Firm")
                 {
-                    DataTable dt = util.Select("Select  0 AS SrNo,*,'Old' as Stat from VW_FirmPatient where PatientID=" + util.convertToInt(lblID.Text) + " and OwnerID=" + util.convertToInt(lblOwnerID.Text) + "");
+                    DataTable dt = util.Select("Select  0 AS SrNo,*,'Old' as Stat from VW_FirmPatient where PatientID=" + util.convertToInt(lblPatientID.Text) + " and OwnerID=" + util.convertToInt(lblOwnerID.Text) + "");
                     dt = util.afterDelete(dt);
                     ViewState["dtFirmEntry"] = dt;
                     RepeaterPatientVisit.DataSource = dt;
@@ -579,7 +595,7 @@ public partial class PatientVIsit : System.Web.UI.Page
 
 
                 }
-                SqlParameter[] param = new SqlParameter[1] { new SqlParameter("@PatientID", SqlDbType.VarChar) { Value = lblID.Text } };
+                SqlParameter[] param = new SqlParameter[1] { new SqlParameter("@PatientID", SqlDbType.VarChar) { Value = lblPatientID.Text } };
                 DataTable dt1 = util.ProcedureCallForSelect("ProcGetPatientImages", param);
                 for (int i = 0; i < dt1.Rows.Count; i++)
                 {
@@ -608,7 +624,11 @@ public partial class PatientVIsit : System.Web.UI.Page
     protected void txtPatientName_TextChanged(object sender, EventArgs e)
     {
         DataTable dt = (DataTable)ViewState["dtPatientNew"];
-        foreach (DataRow dr in dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "' and OwnerID=" + lblOwnerID.Text + " "))
+        if (dt == null)
+        {
+            return;
+        }
+        foreach (DataRow dr in dt.Select("PatientName='" + txtPatientName.Text.Replace("'", "''") + "' and OwnerID=" + util.convertToInt(lblOwnerID.Text) + " "))
         {
             string patID = dr["PatientID"].ToString();
             getData(patID, sender, e);
@@ -647,7 +667,7 @@ public partial class PatientVIsit : System.Web.UI.Page
         DataTable dtDoctor = (DataTable)ViewState["dtDoctorMaster"];
         DataTable dt = (DataTable)ViewState["dtSpecialityMaster"];
         ddlDoctor.Items.Clear();
-        int Dochtotal = util.convertToInt(txtCharges.Text);
+        int Dochtotal = 0;
         foreach (System.Web.UI.WebControls.ListItem chkDepart in ChkDepartment.Items)
         {
             if (chkDepart.Selected)
@@ -666,6 +686,7 @@ public partial class PatientVIsit : System.Web.UI.Page
 
                     int total = util.convertToInt(dr["Price"].ToString());
                     txtCharges.Text = total.ToString();
+                    Dochtotal += total;
                 }
             }
             if (!chkDepart.Selected)
@@ -679,15 +700,9 @@ public partial class PatientVIsit : System.Web.UI.Page
                         ddlDoctor.Items.Remove(li);
                     }
                 }
-                foreach (DataRow dr in dt.Select("SpecialityID=" + chkDepart.Value))
-                {
-
-                    int total = util.convertToInt(dr["Price"].ToString());
-                    txtCharges.Text = total.ToString();
-                }
             }
         }
-        txtTotalBill.Text = (util.convertToInt(txtCharges.Text) + Dochtotal).ToString();
+        txtTotalBill.Text = Dochtotal.ToString();
     }
     protected void ddlPatientType_SelectedIndexChanged(object sender, EventArgs e)
     {
