@@ -229,13 +229,14 @@ public class PatientTests
         var hens = Species("Poultry/Dairy");
         string firm = Db.Unique("Farm"), bare = Db.Unique("Sp");
         Db.Scalar("INSERT INTO tbl_SpeciesMaster (Species, SpeciesType) VALUES (@s, 'Small')", ("@s", bare));
-        var pid = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType) SELECT @f, COALESCE(MAX(OwnerID), 0) + 1, @f, 'Poultry/Dairy' FROM tbl_PatientMaster; SELECT LAST_INSERT_ID()", ("@f", firm));
+        var pid = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType, UserName) SELECT @f, COALESCE(MAX(OwnerID), 0) + 1, @f, 'Poultry/Dairy', CONCAT(@f, 'login') FROM tbl_PatientMaster; SELECT LAST_INSERT_ID()", ("@f", firm));
         Db.Scalar("INSERT INTO tbl_FirmEntry (PatientID, OwnerID, SpeciesTypeID, BreedID, CountOfAnimal) SELECT PatientID, OwnerID, @s, @b, 75 FROM tbl_PatientMaster WHERE PatientID = @p", ("@s", hens.id), ("@b", hens.breedId), ("@p", pid));
         foreach (var url in new[] { "PatientProfileView.aspx", "PatientProfile.aspx" })
         {
             Assert.Equal(HttpStatusCode.OK, (await (await browser.Get(url)).Set("txtPatientName", firm).PostBack("txtPatientName")).Status);
             Assert.Equal(HttpStatusCode.OK, (await (await browser.Get(url)).Select("ddlSpeciesType", bare).PostBack("ddlSpeciesType")).Status);
             var page = await browser.Get(url);
+            Assert.DoesNotContain(firm + "login", System.Text.Encoding.Latin1.GetString(Convert.FromBase64String(page.Value("__VIEWSTATE")))); // owners' logins stay unreadable
             var select = Regex.Match(WebUtility.HtmlDecode(page.Html), "__doPostBack\\('([^']*GridPatientMaster)','(Select\\$\\d+)'\\)(?:(?!</tr>).)*<td>" + pid + "</td>", RegexOptions.Singleline);
             Assert.True((await page.Select("ddlPatientType", "Firm").PostBack(select.Groups[1].Value, select.Groups[2].Value)).Shows(hens.breed));
         }
