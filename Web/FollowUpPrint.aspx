@@ -9,7 +9,7 @@
             Contact: <asp:Label ID="lblContactNo" runat="server" /><br />MSVC Reg. No.: <asp:Label ID="lblMSVCRegistrationNumber" runat="server" /></p>
         <asp:Repeater ID="PatientDetails" runat="server">
             <ItemTemplate>
-                <p>Patient: <%# Eval("PatientName") %> &nbsp; Owner: <%# Eval("OwnerName") %> &nbsp; Visit Date: <%# Eval("VisitDate", "{0:yyyy-MM-dd}") %> &nbsp; Follow Up Date: <%# Eval("FollowUpDate", "{0:yyyy-MM-dd}") %></p>
+                <p>Patient: <%# HttpUtility.HtmlEncode(Eval("PatientName")) %> &nbsp; Owner: <%# HttpUtility.HtmlEncode(Eval("OwnerName")) %> &nbsp; Visit Date: <%# Eval("VisitDate", "{0:yyyy-MM-dd}") %> &nbsp; Follow Up Date: <%# Eval("FollowUpDate", "{0:yyyy-MM-dd}") %></p>
             </ItemTemplate>
         </asp:Repeater>
         <table>

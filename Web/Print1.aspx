@@ -9,7 +9,7 @@
             Contact: <asp:Label ID="lblContactNo" runat="server" /><br />MSVC Reg. No.: <asp:Label ID="lblMSVCRegistrationNumber" runat="server" /></p>
         <asp:Repeater ID="PatientDetails" runat="server">
             <ItemTemplate>
-                <p>Patient: <%# Eval("PatientName") %> &nbsp; Owner: <%# Eval("OwnerName") %> &nbsp; Visit Date: <%# Eval("VisitDate", "{0:yyyy-MM-dd}") %> &nbsp; Complaints: <%# Eval("Complaints") %></p>
+                <p>Patient: <%# HttpUtility.HtmlEncode(Eval("PatientName")) %> &nbsp; Owner: <%# HttpUtility.HtmlEncode(Eval("OwnerName")) %> &nbsp; Visit Date: <%# Eval("VisitDate", "{0:yyyy-MM-dd}") %> &nbsp; Complaints: <%# HttpUtility.HtmlEncode(Eval("Complaints")) %></p>
             </ItemTemplate>
         </asp:Repeater>
         <table>

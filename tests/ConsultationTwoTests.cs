@@ -120,6 +120,7 @@ public class ConsultationTwoTests
         await SaveThenUpdate(browser, "LargeAnimalNutrition.aspx", visit, "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis", async f =>
             (await f.Select("ddlGivenAlongConcentrates", "Yes").PostBack("ddlGivenAlongConcentrates"))
                 .Check("chkConcentrateName$1").Check("chkConcentrateName$3").Set("txtMineralMixName", "Agrimin"));
+        Assert.Equal("second note", Col("tbl_VisitMaster", "Diagnosis", visit)); // the visit's diagnosis is the tentative one
         Assert.Equal("Groundnut Cake,Wheat Bran|Yes|Agrimin", Db.Text("SELECT CONCAT_WS('|', ConcentrateName, GivenAlongConcentrates, MineralMixName) FROM tbl_AnimalNutrition WHERE VisitID=@v", ("@v", visit)));
         Assert.Equal("Agrimin", (await browser.Get("LargeAnimalNutrition.aspx?VisitID=" + visit)).Value("txtMineralMixName"));
         var earlier = await PopupAndPrint(browser, "LargeAnimalNutrition.aspx", visit, "btnShow", "tbl_AnimalNutrition", "txtTentDiagnosis", "TentDiagnosis", ", GivenAlongConcentrates='No'");

@@ -32,7 +32,7 @@ public class DoctorTests
         await admin.LoginAdmin();
         string first = Db.Unique("Ab"), name = "Dr. " + first + " Patil", mobile = Mobile(), file = "Dr." + first + "Patil";
         var page = (await admin.Get("DoctorMaster.aspx")).Set("txtDoctorName", name);
-        page = await page.File("ImageUpload", "face.png", Png).Click("btnImageUpload");
+        page = await page.File("ImageUpload", "face.PNG", Png).Click("btnImageUpload");
         Assert.Contains("src=\"/DocImages/" + file + ".png\"", page.Html);
         page = await page.File("UploadDigiSignPath", "sign.png", Png).Click("btnSigUpload");
         Assert.Contains("src=\"/DocImages/" + file + "_Sign.png\"", page.Html);

@@ -12,7 +12,7 @@ public class PrintTests
         var doctor = Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, DocMobileNo, Speciality, MSVCRegistrationNumber, UserName, UserPassword) VALUES ('Dr. Rao', '9876543210', @s, 'MSVC-42', @u, @p); SELECT LAST_INSERT_ID();", ("@s", speciality), ("@u", user), ("@p", Db.Doc123));
         Db.DoctorLogin(user, doctor);
         var patient = Db.Scalar("INSERT INTO tbl_PatientMaster (PatientName, OwnerID, OwnerName, PatientType) VALUES ('Sheru', @o, 'Meena Joshi', 'Large'); SELECT LAST_INSERT_ID();", ("@o", Db.NextOwner()));
-        var visit = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, DoctorID, Department, VisitStatus) VALUES (@p, CURDATE(), @d, @s, 'Attended'); SELECT LAST_INSERT_ID();", ("@p", patient), ("@d", doctor), ("@s", speciality)));
+        var visit = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_VisitMaster (PatientID, VisitDate, DoctorID, Department, VisitStatus, Complaints) VALUES (@p, CURDATE(), @d, @s, 'Attended', 'Lame for <2 days'); SELECT LAST_INSERT_ID();", ("@p", patient), ("@d", doctor), ("@s", speciality)));
         Db.Scalar($"SET sql_mode=''; INSERT INTO {table} (PatientID, VisitDate, FollowUp, DoctorID, VisitID, {columns}) VALUES (@p, CURDATE(), '', @d, @v, {values})", ("@p", patient), ("@d", doctor), ("@v", visit));
         var followUp = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_FollowUp (VisitID, FollowUpDate, History, Treatment, FollowUpStatus) VALUES (@v, CURDATE(), 'Eating well', 'Continue tonic', 'Approved'); SELECT LAST_INSERT_ID();", ("@v", visit)));
         var browser = new Browser();
@@ -81,6 +81,7 @@ public class PrintTests
         var followUpPrint = await browser.Get("FollowUpPrint.aspx?FollowUpID=" + followUp);
         Assert.True(followUpPrint.Shows("Eating well") && followUpPrint.Shows("Continue tonic") && followUpPrint.Shows("Dr. Rao"));
         Assert.Contains($"<th>FollowUpDate</th><td>{Today}</td>", followUpPrint.Html);
+        Assert.True(new[] { print, print1 }.All(p => p.Html.Contains("Lame for &lt;2 days")), print.Text); // the owner's words as text
     }
 
     [Fact]

@@ -294,7 +294,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
     protected void btnImageUpload_Click(object sender, EventArgs e)
     {
-        string strFileExtension = System.IO.Path.GetExtension(ImageUpload.FileName);
+        string strFileExtension = System.IO.Path.GetExtension(ImageUpload.FileName).ToLower();
         if (strFileExtension == ".jpeg" || strFileExtension == ".jpg" || strFileExtension == ".bmp" || strFileExtension == ".bmp" || strFileExtension == ".png")
         {
             string strDocPicFolder = Server.MapPath("./DocImages");
@@ -333,7 +333,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
     protected void btnSigUpload_Click(object sender, EventArgs e)
     {
-        string strFileExtension = System.IO.Path.GetExtension(UploadDigiSignPath.FileName);
+        string strFileExtension = System.IO.Path.GetExtension(UploadDigiSignPath.FileName).ToLower();
         if (strFileExtension == ".jpeg" || strFileExtension == ".jpg" || strFileExtension == ".bmp" || strFileExtension == ".bmp" || strFileExtension == ".png")
         {
             string strDocPicFolder = Server.MapPath("./DocImages");

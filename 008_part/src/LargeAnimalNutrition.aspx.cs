@@ -164,7 +164,7 @@ public partial class LargeAnimalNutrition : System.Web.UI.Page
 
             Params[0] = new SqlParameter("@VisitID", lblVisitID.Text);
             Params[1] = new SqlParameter("@Complaints", txtComplaint.Text);
-            Params[2] = new SqlParameter("@Diagnosis", txtMisc.Text);
+            Params[2] = new SqlParameter("@Diagnosis", txtTentDiagnosis.Text);
             Params[3] = new SqlParameter("@Notes", txtMisc.Text);
             Params[4] = new SqlParameter("@Treatment", txtTreatment.Text);
             Params[5] = new SqlParameter("@Phy_Examination", txtAssesment.Text);
