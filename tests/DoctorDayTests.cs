@@ -83,7 +83,7 @@ public class DoctorDayTests
         var byDoctor = await page.Set("txtDoctor", bName).PostBack("txtDoctor");
         Assert.True(byDoctor.Shows(c[3]) && byDoctor.Shows(c[4]) && !byDoctor.Shows(c[0]), byDoctor.Text);
         var nameOnly = await page.Set("txtPatientName", p).PostBack("txtPatientName");
-        Assert.True(nameOnly.Status == System.Net.HttpStatusCode.OK && nameOnly.Html.Contains("<td>" + approved + "</td>"), nameOnly.Text);
+        Assert.True(nameOnly.Status == System.Net.HttpStatusCode.OK && c.All(nameOnly.Shows) && nameOnly.Html.Contains("<td>" + approved + "</td>"), nameOnly.Text);
 
         var admin = new Browser();
         await admin.LoginAdmin();

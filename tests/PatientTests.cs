@@ -275,7 +275,8 @@ public class PatientTests
         var byDate = await home.PostBack(home.Name("txtDoctor").Replace("txtDoctor", "Calender1"), day);
         Assert.True(byDate.Shows("Booked ahead") && !byDate.Shows(cough));
 
-        Assert.Equal(HttpStatusCode.OK, (await home.Set("txtPatientName", known.patient).PostBack("txtPatientName")).Status);
+        var byName = await home.Set("txtPatientName", known.patient).PostBack("txtPatientName");
+        Assert.True(byName.Status == HttpStatusCode.OK && byName.Shows(cough), byName.Text); // a name without its owner
         var mine = await home.Set("txtPatientName", known.patient + " - " + known.owner).PostBack("txtPatientName");
         Assert.True((await mine.Click(InRow(mine, known.patient, "btnBookAppointment"))).Shows("Followup approved"));
         Assert.Equal("Approved", Db.Text("SELECT FollowUpStatus FROM tbl_FollowUp WHERE FollowUpID = @f", ("@f", followUp)));

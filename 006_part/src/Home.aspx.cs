@@ -113,12 +113,12 @@ public partial class Home : System.Web.UI.Page
         string entPatName = namesEntered[0].Trim().Replace("'", "''");
         string entOwnerName = namesEntered.Length > 1 ? namesEntered[1].Trim().Replace("'", "''") : "";
 
-        DataTable dt = getData("PatientName='" + entPatName + "' and OwnerName='" + entOwnerName + "'");
+        DataTable dt = getData("PatientName='" + entPatName + "'" + (namesEntered.Length > 1 ? " and OwnerName='" + entOwnerName + "'" : ""));
         RepeaterPatientVisit.DataSource = dt;
         RepeaterPatientVisit.DataBind();
         lblAppointmentMsg.Text = txtPatientName.Text + "'sAppointment";
 
-        DataTable dtj = getFollowUpData("PatientName='" + entPatName + "' and OwnerName='" + entOwnerName + "' and FollowUpStatus<>'Approved'");
+        DataTable dtj = getFollowUpData("PatientName='" + entPatName + "'" + (namesEntered.Length > 1 ? " and OwnerName='" + entOwnerName + "'" : "") + " and FollowUpStatus<>'Approved'");
         RepeaterFollowUP.DataSource = dtj;
         RepeaterFollowUP.DataBind();
         lblFollowUpMsg.Text = txtPatientName.Text + "'s Follow Up";

@@ -139,7 +139,7 @@ public partial class Dashboard : System.Web.UI.Page
         values = searchText.Split('-');
         PatientName = values[0].Trim().Replace("'", "''");
         OwnerName = values.Length > 1 ? values[1].Trim().Replace("'", "''") : "";
-        DataTable dt = getData("PatientName='" + PatientName + "' and OwnerName='" + OwnerName + "'");
+        DataTable dt = getData("PatientName='" + PatientName + "'" + (values.Length > 1 ? " and OwnerName='" + OwnerName + "'" : ""));
         RepeaterPatientVisit.DataSource = dt;
         RepeaterPatientVisit.DataBind();
 

@@ -113,12 +113,12 @@ public partial class Home : System.Web.UI.Page
         string patientName = fullname[0].Trim().Replace("'", "''");
         string ownerName = fullname.Length > 1 ? fullname[1].Trim().Replace("'", "''") : "";
         DataTable dt;
-        dt = getData("PatientName='" + patientName + "' and OwnerName='" + ownerName + "'");
+        dt = getData("PatientName='" + patientName + "'" + (fullname.Length > 1 ? " and OwnerName='" + ownerName + "'" : ""));
         RepeaterPatientVisit.DataSource = dt;
         RepeaterPatientVisit.DataBind();
         lblAppointmentMsg.Text = txtPatientName.Text + "'sAppointment";
 
-        DataTable dtFollowUp = getFollowUpData("PatientName='" + patientName + "' and OwnerName='" + ownerName + "' and FollowUpStatus<>'Approved'");
+        DataTable dtFollowUp = getFollowUpData("PatientName='" + patientName + "'" + (fullname.Length > 1 ? " and OwnerName='" + ownerName + "'" : "") + " and FollowUpStatus<>'Approved'");
         RepeaterFollowUP.DataSource = dtFollowUp;
         RepeaterFollowUP.DataBind();
         lblFollowUpMsg.Text = txtPatientName.Text + "'s Follow Up";
