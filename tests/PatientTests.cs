@@ -162,7 +162,8 @@ public class PatientTests
             var pdf = await profile.Click("btnInvoice");
             Assert.Equal("application/pdf", pdf.ContentType);
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.Bytes, 0, 4));
-            Assert.Contains("%%EOF", Encoding.ASCII.GetString(pdf.Bytes[^1024..]));
+            Assert.EndsWith("%%EOF\n", Encoding.ASCII.GetString(pdf.Bytes));
+            Assert.False(pdf.Headers.CacheControl?.Public ?? false); // a patient's receipt is kept by no shared cache
             var reopened = await profile.Click("btnView");
             Assert.Equal("/PatientVIsit.aspx?VisitID=" + visit, reopened.Url.PathAndQuery);
             Assert.True(reopened.Value("txtComplaint") == "Limping" && reopened.Shows("leg.png"));

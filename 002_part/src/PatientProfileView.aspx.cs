@@ -405,12 +405,11 @@ public partial class PatientProfileView : System.Web.UI.Page
         Response.ClearHeaders();
         Response.ContentType = "application/pdf";
         Response.Charset = "";
-        Response.Cache.SetCacheability(HttpCacheability.Public);
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
         Response.AddHeader("Content-Disposition", string.Format("attachment;filename=Receipt-{0}.pdf", orderNo));
         Response.OutputStream.Write(PDFData.GetBuffer(), 0, (int)PDFData.Length);
         Response.OutputStream.Flush();
         Response.OutputStream.Close();
-        Response.Write(PDFData.GetBuffer());
         Response.End();
     }
     protected void btnSave_Click(object sender, EventArgs e)

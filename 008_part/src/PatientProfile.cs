@@ -412,12 +412,11 @@ public partial class PatientProfile : System.Web.UI.Page
         Response.ClearHeaders();
         Response.ContentType = "application/pdf";
         Response.Charset = String.Empty;
-        Response.Cache.SetCacheability(HttpCacheability.Public);
+        Response.Cache.SetCacheability(HttpCacheability.NoCache);
         Response.AddHeader("Content-Disposition", string.Format("attachment;filename=Receipt-{0}.pdf", orderNo));
         Response.OutputStream.Write(PDFData.GetBuffer(), 0, (int)PDFData.Length);
         Response.OutputStream.Flush();
         Response.OutputStream.Close();
-        Response.Write(PDFData.GetBuffer());
         Response.End();
     }
 
