@@ -103,7 +103,7 @@ public class DoctorTests
         await admin.LoginAdmin();
         string first = Db.Unique("Sp");
         await AddDoctor(admin, first + " One", Mobile(), 0, 1);
-        await AddDoctor(admin, first + " Two", Mobile(), 2);
+        var two = await AddDoctor(admin, first + " Two", Mobile(), 2);
         long none = Convert.ToInt64(Db.Scalar("INSERT INTO tbl_DoctorMaster (DocName, Speciality) VALUES (@n, ''); SELECT LAST_INSERT_ID();", ("@n", first + " None")));
         async Task<FormPage> Select(FormPage list, long id)
         {
@@ -119,6 +119,12 @@ public class DoctorTests
         page = await Select(page, none);
         Assert.Equal(first + " None", page.Value("txtDoctorName"));
         Assert.Null(page.Value("ddlspeciality$2"));
+
+        // Updating a doctor selected right after another was added keeps the selected doctor's own password.
+        string OnePass() => Db.Text("SELECT UserPass FROM tbl_UserMaster WHERE EmpID = @id AND UserRoll = 'Doctor'", ("@id", DoctorId(first + " One")));
+        string before = OnePass();
+        Assert.True((await (await Select(two, DoctorId(first + " One"))).Click("btnSave")).Shows("Doctor added successfully"));
+        Assert.Equal(before, OnePass());
     }
 
     [Fact]

@@ -288,6 +288,7 @@ public partial class DoctorMaster : System.Web.UI.Page
                 if (li != null) li.Selected = true;
             }
             txtUserName.Text = dr["UserName"].ToString();
+            txtPassword.Text = ""; // an empty password keeps the stored one on update
             btnSave.Text = "Update";
         }
     }

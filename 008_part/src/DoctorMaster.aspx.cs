@@ -251,6 +251,7 @@ public partial class DoctorMaster : System.Web.UI.Page
                 ddlspeciality.Items.FindByValue(SpecialityID.ToString()).Selected = true;
             }
             txtUserName.Text = row["UserName"].ToString();
+            txtPassword.Text = ""; // an empty password keeps the stored one on update
             // Changing the button text to Update is what makes btnSave_Click update the doctor
             // instead of inserting one.
             btnSave.Text = "Update";

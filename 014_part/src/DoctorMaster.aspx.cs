@@ -236,6 +236,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
             }
             txtUserName.Text = dr["UserName"].ToString();
+            txtPassword.Text = ""; // an empty password keeps the stored one on update
 
              
 
