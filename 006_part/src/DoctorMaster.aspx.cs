@@ -229,9 +229,9 @@ public partial class DoctorMaster : System.Web.UI.Page
             lblID.Text = dt.Rows[0][0].ToString();
             if(lblID.Text!="")
             {
+                btnSave.Text = "Update";
                 addUserData();
                 ClearLabel(lblError, lblMsg, "Doctor added successfully");
-                btnSave.Text = "Update";
             }
             else
             {

@@ -105,6 +105,7 @@ public partial class VaccineMaster : System.Web.UI.Page
             if(lblID.Text!="")
             {
                 ClearLabel(lblError, lblMsg, "Vaccine added successfully");
+                btnSave.Text = "Update";
                 BindGrid();
                 ddlSpeciesType.SelectedValue = param[3].Value.ToString();
             }

@@ -169,6 +169,7 @@ public partial class VisitEntry : System.Web.UI.Page
             lblID.Text = dtData.Rows[0][0].ToString();
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -277,10 +278,10 @@ public partial class VisitEntry : System.Web.UI.Page
             id = util.SelectFromDataTable("VisitID", dtOld, "PatientID=" + ddlPatientName.SelectedItem.Value + " and VisitDate='" + DateTime.Today + "'");
         // An empty id means no visit for this patient today; the form is left blank for a new
         // entry.
+        lblID.Text = id;
+        btnSave.Text = id != "" ? "Update" : "Save";
         if (id != "")
         {
-            lblID.Text = id;
-            btnSave.Text = "Update";
             long patientID;
             long.TryParse(ddlPatientName.SelectedItem.Value, out patientID);
             long visitID;
@@ -306,6 +307,7 @@ public partial class VisitEntry : System.Web.UI.Page
                     ListItem department = ChkDepartment.Items.FindByValue(str1);
                     if (department != null) department.Selected = true;
                 }
+                ChkDepartment_SelectedIndexChanged(sender, e); // the ticked departments' doctors, to tick the visit's own
 
                 string str2 = dt.Rows[i]["DoctorID"].ToString();
                 if (str2.Contains(','))

@@ -43,7 +43,7 @@ public partial class Dashboard : System.Web.UI.Page
         try
         {
             // DoctorID holds one doctor's id or a comma list of ids: match the doctor's id as a whole item of it.
-            SqlCommand cmd = new SqlCommand("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + DateTime.Now + "' and (DoctorID = @DoctorID or DoctorID like @DoctorID + ',%' or DoctorID like '%,' + @DoctorID or DoctorID like '%,' + @DoctorID + ',%')", new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString));
+            SqlCommand cmd = new SqlCommand("Select VisitID,PatientName,OwnerName,Complaints,CONVERT(char(10), VisitDate, 126) as VisitDate,DepartmentName,Department,VisitStatus from VW_PatientVisit where VisitDate='" + DateTime.Now.ToString("yyyy-MM-dd") + "' and (DoctorID = @DoctorID or DoctorID like @DoctorID + ',%' or DoctorID like '%,' + @DoctorID or DoctorID like '%,' + @DoctorID + ',%')", new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString));
             cmd.Parameters.AddWithValue("@DoctorID", lblUserID.Text);
             DataTable dt = new DataTable();
             new SqlDataAdapter(cmd).Fill(dt);

@@ -190,6 +190,7 @@ public partial class DoctorMaster : System.Web.UI.Page
 
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 addUserData();
                 ClearLabel(lblError, lblMsg, "Doctor added successfully");
             }

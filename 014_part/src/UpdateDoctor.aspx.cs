@@ -93,12 +93,12 @@ public partial class UpdateDoctor : System.Web.UI.Page
         if (str == "Original")
         {
             txtUserName.Text = Name + num;
-            txtPassword.Text = Name + num;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
         else
         {
             txtUserName.Text = Name + "@" + num;
-            txtPassword.Text = Name + "@" + num;
+            txtPassword.Text = Guid.NewGuid().ToString("N").Substring(0, 8);
         }
     }
 }

@@ -133,6 +133,7 @@ public partial class VisitEntry : System.Web.UI.Page
 
             if (lblID.Text != "")
             {
+                btnSave.Text = "Update";
                 ClearLabel(lblError, lblMsg, " added successfully");
             }
             else
@@ -187,10 +188,10 @@ public partial class VisitEntry : System.Web.UI.Page
        string VisitID = util.SelectFromDataTable("VisitID", dtPatientMaster, "PatientID=" + util.convertToInt(lblPatientID.Text) + " and VisitDate='" + DateTime.Today +"'");
        int visitID;
        int patientID;
+       lblID.Text = VisitID;
+       btnSave.Text = VisitID != "" ? "Update" : "Save";
        if (VisitID != "" && int.TryParse(VisitID, out visitID) && int.TryParse(lblPatientID.Text, out patientID))
        {
-           lblID.Text = VisitID;
-           btnSave.Text = "Update";
            DataTable dt = util.Select("Select * from VW_PatientVisit where VisitID=" + visitID + " and PatientID=" + patientID);
            for (int i = 0; i < dt.Rows.Count; i++)
            {
