@@ -177,10 +177,11 @@ public class ConsultationTwoTests
             return done.Check("chkLabExam$0");
         }, attends: false, followUp: false);
         Assert.Equal("1", Db.Text("SELECT COUNT(*) FROM tbl_Ruminant WHERE VisitID=@v AND Phy_Examination LIKE 'Temperature:- Elevated%' AND LabExam <> ''", ("@v", visit)));
-        // Lab exams of an animal type (the form's Large, and Small) reopen without error; the Large one stays ticked.
+        // Lab exams of an animal type (the form's Large, and Small) reopen without error and both stay ticked.
         Db.Scalar("UPDATE tbl_Ruminant SET LabExam=(SELECT GROUP_CONCAT(LabExamID ORDER BY LabExamFor DESC) FROM tbl_LabExamMaster WHERE LabExamName IN ('Skin Scraping', 'California Mastitis Test')) WHERE VisitID=@v", ("@v", visit));
         var exams = await browser.Get("SmallRuminant.aspx?VisitID=" + visit);
-        Assert.Matches("chkLabExam\\$\\d+\" checked=\"checked\" value=\"" + Db.Text("SELECT LabExamID FROM tbl_LabExamMaster WHERE LabExamName='California Mastitis Test'") + "\"", exams.Html);
+        foreach (var name in new[] { "California Mastitis Test", "Skin Scraping" })
+            Assert.Matches("chkLabExam\\$\\d+\" checked=\"checked\" value=\"" + Db.Text("SELECT LabExamID FROM tbl_LabExamMaster WHERE LabExamName=@n", ("@n", name)) + "\"", exams.Html);
         await ImageAndBreedlessSpecies(browser, "SmallRuminant.aspx", visit);
         var print = await (await browser.Get("SmallRuminant.aspx?VisitID=" + visit)).Click("btnPrint");
         Assert.EndsWith("/Print.aspx?VisitID=" + visit, print.Url.PathAndQuery);

@@ -415,13 +415,23 @@ public partial class SmallRuminant : System.Web.UI.Page
                     foreach (string id in ID)
                     {
                         ListItem item = chkLabExam.Items.FindByValue(id);
-                        if (item != null) item.Selected = true;
+                        if (item == null) // an exam of another animal type than the one shown: kept, so an update does not drop it
+                        {
+                            item = new ListItem(Util.SelectString("Select LabExamName from tbl_LabExamMaster where LabExamID=" + Util.convertToInt(id)), id);
+                            chkLabExam.Items.Add(item);
+                        }
+                        item.Selected = true;
                     }
                 }
                 else
                 {
                     ListItem item = chkLabExam.Items.FindByValue(str);
-                    if (item != null) item.Selected = true;
+                    if (item == null) // an exam of another animal type than the one shown: kept, so an update does not drop it
+                    {
+                        item = new ListItem(Util.SelectString("Select LabExamName from tbl_LabExamMaster where LabExamID=" + Util.convertToInt(str)), str);
+                        chkLabExam.Items.Add(item);
+                    }
+                    item.Selected = true;
                 }
             }
 
